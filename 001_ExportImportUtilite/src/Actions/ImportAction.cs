@@ -1,0 +1,66 @@
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using ExportImportUtilite.CustomEventArgs;
+using ExportImportUtilite.ExportImportHelpers;
+using ExportImportUtilite.Properties;
+
+namespace ExportImportUtilite.Actions
+{
+    /// <summary>
+    /// Класс, отвечающий за реализацию импорта
+    /// </summary>
+    internal class ImportAction : ActionBase
+    {
+        /// <summary>
+        /// Конструктор класса операции
+        /// </summary>
+        /// <param name="sourceFile">Исходный файл</param>
+        /// <param name="targetFile">Папка назначения</param>
+        public ImportAction(string sourceFile, string targetFile)
+        {
+            SourceFile = sourceFile;
+            TargetFile = targetFile;
+
+            Title = Resources.ImportWindowTitle;
+        }
+
+        /// <summary>
+        /// Переопределение метода выполнения операции
+        /// </summary>
+        protected override void PerformOperation(CancellationToken token)
+        {
+            // Если есть запущенные процессы
+            var process = Process.GetProcessesByName("GarvoLix VSS").FirstOrDefault(x => string.Equals(x.MainModule.FileName,
+                    App.PathToGarvoLixApplication));
+            // Ожидание закрытия процесса приложения 
+            if (process != null && !process.WaitForExit(ProcessTimeout))
+            {
+                // A wait that ends because of a cancel is reported as an abort, not as a timeout.
+                if (token.IsCancellationRequested)
+                {
+                    OnOperationAborted(new ActionEventArgs(OperationStatuses.AbortedByUser,
+                        Resources.AbortedByUserText));
+                    return;
+                }
+
+                OnOperationFinished(new ActionEventArgs(OperationStatuses.Timeout, Resources.TimeoutText));
+
+                // Marks this run as not to be continued, so it does not carry on after the
+                // timeout; it is cleared below once the program has exited.
+                IsDoNotContinueTask = true;
+
+                return;
+            }
+
+            IsDoNotContinueTask = false;
+
+            // A new helper per run, so a retry does not attach a second progress handler to an old
+            // one.
+            var fastCopyHelper = new CopyFileHelper();
+            fastCopyHelper.ProgressChanged += copyFileHelper_OnProgressChanged;
+
+            fastCopyHelper.Copy(SourceFile, TargetFile, token);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using JALTEVIK.Controls.Utils;
+
+namespace GUI.UiCore.TimePanel
+{
+    public interface ITimeControl : IMainWindowControl
+    {
+        IMainWindowMediator Mediator { get; set; }
+        /// <summary>
+        /// Asks every camera cell to rebuild its timeline.
+        /// </summary>
+        void RefreshBuildTimeLine(System.DateTime dateTime);
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.ServiceModel;
+using JALTEVIK.Integration.Helpers;
+using JALTEVIK.IntegrationInterface;
+using JALTEVIK.IntegrationInterface.Exceptions;
+using JALTEVIK.IntegrationInterface.XmlSchemas;
+using JALTEVIK.IntegrationSupport.Helpers;
+
+namespace JALTEVIK.Integration
+{
+    /// <summary>
+    /// Класс интегратора для видео стриминга
+    /// </summary>
+    public class IntegrationVideoStreaming : IntegrationBase, IIntegrationVideoStreaming
+    {
+        /// <summary>
+        /// Метод получения видео файла
+        /// </summary>
+        public VideoFileStreamingOut GetVideoFile(VideoFileStreamingIn documentStreamingIn)
+        {
+            // Mirrors ActionHelper.Execute for the streaming contract, which has no header and
+            // needs the file stream released after sending.
+            _loggerHelper.WriteLog(documentStreamingIn);
+
+            var stopwatch = new System.Diagnostics.Stopwatch();
+            stopwatch.Start();
+
+            VideoFileStreamingOut response = new VideoFileStreamingOut
+                                                 {
+                                                     Request = documentStreamingIn.Request,
+                                                     Session = documentStreamingIn.Session
+                                                 };
+
+            if (!IntegrationHelper.CheckSession(documentStreamingIn.Session, response))
+            {
+                _loggerHelper.WriteLog(response);
+                stopwatch.Stop();
+                return response;
+            }
+
+            try
+            {
+                // Ensures the response never carries a null stream if the service call throws
+                // before assigning one.
+                response.FileContent = Stream.Null;
+                response = _serviceIntegration.GetVideoFileStreaming(documentStreamingIn, response);
+
+                // если успешно, то прописываем в ошибку об успехе
+                response.ErrorCode = 0;
+                response.ErrorInformation = MessageHolder.Instance.GetMessage(response.GetType());
+
+                // The stream can't be closed here because WCF reads it after this method returns.
+                // It is released once the operation completes.
+                AddStreamSendingFinishedHandler(response.FileContent);
+            }
+            catch (IntegrationBaseException ibe)
+            {
+                // Error responses send an empty stream. Any stream the service opened before
+                // throwing is not tracked by the handler.
+                response.FileContent = Stream.Null;
+                response.ErrorCode = ibe.Code;
+                response.ErrorInformation = MessageHolder.Instance.GetMessage(ibe.Code);
+            }
+            catch (Exception exception)
+            {
+                response.FileContent = Stream.Null;
+                response.ErrorCode = 1000;
+                response.ErrorInformation = exception.Message;
+
+                _loggerHelper.WriteLog(MethodInfo.GetCurrentMethod().Name, documentStreamingIn.Session, exception.Message,
+                                       exception.StackTrace);
+            }
+
+            _loggerHelper.WriteLog(response);
+            _loggerHelper.WriteLog(MethodInfo.GetCurrentMethod().Name, documentStreamingIn.Session, stopwatch.Elapsed);
+            stopwatch.Stop();
+
+            return response;
+        }
+
+        /// <summary>
+        /// Must be called on the WCF request thread, because OperationContext.Current is null
+        /// elsewhere.
+        /// </summary>
+        private static void AddStreamSendingFinishedHandler(Stream stream)
+        {
+            OperationContext context = OperationContext.Current;
+
+            // Runs after the reply body is fully sent. The file is closed first, because deleting
+            // a file still open fails.
+            context.OperationCompleted += delegate
+                                              {
+                                                  if (stream != null)
+                                                  {
+                                                      var fileStream = stream as FileStream;
+                                                      string filePath = string.Empty;
+                                                      if (fileStream != null)
+                                                      {
+                                                          filePath = fileStream.Name;
+                                                      }
+                                                      stream.Dispose();
+
+                                                      // Only file-backed streams are deleted. Other stream
+                                                      // types are just disposed.
+                                                      if (!string.IsNullOrEmpty(filePath) && File.Exists(filePath))
+                                                      {
+                                                          File.Delete(filePath);
+                                                      }
+                                                  }
+                                              };
+        }
+    }
+}
