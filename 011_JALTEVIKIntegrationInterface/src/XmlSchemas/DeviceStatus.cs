@@ -8,16 +8,16 @@ namespace JALTEVIK.IntegrationInterface.XmlSchemas
     [DataContract]
     public enum DeviceStatus
     {
-        /// <summary>Connecting</summary>
+        /// <summary>CONNECTING</summary>
         [EnumMember]
-        Connecting = 1,
+        CONNECTING = 1,
 
-        /// <summary>Connected</summary>
+        /// <summary>ONLINE</summary>
         [EnumMember]
-        Connected = 2,
+        ONLINE = 2,
 
-        /// <summary>Error</summary>
+        /// <summary>OFFLINE</summary>
         [EnumMember]
-        Error = 3,
+        OFFLINE = 3,
     }
 }

@@ -13,10 +13,10 @@ namespace JALTEVIK.IntegrationInterface.XmlSchemas.MessageEnum
         NotError = 0,
         //! Ошибка авторизации
         [EnumMember]
-        SessionAutorization = 101,
+        ErrorAutorization = 101,
         //! Ссессия не существует
         [EnumMember]
-        SessionNotExist = 103,
+        ErrorSessionNotExist = 103,
         //! Периметр не найден 
         [EnumMember]
         PerimeterNotFounded = 200,
