@@ -10,7 +10,7 @@ using DevExpress.Xpf.Grid.DragDrop;
 using DevExpress.Xpf.Grid.TreeList;
 using JALTEVIK.ViewModels;
 using JALTEVIK.ViewModels.Surveillance;
-using Entities.DeviceOriented;
+using JALTEVIK.Entities.DeviceOriented;
 using GalaSoft.MvvmLight.Threading;
 
 namespace SelleNix.Views

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Docking.Base;
 using DevExpress.Xpf.Layout.Core;
-using Entities.DeviceOriented;
+using JALTEVIK.Entities.DeviceOriented;
 using NLog;
 using JALTEVIK;
 using JALTEVIK.BusinessLogic;
@@ -152,8 +152,8 @@ namespace SelleNix.Views
 				{
 					var device = currentObj as DeviceViewModel;
 					// A double-clicked device adds all its channels from the first free position,
-					// unless the device is LOST.
-					if (device.Status != DeviceStatuses.LOST)
+					// unless the device is disconnected.
+					if (device.Status != DeviceStatuses.Disconnected)
 					{
 						AddChannelCell(ViewModel,
 							ViewModel.GetFirstFreePosition(),
@@ -247,7 +247,7 @@ namespace SelleNix.Views
                     // and collapse restores it. If the cell has no media source, the field keeps
                     // its earlier value.
                     _beforeExpand = surveillanceCellControl.SurveillanceCellViewModel.SelectedMediaSource.Stream.StreamType;
-                    surveillanceCellControl.SurveillanceCellViewModel.SelectStream(StreamTypes.MAIN);
+                    surveillanceCellControl.SurveillanceCellViewModel.SelectStream(StreamTypes.FirstStream);
                 }
             }
 		}

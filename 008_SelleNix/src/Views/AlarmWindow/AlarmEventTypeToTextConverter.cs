@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Entities.DeviceOriented;
+using JALTEVIK.Entities.DeviceOriented;
 using SelleNix.Properties;
 
 namespace SelleNix.Views.AlarmWindow

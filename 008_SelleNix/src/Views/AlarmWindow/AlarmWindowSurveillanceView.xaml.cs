@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Docking;
-using Entities.DeviceOriented;
+using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.ViewModels;
 using JALTEVIK.ViewModels.Surveillance;
 using SelleNix.Controls.SurveillanceCellControl;
@@ -268,7 +268,7 @@ namespace SelleNix.Views.AlarmWindow
             // Saved after expanding and before switching, so collapse can return the cell to the
             // stream it had been using.
             _beforeExpand = control.SurveillanceCellViewModel.SelectedMediaSource.Stream.StreamType;
-            control.SurveillanceCellViewModel.SelectStream(StreamTypes.High);
+            control.SurveillanceCellViewModel.SelectStream(StreamTypes.FirstStream);
 
             _expandedCell = control;
         }

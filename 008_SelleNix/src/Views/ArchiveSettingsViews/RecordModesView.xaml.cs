@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Entities.DeviceOriented;
+using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.ViewModels.Archive;
 using JALTEVIK.ViewModels.Archive.Interface;
 
@@ -133,22 +133,22 @@ namespace SelleNix.Views.ArchiveSettingsViews
                     new DevExpress.Xpf.Grid.CustomComboBoxItem
                     {
                         DisplayValue = "Основной",
-                        EditValue = StreamTypes.Primary
+                        EditValue = StreamTypes.FirstStream
                     },
                     new DevExpress.Xpf.Grid.CustomComboBoxItem
                     {
                         DisplayValue = "Дополнительный 1",
-                        EditValue = StreamTypes.SecondaryFirst
+                        EditValue = StreamTypes.SecondStream
                     },
                     new DevExpress.Xpf.Grid.CustomComboBoxItem
                     {
                         DisplayValue = "Дополнительный 2",
-                        EditValue = StreamTypes.SecondarySecond
+                        EditValue = StreamTypes.ThirdStream
                     },
                     new DevExpress.Xpf.Grid.CustomComboBoxItem
                     {
                         DisplayValue = "Дополнительный 3",
-                        EditValue = StreamTypes.SecondaryThird
+                        EditValue = StreamTypes.FourthStream
                     },
                 };
 

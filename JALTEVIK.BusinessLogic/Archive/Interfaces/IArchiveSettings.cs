@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Archive.Interfaces
+{
+    public interface IArchiveSettings
+    {
+    }
+}

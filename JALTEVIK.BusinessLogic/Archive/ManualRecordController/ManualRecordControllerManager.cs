@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Archive.ManualRecordController
+{
+    public class ManualRecordControllerManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
+
+namespace JALTEVIK.BusinessLogic.Archive
+{
+    public class RecordPlanner : IRecordPlanner
+    {
+    }
+}

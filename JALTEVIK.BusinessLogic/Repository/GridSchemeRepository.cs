@@ -1,0 +1,8 @@
+using JALTEVIK.BusinessLogic.Repository.Interfaces;
+
+namespace JALTEVIK.BusinessLogic.Repository
+{
+    public class GridSchemeRepository : IRepository<IGridScheme>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Repository.Interfaces
+{
+    public interface ISurveillanceGrid
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.RuleService
+{
+    public class RuleService : IRuleService
+    {
+    }
+}

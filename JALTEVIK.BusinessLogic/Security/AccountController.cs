@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Security
+{
+    public class AccountController : IAccountController
+    {
+    }
+}

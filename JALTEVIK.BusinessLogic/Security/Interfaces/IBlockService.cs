@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Security.Interfaces
+{
+    public interface IBlockService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using JALTEVIK.BusinessLogic.Security.Interfaces;
+
+namespace JALTEVIK.BusinessLogic.Security
+{
+    public class PasswordHasher : IPasswordHasher
+    {
+    }
+}

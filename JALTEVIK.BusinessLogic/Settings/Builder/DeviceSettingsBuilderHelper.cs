@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Settings.Builder
+{
+    public class DeviceSettingsBuilderHelper
+    {
+    }
+}

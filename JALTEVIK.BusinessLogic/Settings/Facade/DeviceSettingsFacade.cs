@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Settings.Facade
+{
+    public class DeviceSettingsFacade : IDeviceSettingsFacade
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.Settings.Manager
+{
+    public class DeviceSettingsManagerHelper
+    {
+    }
+}

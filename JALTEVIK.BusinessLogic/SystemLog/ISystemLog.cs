@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.SystemLog
+{
+    public interface ISystemLog
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic.SystemMaintenance.Interfaces
+{
+    public interface IStartupManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using JALTEVIK.BusinessLogic.SystemMaintenance.Interfaces;
+
+namespace JALTEVIK.BusinessLogic.SystemMaintenance
+{
+    public class SystemStateManager : ISystemStateManager
+    {
+    }
+}

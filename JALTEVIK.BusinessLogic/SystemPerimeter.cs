@@ -1,0 +1,6 @@
+namespace JALTEVIK.BusinessLogic
+{
+    public class SystemPerimeter : ISystemPerimeter
+    {
+    }
+}

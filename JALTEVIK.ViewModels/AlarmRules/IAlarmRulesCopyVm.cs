@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.AlarmRules
+{
+    public interface IAlarmRulesCopyVm
+    {
+    }
+}

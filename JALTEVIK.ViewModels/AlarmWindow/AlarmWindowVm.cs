@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.AlarmWindow
+{
+    public class AlarmWindowVm : IAlarmWindowVm
+    {
+    }
+}

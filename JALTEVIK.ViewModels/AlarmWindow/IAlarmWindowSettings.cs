@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.AlarmWindow
+{
+    public interface IAlarmWindowSettings
+    {
+    }
+}

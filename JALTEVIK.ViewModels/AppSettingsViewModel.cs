@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels
+{
+    public class AppSettingsViewModel : IAppSettingsViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.Archive.Interface
+{
+    public interface IVideoArchiveViewModel
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using JALTEVIK.ViewModels.Archive.Interface;
+
+namespace JALTEVIK.ViewModels.Archive
+{
+    public class RecordFilesVerifierViewModel : IRecordFilesVerifierViewModel
+    {
+    }
+}

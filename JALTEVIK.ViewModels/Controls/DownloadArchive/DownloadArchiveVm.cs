@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.Controls.DownloadArchive
+{
+    public class DownloadArchiveVm : IDownloadArchiveVm
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.Controls.Utils
+{
+    public class BusyIndicatorViewModel : IBusyIndicatorViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.DeviceArchive
+{
+    public interface IDeviceArchivePlayBackViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.DeviceConfig
+{
+    public interface IDeviceConfigViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels
+{
+    public interface IMainWindowViewModel
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using JALTEVIK.ViewModels.Security.Interface;
+
+namespace JALTEVIK.ViewModels.Security
+{
+    public class AccountViewModel : IAccountViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.Security.Interface
+{
+    public interface IUserViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.Surveillance
+{
+    public class DeviceTreeViewModel : IDeviceTreeViewModel
+    {
+    }
+}

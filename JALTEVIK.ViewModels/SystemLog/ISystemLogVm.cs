@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.SystemLog
+{
+    public interface ISystemLogVm
+    {
+    }
+}

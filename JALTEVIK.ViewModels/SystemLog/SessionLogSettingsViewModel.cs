@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.SystemLog
+{
+    public class SessionLogSettingsViewModel : ISessionLogSettingsViewModel
+    {
+    }
+}

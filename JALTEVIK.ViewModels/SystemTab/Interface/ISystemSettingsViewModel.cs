@@ -1,0 +1,6 @@
+namespace JALTEVIK.ViewModels.SystemTab.Interface
+{
+    public interface ISystemSettingsViewModel
+    {
+    }
+}
