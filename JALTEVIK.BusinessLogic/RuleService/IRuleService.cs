@@ -1,6 +1,13 @@
 namespace JALTEVIK.BusinessLogic.RuleService
 {
+    /// <summary>
+    /// Сервис правил тревоги
+    /// </summary>
     public interface IRuleService
     {
+        /// <summary>
+        /// Загрузить правила из базы данных
+        /// </summary>
+        void Load();
     }
 }

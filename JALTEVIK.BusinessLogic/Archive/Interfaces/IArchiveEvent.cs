@@ -1,6 +1,17 @@
+using System;
+
 namespace JALTEVIK.BusinessLogic.Archive.Interfaces
 {
+    /// <summary>
+    /// Событие архива: запись канала за период
+    /// </summary>
     public interface IArchiveEvent
     {
+        long Id { get; }
+
+        /// <summary>
+        /// Guid события внешнего клиента, по которому начата запись
+        /// </summary>
+        Guid ExternalEvent { get; }
     }
 }

@@ -1,6 +1,11 @@
 namespace JALTEVIK.BusinessLogic.Repository.Interfaces
 {
+    /// <summary>
+    /// Доступ к хранилищам (таблицам базы данных)
+    /// </summary>
     public interface IRepositoryManager
     {
+        IChannelRtspRepository ChannelRtspRepository { get; }
+        IRecordFolderRepository RecordFolderRepository { get; }
     }
 }

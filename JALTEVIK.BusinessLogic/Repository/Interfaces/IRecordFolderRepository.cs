@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
+
+namespace JALTEVIK.BusinessLogic.Repository.Interfaces
+{
+    public interface IRecordFolderRepository
+    {
+        IEnumerable<IRecordFolder> GetAll();
+        void Add(IRecordFolder folder);
+        void Update(IRecordFolder folder);
+        void Delete(IRecordFolder folder);
+    }
+}
