@@ -1,6 +1,9 @@
 namespace JALTEVIK.ViewModels.SystemLog
 {
-    public interface ISessionLogSettingsViewModel
+    /// <summary>
+    /// Настройки журнала сеансов: за сколько последних дней показывать записи
+    /// </summary>
+    public interface ISessionLogSettingsViewModel : IDaysSettingVm
     {
     }
 }

@@ -1,6 +1,9 @@
 namespace JALTEVIK.ViewModels.SystemLog
 {
-    public interface ISystemLogSettingVm
+    /// <summary>
+    /// Настройки системного журнала: сколько дней хранить записи
+    /// </summary>
+    public interface ISystemLogSettingVm : IDaysSettingVm
     {
     }
 }
