@@ -23,10 +23,12 @@ namespace SelleNix.Controls
 
         /// <summary>
         /// A new settings window is built on each DataContext change so it binds to the current
-        /// view model's settings.
+        /// view model's settings; the previous view model's settings are unhooked.
         /// </summary>
         private void SystemLogControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is ISystemLogVm)
+                (e.OldValue as ISystemLogVm).SystemLogSettingVm.SaveEvent -= systemLogSettingVm_SaveEvent;
             if(DataContext is ISystemLogVm)
             {
                 var settingWindowDataContext = (DataContext as ISystemLogVm).SystemLogSettingVm;
@@ -51,7 +53,7 @@ namespace SelleNix.Controls
 
         private void btnExportSystemLog_Click(object sender, RoutedEventArgs e)
         {
-            var viewModel = DataContext as SystemLogVm;
+            var viewModel = DataContext as ISystemLogVm;
 
             if (viewModel == null)
                 return;
@@ -151,12 +153,13 @@ namespace SelleNix.Controls
 
         private void btnSettings_Click(object sender, RoutedEventArgs e)
         {
-            _Settingswindow.ShowDialog();
+            if (_Settingswindow != null)
+                _Settingswindow.ShowDialog();
         }
 
         private void BtnStartSearch_Click(object sender, RoutedEventArgs e)
         {
-            var viewModel = DataContext as SystemLogVm;
+            var viewModel = DataContext as ISystemLogVm;
 
             if (viewModel == null)
                 return;

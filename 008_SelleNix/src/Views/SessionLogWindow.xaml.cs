@@ -37,7 +37,10 @@ namespace SelleNix.Views
         void SessionLogWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // This subscribes to the settings view model of every new DataContext that is
-            // ISessionLogViewModel.
+            // ISessionLogViewModel; the previous one is unhooked.
+            var oldVm = e.OldValue as ISessionLogViewModel;
+            if (oldVm != null)
+                oldVm.SessionLogSettingsViewModel.SaveEvent -= UiSessionLogSettingsVm_SaveEvent;
             var vm = DataContext as ISessionLogViewModel;
             if (vm != null)
             {
@@ -47,9 +50,10 @@ namespace SelleNix.Views
 
         void UiSessionLogSettingsVm_SaveEvent(object sender, EventArgs e)
         {
-            // _settingsWindow is assigned only in SettingsButton_OnClick, so this handler expects
-            // the settings dialog to have been opened first.
-            _settingsWindow.Close();
+            // _settingsWindow is assigned only in SettingsButton_OnClick; before that there is
+            // no dialog to close.
+            if (_settingsWindow != null)
+                _settingsWindow.Close();
 
             if (DataContext is ISessionLogViewModel)
             {
@@ -194,9 +198,9 @@ namespace SelleNix.Views
                 {
                     DataContext = vm.SessionLogSettingsViewModel
                 };
+                // ShowDialog blocks until the dialog closes, either on save or by the user.
+                _settingsWindow.ShowDialog();
             }
-            // ShowDialog blocks until the dialog closes, either on save or by the user.
-            _settingsWindow.ShowDialog();
         }
 
 #endregion

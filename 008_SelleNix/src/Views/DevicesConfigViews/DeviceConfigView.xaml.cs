@@ -60,9 +60,10 @@ namespace SelleNix.Views.DevicesConfigViews
 
             if (null != textBox)
             {
-                // An error on Name, Ip or UserName reverts whichever box is losing focus.
+                // An error on the property this box edits reverts the box.
                 // Otherwise its current text becomes the new baseline.
-                if((null != iDataErrorInfo) && ((null != iDataErrorInfo["Name"]) || (null != iDataErrorInfo["Ip"]) || (null != iDataErrorInfo["UserName"])))
+                var binding = textBox.GetBindingExpression(TextBox.TextProperty);
+                if((null != iDataErrorInfo) && (null != binding) && (null != iDataErrorInfo[binding.ParentBinding.Path.Path]))
                 {
                     textBox.Text = _oldText;
                 }

@@ -22,10 +22,12 @@ namespace SelleNix.Views.Security
         /// </summary>
         public UnBlockWindow( 
             IAccountController accountController, 
-            IBlockService blockService)
+            IBlockService blockService,
+            IAccountViewModel accountViewModel)
         {
             _accountController = accountController;
             _blockService = blockService;
+            AccountModel = accountViewModel;
             ShowInTaskbar = false;
             InitializeComponent();
             DataContext = AccountModel;
