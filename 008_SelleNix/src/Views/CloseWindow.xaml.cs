@@ -30,6 +30,7 @@ namespace SelleNix.Views
             this.Opacity = this.Opacity - 0.001*(i++ << 1);
             if (this.Opacity <= 0)
             {
+                timer.Stop();
                 this.Close();
             }
         }
