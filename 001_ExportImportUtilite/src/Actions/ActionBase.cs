@@ -64,7 +64,7 @@ namespace ExportImportUtilite.Actions
             {
                 // IsCompleted is also true for faulted and canceled tasks, so this branch must
                 // stay last.
-                OnOperationFinished(new ActionEventArgs(OperationStatuses.Succes,
+                OnOperationFinished(new ActionEventArgs(OperationStatuses.OperationSuccessfull,
                                         Resources.OperationSuccesfulText));
             }
         }
