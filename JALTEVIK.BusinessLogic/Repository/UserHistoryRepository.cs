@@ -15,7 +15,7 @@ namespace JALTEVIK.BusinessLogic.Repository
 
         public static string ToDb(DateTime time)
         {
-            return ToDb(time);
+            return time.ToString(TimeFormat, CultureInfo.InvariantCulture);
         }
 
         public static DateTime FromDb(string value)
