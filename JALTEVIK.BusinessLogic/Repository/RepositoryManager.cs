@@ -1,12 +1,20 @@
-// Placeholder (core issue): the integration issue gives these members their behaviour.
-using System;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
 
 namespace JALTEVIK.BusinessLogic.Repository
 {
     public class RepositoryManager : IRepositoryManager
     {
-        public IChannelRtspRepository ChannelRtspRepository { get { throw new NotImplementedException(); } }
-        public IRecordFolderRepository RecordFolderRepository { get { throw new NotImplementedException(); } }
+        private readonly IChannelRtspRepository _channelRtspRepository = new ChannelRtspRepository();
+        private readonly IRecordFolderRepository _recordFolderRepository = new RecordFolderRepository();
+
+        public IChannelRtspRepository ChannelRtspRepository
+        {
+            get { return _channelRtspRepository; }
+        }
+
+        public IRecordFolderRepository RecordFolderRepository
+        {
+            get { return _recordFolderRepository; }
+        }
     }
 }

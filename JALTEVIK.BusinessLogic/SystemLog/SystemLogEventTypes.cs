@@ -7,6 +7,10 @@ namespace JALTEVIK.BusinessLogic.SystemLog
     {
         Start,
         Stop,
-        SdkError
+        SdkError,
+        /// <summary>
+        /// Выполнено правило тревоги по запросу внешнего клиента
+        /// </summary>
+        ExternalClientAlarm
     }
 }

@@ -13,5 +13,18 @@ namespace JALTEVIK.BusinessLogic.Archive.Interfaces
         /// Guid события внешнего клиента, по которому начата запись
         /// </summary>
         Guid ExternalEvent { get; }
+
+        int ChannelId { get; }
+        DateTime StartTime { get; }
+
+        /// <summary>
+        /// null, пока запись идёт
+        /// </summary>
+        DateTime? EndTime { get; }
+
+        /// <summary>
+        /// Файл записи
+        /// </summary>
+        string FilePath { get; }
     }
 }

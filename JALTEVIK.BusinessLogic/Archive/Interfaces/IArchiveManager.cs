@@ -1,3 +1,7 @@
+using System;
+using API;
+using JALTEVIK.Entities.DeviceOriented;
+
 namespace JALTEVIK.BusinessLogic.Archive.Interfaces
 {
     /// <summary>
@@ -14,5 +18,16 @@ namespace JALTEVIK.BusinessLogic.Archive.Interfaces
         /// Остановить все записи
         /// </summary>
         void StopAllRec();
+
+        /// <summary>
+        /// Начать запись канала в файл в папке записи по умолчанию
+        /// </summary>
+        /// <param name="externalEvent">Guid события внешнего клиента (Guid.Empty, если его нет)</param>
+        IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent);
+
+        /// <summary>
+        /// Остановить запись события; событие, которое не записывается, пропускается
+        /// </summary>
+        void StopRec(IArchiveEvent archiveEvent);
     }
 }

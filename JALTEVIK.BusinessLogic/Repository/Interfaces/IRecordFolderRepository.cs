@@ -9,5 +9,10 @@ namespace JALTEVIK.BusinessLogic.Repository.Interfaces
         void Add(IRecordFolder folder);
         void Update(IRecordFolder folder);
         void Delete(IRecordFolder folder);
+
+        /// <summary>
+        /// Папка записи по умолчанию, null если её нет
+        /// </summary>
+        IRecordFolder GetDefault();
     }
 }
