@@ -1,5 +1,5 @@
 /* Record folders and archive events. The default record folder keeps the path 'default'
-   until the user chooses one. Times are text 'yyyy-MM-dd HH:mm:ss.fff' (local time);
+   until the user chooses one. Times are text 'yyyy-MM-dd HH:mm:ss.fff' (local time),
    end_time is null while the recording runs. record_type: API.RecordEventType. */
 create table record_folder (
   id integer primary key autoincrement,

@@ -1,5 +1,5 @@
-/* System log. time: text 'yyyy-MM-dd HH:mm:ss.fff' (local time); event_type: SystemLogEventTypes;
-   parameters: the event parameters joined with '; '. */
+/* System log. time: text 'yyyy-MM-dd HH:mm:ss.fff' (local time), event_type: SystemLogEventTypes,
+   parameters: the event parameters joined with a semicolon and a space. */
 create table system_log (
   id integer primary key autoincrement,
   time text not null,
