@@ -1,19 +1,10 @@
-using JALTEVIK.IntegrationInterface.BusinessLogic.Service;
-using JALTEVIK.IntegrationInterface.BusinessLogic.WindowsService;
 using JALTEVIK.IntegrationInterface.XmlSchemas;
-using JALTEVIK.IntegrationInterface.XmlSchemas.APM;
 using JALTEVIK.IntegrationInterface.XmlSchemas.Alarm;
 using JALTEVIK.IntegrationInterface.XmlSchemas.Common;
-using JALTEVIK.IntegrationInterface.XmlSchemas.Perimeter;
-using JALTEVIK.IntegrationInterface.XmlSchemas.PTZ;
-using JALTEVIK.IntegrationInterface.XmlSchemas.Snapshot;
 using JALTEVIK.IntegrationInterface.XmlSchemas.Video;
 using JALTEVIK.Integration.Helpers;
 using JALTEVIK.IntegrationSupport;
 using JALTEVIK.IntegrationSupport.Helpers;
-using JALTEVIK.Log;
-using JALTEVIK.Utils.Database;
-using JALTEVIK.Utils.Entity;
 
 
 

@@ -7,6 +7,7 @@ using JALTEVIK.IntegrationInterface;
 using JALTEVIK.IntegrationInterface.Exceptions;
 using JALTEVIK.IntegrationInterface.XmlSchemas;
 using JALTEVIK.IntegrationSupport.Helpers;
+using Stream = System.IO.Stream;
 
 namespace JALTEVIK.Integration
 {
@@ -30,7 +31,8 @@ namespace JALTEVIK.Integration
             VideoFileStreamingOut response = new VideoFileStreamingOut
                                                  {
                                                      Request = documentStreamingIn.Request,
-                                                     Session = documentStreamingIn.Session
+                                                     Session = documentStreamingIn.Session,
+                                                     FileContent = Stream.Null
                                                  };
 
             if (!IntegrationHelper.CheckSession(documentStreamingIn.Session, response))

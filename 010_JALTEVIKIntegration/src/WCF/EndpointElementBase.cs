@@ -10,7 +10,7 @@ namespace JALTEVIK.Integration.WCF
         /// <summary>
         /// Returned when the WcfProtocol app setting is absent.
         /// </summary>
-        private const string DefaultProtocol = "tcp.net";
+        private const string DefaultProtocol = "net.tcp";
         private const ushort DefaultPort = 8000;
         public string Protocol
         {

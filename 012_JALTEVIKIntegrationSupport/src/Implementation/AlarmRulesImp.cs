@@ -79,7 +79,7 @@ namespace JALTEVIK.IntegrationSupport.Implementation
 
                     // The rule's reactions run first and the service is notified after them, both
                     // with the same args.
-                    alarmExternalRule.CheckAndPerformReactions(args, RecordEventType.OnActivate, null);
+                    alarmExternalRule.CheckAndPerformReactions(args, RecordEventType.ExternalClient, null);
 
                     _service.AlarmServiceOnExternalClientInput(args);
                 }
