@@ -111,16 +111,16 @@ namespace Tests.Integration
         {
             var session = Login();
             var byItself = Guid.NewGuid();
-            var started = _service.VideoRecordStart(new VideoRecordStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 2, EventGuid = byItself, TimeOut = 1 });
+            var started = _service.VideoRecordStart(new VideoRecordStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 2, EventGuid = byItself, TimeOut = 2 });
             Assert.Equal(0, Code(started));
             Assert.InRange(started.StarTime, DateTime.Now.AddSeconds(-5), DateTime.Now);
             var file = new VideoFileIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 2, EventGuid = byItself };
             Assert.Equal(405, Code(_service.GetVideoFile(file)));
-            Thread.Sleep(1800);
+            Thread.Sleep(2800);
             Assert.Equal(404, Code(_service.VideoRecordStop(new VideoRecordStopIn { Header = Header(session), EventGuid = byItself })));
 
             var recorded = File.ReadAllBytes((string)Scalar("select file_path from archive_event where external_event = @p0", byItself.ToString()));
-            Assert.True(recorded.Length > ArchiveImpSegment, "a second of the stand-in stream spans segments");
+            Assert.True(recorded.Length > ArchiveImpSegment, "two seconds of the stand-in stream span segments");
             var received = new MemoryStream();
             VideoFileOut segment;
             do
@@ -248,7 +248,10 @@ namespace Tests.Integration
             Assert.Equal("Gate", message.RuleName);
             Assert.Equal(new[] { "PTZ", "Fixed", "Offline 1" }, message.Channels.Select(c => c.Name));
             Assert.Equal(5, Camera().Camera.GetPreset(1));
-            Assert.Equal(1L, Scalar("select count(*) from archive_event where external_event = @p0 and channel_id = 2", externalEvent.ToString()));
+            // The reaction's recording stops after its second; wait for it while this database is current
+            for (var i = 0; i < 50 && Scalar("select end_time from archive_event where external_event = @p0 and channel_id = 2", externalEvent.ToString()) is DBNull; i++)
+                Thread.Sleep(100);
+            Assert.IsType<string>(Scalar("select end_time from archive_event where external_event = @p0 and channel_id = 2", externalEvent.ToString()));
             Assert.Equal(1L, Scalar("select count(*) from system_log where event_type = @p0 and user_name = 'admin'", (int)SystemLogEventTypes.ExternalClientAlarm));
         }
 
