@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using System.Transactions;
 using JALTEVIK.BusinessLogic;
@@ -12,7 +14,7 @@ namespace Tests.Integration
 {
     /// <summary>
     /// Services loaded as SelleNix loads them after login, on a new database, and the hosts that
-    /// WcfStarter opens on localhost (protocol and port from the test config: WcfProtocol, WcfPort).
+    /// WcfStarter opens on localhost (protocol WcfProtocol from the test config, a free port).
     /// </summary>
     public class IntegrationServiceFixture
     {
@@ -31,15 +33,38 @@ namespace Tests.Integration
             container.Get<IArchiveManager>().Restore();
             container.Get<IRuleService>().Load();
             new Starter().Start(false);
-            WcfStarter.StartHosts(new EndpointElementBase(), null);
+            WcfStarter.StartHosts(Endpoint, null);
             // Mono's metadata listener leaves a transaction scope open on the thread that opened it
             Transaction.Current = null;
         }
 
+        /// <summary>
+        /// The configured endpoint (WcfProtocol from the test config) on a free port, so that test runs
+        /// of other checkouts on this machine do not clash
+        /// </summary>
+        public class FreePortEndpoint : EndpointElementBase
+        {
+            private readonly ushort _port;
+
+            public FreePortEndpoint()
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                _port = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+            }
+
+            public override ushort Port
+            {
+                get { return _port; }
+            }
+        }
+
+        public static readonly EndpointElementBase Endpoint = new FreePortEndpoint();
+
         public static EndpointAddress Address(string service)
         {
-            var config = new EndpointElementBase();
-            return new EndpointAddress(WcfAutomationHelper.GetUri(service, config.Protocol, config.Port, "localhost"));
+            return new EndpointAddress(WcfAutomationHelper.GetUri(service, Endpoint.Protocol, Endpoint.Port, "localhost"));
         }
     }
 }

@@ -180,19 +180,21 @@ namespace Tests.Integration
         private const int ArchiveImpSegment = JALTEVIK.IntegrationSupport.Implementation.ArchiveImp.SegmentSize;
 
         [Fact]
-        public void J5_PtzPresetAndTourReachTheCameraAndTheTourStopsAfterItsTimeOut()
+        public void J5_PtzPresetAndTourReachTheCameraAndTheTourStopsOnRequestOrAfterItsTimeOut()
         {
             var session = Login();
             Assert.Equal(0, Code(_service.SetPtzPreset(new PtzPresetIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 7 })));
             Assert.Equal(7, Camera().Camera.GetPreset(1));
 
+            // A tour stopped on request keeps its timer from stopping the next tour
             Assert.Equal(0, Code(_service.PtzTemplateBypassStart(new PtzTemplateBypassStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 2, TimeOut = 1 })));
             Assert.Equal(2, Camera().Camera.GetTour(1));
-            Thread.Sleep(1500);
+            Assert.Equal(0, Code(_service.PtzTemplateBypassStop(new PtzTemplateBypassStopIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 2 })));
             Assert.Equal(0, Camera().Camera.GetTour(1));
-
-            Assert.Equal(0, Code(_service.PtzTemplateBypassStart(new PtzTemplateBypassStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 3, TimeOut = 600 })));
-            Assert.Equal(0, Code(_service.PtzTemplateBypassStop(new PtzTemplateBypassStopIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 3 })));
+            Assert.Equal(0, Code(_service.PtzTemplateBypassStart(new PtzTemplateBypassStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 3, TimeOut = 2 })));
+            Thread.Sleep(1500);
+            Assert.Equal(3, Camera().Camera.GetTour(1));
+            Thread.Sleep(1500);
             Assert.Equal(0, Camera().Camera.GetTour(1));
         }
 

@@ -47,8 +47,8 @@ namespace JALTEVIK.Integration.Session
             var sessionInfo = _sessions.GetSession(guid);
             if (sessionInfo == null) return;
             var login = sessionInfo.Login;
-            // The old timer is not stopped here, so when it fires its Remove(guid) can also drop
-            // the renewed session.
+            // The old timer is stopped, so its Remove(guid) cannot drop the renewed session.
+            _sessions.GetTimer(guid).Stop();
             _sessions.RemoveSession(sessionInfo);
             Create(guid, login);
         }

@@ -21,7 +21,7 @@ namespace JALTEVIK.Integration.WCF
                 return DefaultProtocol;
             }
         }
-        public ushort Port
+        public virtual ushort Port
         {
             get
             {

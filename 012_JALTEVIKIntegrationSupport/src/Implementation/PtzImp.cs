@@ -89,8 +89,13 @@ namespace JALTEVIK.IntegrationSupport.Implementation
             try
             {
                 channel.PtzStopTour();
-                // The tour is stopped before the entry is removed. Removing the entry does not
-                // stop a timer that is already running.
+                // The tour is stopped before the entry is removed, and so is its timer, so that it
+                // cannot stop a tour started later on the channel.
+                PtzInfo ptzInfo = _ptzHolder.GetPtz(documentIn.DeviceGuid, documentIn.ChannelNumber, documentIn.Number);
+                if (ptzInfo != null)
+                {
+                    _ptzHolder.GetValue(ptzInfo).Stop();
+                }
                 _ptzHolder.RemovePtz(documentIn.DeviceGuid, documentIn.ChannelNumber, documentIn.Number);
             }
             catch (Exception ex)
