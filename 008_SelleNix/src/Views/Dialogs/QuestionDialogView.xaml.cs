@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Interactivity;
 using JALTEVIK.ViewModels;
 
 namespace SelleNix.Views.Dialogs
@@ -19,7 +18,7 @@ namespace SelleNix.Views.Dialogs
         /// The middle button is wired to the confirm handler, so it also closes the dialog with a
         /// true result. Blank middle or cancel text hides that button.
         /// </summary>
-        public QuestionDialogView(string text, string title, string confirmBtnText, string cancelBtnText, string middleStateBtnText)
+        public QuestionDialogView(string text, string title, string confirmBtnText, string cancelBtnText, string middleStateBtnText = null)
             : this()
         {
             QuestTextBlock.Text = text;

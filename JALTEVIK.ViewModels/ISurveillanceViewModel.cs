@@ -1,0 +1,9 @@
+namespace JALTEVIK.ViewModels
+{
+    /// <summary>
+    /// Модель представления видеонаблюдения (содержимое главного окна)
+    /// </summary>
+    public interface ISurveillanceViewModel
+    {
+    }
+}
