@@ -185,8 +185,6 @@ namespace SelleNix
             // A start record is written under the name "Система" because no user has signed in
             // yet.
             this._systemLog.AddLogRecord(DateTime.Now, SystemLogEventTypes.Start, "Система");
-
-            new Starter().Start();
         }
 
         /// <summary>

@@ -1,10 +1,54 @@
-// Placeholder: the next commits of the start issue give these members their behaviour.
 using System;
+using System.Globalization;
+using System.Threading;
+using JALTEVIK.BusinessLogic.Repository;
+using JALTEVIK.Data;
+using JALTEVIK.Utils.Logger;
 
 namespace JALTEVIK.BusinessLogic.SystemLog
 {
+    /// <summary>
+    /// Очиститель системного журнала: сразу после запуска и затем раз в CleanPeriodMinutes удаляет
+    /// записи старше числа дней из настройки SystemLogDaysToKeep (без настройки — DefaultDaysToKeep)
+    /// </summary>
     public class SystemLogCleaner
     {
-        public void Start() { throw new NotImplementedException(); }
+        public const string DaysToKeepKey = "SystemLogDaysToKeep";
+        public const int DefaultDaysToKeep = 30;
+        public const int CleanPeriodMinutes = 60;
+
+        private static readonly Logger Logger = new Logger();
+
+        private Timer _timer;
+
+        public void Start()
+        {
+            lock (this)
+            {
+                if (_timer == null)
+                    _timer = new Timer(state => Clean(), null, TimeSpan.Zero, TimeSpan.FromMinutes(CleanPeriodMinutes));
+            }
+        }
+
+        private static void Clean()
+        {
+            try
+            {
+                using (var connection = Database.OpenConnection())
+                {
+                    int days;
+                    using (var command = Database.CreateCommand(connection, "select value from settings where name = @p0", DaysToKeepKey))
+                        if (!int.TryParse(command.ExecuteScalar() as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out days))
+                            days = DefaultDaysToKeep;
+                    using (var command = Database.CreateCommand(connection, "delete from system_log where time < @p0",
+                        DbTime.ToDb(DateTime.Now.Date.AddDays(-days))))
+                        command.ExecuteNonQuery();
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.WriteLog("Очистка системного журнала: {0}", e.Message);
+            }
+        }
     }
 }

@@ -11,6 +11,10 @@ namespace JALTEVIK.BusinessLogic.SystemLog
         /// <summary>
         /// Выполнено правило тревоги по запросу внешнего клиента
         /// </summary>
-        ExternalClientAlarm
+        ExternalClientAlarm,
+        /// <summary>
+        /// Папка записи недоступна (параметр — путь папки)
+        /// </summary>
+        RecordFolderUnavailable
     }
 }

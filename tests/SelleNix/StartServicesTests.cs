@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using JALTEVIK.BusinessLogic.Archive;
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
+using JALTEVIK.BusinessLogic.Repository;
+using JALTEVIK.BusinessLogic.Repository.Interfaces;
+using JALTEVIK.BusinessLogic.SystemLog;
+using JALTEVIK.BusinessLogic.SystemMaintenance;
+using Tests.Installer;
+using Tests.Integration;
+using Xunit;
+
+namespace Tests.SelleNix
+{
+    /// <summary>
+    /// The services App calls at start and exit, on the database the installer makes.
+    /// </summary>
+    [Collection("Database")]
+    public class StartServicesTests
+    {
+        private static string NewFolder(string name)
+        {
+            var folder = Path.Combine(Path.GetDirectoryName(JALTEVIK.Data.Database.Path), name);
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static long Count(string sql, params object[] values)
+        {
+            return Convert.ToInt64(IntegrationDatabase.Scalar(sql, values));
+        }
+
+        [Fact]
+        public void DefaultRecordFolderIsAskedForUntilChosenThenSavedAndReserved()
+        {
+            TestDatabase.Create();
+            var settings = new ArchiveSettings(new RepositoryManager());
+            settings.Load();
+            Assert.Equal("default", settings.DefaultRecordFolder.Path);
+
+            // ShowDefaultFolderSelectionDialog after the dialog's Continue
+            var chosen = Path.Combine(Path.GetDirectoryName(JALTEVIK.Data.Database.Path), "VideoFiles");
+            settings.DefaultRecordFolder.Path = chosen;
+            settings.DefaultRecordFolder.MaxSize = 10 * 1024L * 1024 * 1024;
+            settings.SnapShotFolder = NewFolder("SnapshotFiles");
+            settings.Save();
+            var repositoryManager = new RepositoryManager();
+            repositoryManager.RecordFolderRepository.Update(settings.DefaultRecordFolder);
+            new ArchiveCleaner().Reserve(settings.DefaultRecordFolder);
+
+            Assert.True(Directory.Exists(chosen));
+            var again = new ArchiveSettings(new RepositoryManager());
+            again.Load();
+            Assert.Equal(chosen, again.DefaultRecordFolder.Path);
+            Assert.Equal(settings.SnapShotFolder, again.SnapShotFolder);
+        }
+
+        [Fact]
+        public void UnavailableRecordFoldersAreLoggedAndShownAsStartupErrors()
+        {
+            TestDatabase.Create();
+            var repositoryManager = new RepositoryManager();
+            var settings = new ArchiveSettings(repositoryManager);
+            settings.Load();
+            settings.DefaultRecordFolder.Path = NewFolder("VideoFiles");
+            settings.SnapShotFolder = NewFolder("SnapshotFiles");
+            settings.Save();
+            var manager = new ArchiveSettingsManager(repositoryManager, settings, new SystemLog());
+            var startup = new StartupManager(repositoryManager, settings);
+
+            manager.UpdateRecordFoldersAvailability();
+            Assert.True(manager.AreAllRecordFoldersAvailable());
+            Assert.True(settings.DefaultRecordFolder.IsAccessible);
+            Assert.Empty(startup.CheckAppForErrors());
+
+            var missing = Path.Combine(Path.GetDirectoryName(JALTEVIK.Data.Database.Path), "Unplugged");
+            repositoryManager.RecordFolderRepository.Add(new RecordFolder { Path = missing, MaxSize = 1 });
+            Directory.Delete(settings.SnapShotFolder);
+            manager.UpdateRecordFoldersAvailability();
+            Assert.False(manager.AreAllRecordFoldersAvailable());
+            manager.ProcessRecordFoldersAvailabilityErrors();
+
+            Assert.Equal(missing, IntegrationDatabase.Scalar("select parameters from system_log where event_type = @p0", (int)SystemLogEventTypes.RecordFolderUnavailable));
+            Assert.Equal(1, Count("select count(*) from system_log"));
+            var errors = startup.CheckAppForErrors().ToList();
+            Assert.Equal(2, errors.Count);
+            Assert.Contains(missing, errors[0]);
+            Assert.Contains(settings.SnapShotFolder, errors[1]);
+        }
+
+        [Fact]
+        public void AliveMarkLeftByAnUnfinishedRunIsLoggedAsItsStop()
+        {
+            TestDatabase.Create();
+            var log = new SystemLog();
+            var alive = new AliveLoggingService(log);
+            alive.ProcessAppStart();
+            Assert.Equal(0, Count("select count(*) from system_log"));
+            Assert.Equal(1, Count("select count(*) from settings where name = @p0", AliveLoggingService.AliveTimeKey));
+            alive.ProcessAppStop();
+            Assert.Equal(0, Count("select count(*) from settings where name = @p0", AliveLoggingService.AliveTimeKey));
+
+            // a run that ended without ProcessAppStop
+            IntegrationDatabase.Execute("insert into settings (name, value) values ('AliveTime', '2020-01-02 03:04:05.000')");
+            alive.ProcessAppStart();
+            alive.ProcessAppStop();
+            Assert.Equal("2020-01-02 03:04:05.000", IntegrationDatabase.Scalar("select time from system_log where event_type = @p0", (int)SystemLogEventTypes.Stop));
+            Assert.Equal(1, Count("select count(*) from system_log"));
+        }
+
+        [Fact]
+        public void LogCleanerKeepsTheConfiguredNumberOfDays()
+        {
+            TestDatabase.Create();
+            var log = new SystemLog();
+            log.AddLogRecord(DateTime.Now.AddDays(-40), SystemLogEventTypes.Start, "Система");
+            log.AddLogRecord(DateTime.Now.AddDays(-20), SystemLogEventTypes.Start, "Система");
+            log.AddLogRecord(DateTime.Now, SystemLogEventTypes.Start, "Система");
+            IntegrationDatabase.Execute("insert into settings (name, value) values ('SystemLogDaysToKeep', '10')");
+
+            new SystemLogCleaner().Start();
+            for (var i = 0; i < 50 && Count("select count(*) from system_log") != 1; i++)
+                Thread.Sleep(100);
+            Assert.Equal(1, Count("select count(*) from system_log"));
+        }
+    }
+}
