@@ -125,5 +125,37 @@ namespace Tests.SelleNix
                 Thread.Sleep(100);
             Assert.Equal(1, Count("select count(*) from system_log"));
         }
+
+        [Fact]
+        public void ReserveDeletesOnlyTheOldestFinishedRecordingsOverTheQuota()
+        {
+            TestDatabase.Create();
+            var folder = NewFolder("VideoFiles");
+            Func<string, int, string> file = (name, size) =>
+            {
+                var path = Path.Combine(folder, name);
+                File.WriteAllBytes(path, new byte[size]);
+                return path;
+            };
+            var older = file("older.dat", 600);
+            var old = file("old.dat", 600);
+            var running = file("running.dat", 600);
+            var other = file("other.txt", 100);
+            var elsewhere = Path.Combine(NewFolder("Other"), "elsewhere.dat");
+            File.WriteAllBytes(elsewhere, new byte[10]);
+            IntegrationDatabase.Execute("insert into archive_event (channel_id, record_type, start_time, end_time, file_path) values " +
+                "(1, 0, '2020-01-01 00:00:00.000', '2020-01-01 01:00:00.000', '" + elsewhere + "'), " +
+                "(1, 0, '2020-01-02 00:00:00.000', '2020-01-02 01:00:00.000', '" + old + "'), " +
+                "(1, 0, '2020-01-01 12:00:00.000', '2020-01-01 13:00:00.000', '" + older + "'), " +
+                "(1, 0, '2019-01-01 00:00:00.000', null, '" + running + "')");
+
+            new ArchiveCleaner().Reserve(new RecordFolder { Path = folder, MaxSize = 1400 });
+
+            Assert.False(File.Exists(older));
+            Assert.True(File.Exists(old));
+            Assert.True(File.Exists(running));
+            Assert.True(File.Exists(other));
+            Assert.True(File.Exists(elsewhere));
+        }
     }
 }
