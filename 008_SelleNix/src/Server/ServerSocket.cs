@@ -42,7 +42,8 @@ namespace SelleNix.Server
         }
 
         /// <summary>
-        /// Начинает приём в фоновом потоке; повторный вызов ничего не делает
+        /// Начинает приём в фоновом потоке; повторный вызов ничего не делает. Занятый порт пишется в
+        /// журнал, и программа работает без приёма (остальной запуск после входа не прерывается).
         /// </summary>
         public static void Listen()
         {
@@ -50,8 +51,17 @@ namespace SelleNix.Server
             {
                 if (_listener != null)
                     return;
-                _listener = new TcpListener(IPAddress.Loopback, Port);
-                _listener.Start();
+                try
+                {
+                    _listener = new TcpListener(IPAddress.Loopback, Port);
+                    _listener.Start();
+                }
+                catch (SocketException ex)
+                {
+                    Logger.Info("Приём сообщений не запущен: " + ex.Message);
+                    _listener = null;
+                    return;
+                }
             }
 
             new Thread(Accept) { IsBackground = true, Name = "ServerSocket" }.Start();
