@@ -66,12 +66,14 @@ namespace DevExpress.Xpf.Charts
         public static readonly DependencyProperty RangeProperty = DependencyProperty.Register(
             "Range", typeof(AxisRange), typeof(AxisX2D), new PropertyMetadata(null));
 
+        private readonly CustomAxisLabelCollection _customLabels;
+
         public AxisX2D()
         {
             SetValue(ConstantLinesInFrontPropertyKey, new ConstantLineCollection());
-            CustomLabels = new CustomAxisLabelCollection();
+            _customLabels = new CustomAxisLabelCollection();
             // The labels are no dependency property; their changes are reported as a change of the axis.
-            CustomLabels.CollectionChanged += (s, e) => WritePostscript();
+            _customLabels.CollectionChanged += (s, e) => WritePostscript();
         }
 
         public ConstantLineCollection ConstantLinesInFront
@@ -85,7 +87,10 @@ namespace DevExpress.Xpf.Charts
             set { SetValue(RangeProperty, value); }
         }
 
-        public CustomAxisLabelCollection CustomLabels { get; private set; }
+        public CustomAxisLabelCollection CustomLabels
+        {
+            get { return _customLabels; }
+        }
 
         protected override Freezable CreateInstanceCore()
         {

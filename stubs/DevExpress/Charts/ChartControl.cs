@@ -72,13 +72,18 @@ namespace DevExpress.Xpf.Charts
 
     public abstract class Diagram : FrameworkElement
     {
+        private readonly SeriesCollection _series;
+
         protected Diagram()
         {
-            Series = new SeriesCollection();
-            Series.CollectionChanged += Series_CollectionChanged;
+            _series = new SeriesCollection();
+            _series.CollectionChanged += Series_CollectionChanged;
         }
 
-        public SeriesCollection Series { get; private set; }
+        public SeriesCollection Series
+        {
+            get { return _series; }
+        }
 
         private void Series_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {

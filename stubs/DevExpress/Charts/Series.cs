@@ -37,12 +37,17 @@ namespace DevExpress.Xpf.Charts
 
     public abstract class Series
     {
+        private readonly SeriesPointCollection _points;
+
         protected Series()
         {
-            Points = new SeriesPointCollection();
+            _points = new SeriesPointCollection();
         }
 
-        public SeriesPointCollection Points { get; private set; }
+        public SeriesPointCollection Points
+        {
+            get { return _points; }
+        }
 
         public ScaleType ArgumentScaleType { get; set; }
 

@@ -11,6 +11,12 @@ namespace DevExpress.Xpf.Core
     {
         private UIElement _child;
 
+        static SingleChildControl()
+        {
+            // No theme style (and so no template) applies to the stand-ins.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SingleChildControl), new FrameworkPropertyMetadata(typeof(SingleChildControl)));
+        }
+
         /// <summary>Единственный видимый (и логический) потомок.</summary>
         protected UIElement Child
         {

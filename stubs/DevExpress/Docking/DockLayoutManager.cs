@@ -4,6 +4,7 @@
 // controller moves an item to a side of a group. Panels are not dragged, floated or closed here.
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -16,13 +17,14 @@ namespace DevExpress.Xpf.Docking
 
     public abstract class BaseLayoutItem : ContentControl
     {
+        private GridLength _itemWidth = new GridLength(1, GridUnitType.Star);
+        private GridLength _itemHeight = new GridLength(1, GridUnitType.Star);
+
         protected BaseLayoutItem()
         {
             ShowCaption = true;
             AllowClose = true;
             AllowFloat = true;
-            ItemWidth = new GridLength(1, GridUnitType.Star);
-            ItemHeight = new GridLength(1, GridUnitType.Star);
         }
 
         public bool ShowCaption { get; set; }
@@ -31,9 +33,25 @@ namespace DevExpress.Xpf.Docking
 
         public bool AllowFloat { get; set; }
 
-        public GridLength ItemWidth { get; set; }
+        public GridLength ItemWidth
+        {
+            get { return _itemWidth; }
+            set
+            {
+                _itemWidth = value;
+                if (ParentGroup != null) ParentGroup.Arrange();
+            }
+        }
 
-        public GridLength ItemHeight { get; set; }
+        public GridLength ItemHeight
+        {
+            get { return _itemHeight; }
+            set
+            {
+                _itemHeight = value;
+                if (ParentGroup != null) ParentGroup.Arrange();
+            }
+        }
 
         internal LayoutGroup ParentGroup { get; set; }
 
@@ -56,40 +74,64 @@ namespace DevExpress.Xpf.Docking
     public class LayoutGroup : BaseLayoutItem
     {
         private readonly Grid _grid = new Grid();
+        private readonly ObservableCollection<BaseLayoutItem> _items;
+        private Orientation _orientation;
 
         public LayoutGroup()
         {
-            Items = new ObservableCollection<BaseLayoutItem>();
-            Items.CollectionChanged += (s, e) => Arrange();
+            _items = new ObservableCollection<BaseLayoutItem>();
+            _items.CollectionChanged += (s, e) => Arrange();
             Content = _grid;
         }
 
-        public Orientation Orientation { get; set; }
+        public Orientation Orientation
+        {
+            get { return _orientation; }
+            set
+            {
+                _orientation = value;
+                Arrange();
+            }
+        }
 
-        public ObservableCollection<BaseLayoutItem> Items { get; private set; }
+        public ObservableCollection<BaseLayoutItem> Items
+        {
+            get { return _items; }
+        }
 
+        /// <summary>
+        /// Places the items in their columns (rows); items stay in the visual tree while only their
+        /// order, size or visibility changes.
+        /// </summary>
         internal virtual void Arrange()
         {
-            _grid.Children.Clear();
+            foreach (var child in _grid.Children.Cast<BaseLayoutItem>().Except(Items).ToList())
+            {
+                _grid.Children.Remove(child);
+                if (child.ParentGroup == this) child.ParentGroup = null;
+            }
+            foreach (var item in Items.Where(i => !_grid.Children.Contains(i)))
+            {
+                if (item.ParentGroup != null && item.ParentGroup != this) item.ParentGroup.Items.Remove(item);
+                item.ParentGroup = this;
+                _grid.Children.Add(item);
+            }
             _grid.ColumnDefinitions.Clear();
             _grid.RowDefinitions.Clear();
             for (var i = 0; i < Items.Count; i++)
             {
                 var item = Items[i];
-                if (item.ParentGroup != null && item.ParentGroup != this) item.ParentGroup.Items.Remove(item);
-                item.ParentGroup = this;
-                var size = item.Visibility == Visibility.Collapsed ? new GridLength(0) : (GridLength?)null;
+                var collapsed = item.Visibility == Visibility.Collapsed;
                 if (Orientation == Orientation.Horizontal)
                 {
-                    _grid.ColumnDefinitions.Add(new ColumnDefinition { Width = size ?? item.ItemWidth });
+                    _grid.ColumnDefinitions.Add(new ColumnDefinition { Width = collapsed ? new GridLength(0) : item.ItemWidth });
                     Grid.SetColumn(item, i);
                 }
                 else
                 {
-                    _grid.RowDefinitions.Add(new RowDefinition { Height = size ?? item.ItemHeight });
+                    _grid.RowDefinitions.Add(new RowDefinition { Height = collapsed ? new GridLength(0) : item.ItemHeight });
                     Grid.SetRow(item, i);
                 }
-                _grid.Children.Add(item);
             }
         }
     }
@@ -162,9 +204,14 @@ namespace DevExpress.Xpf.Docking
                 var group = target as LayoutGroup;
                 if (item == null || group == null || item == group) return false;
                 if (type != DockType.Left && type != DockType.Top && type != DockType.Right && type != DockType.Bottom) return false;
+                var first = type == DockType.Left || type == DockType.Top;
+                if (item.ParentGroup == group)
+                {
+                    group.Items.Move(group.Items.IndexOf(item), first ? 0 : group.Items.Count - 1);
+                    return true;
+                }
                 if (item.ParentGroup != null) item.ParentGroup.Items.Remove(item);
-                item.ParentGroup = null;
-                if (type == DockType.Left || type == DockType.Top) group.Items.Insert(0, item);
+                if (first) group.Items.Insert(0, item);
                 else group.Items.Add(item);
                 return true;
             }

@@ -6,20 +6,23 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Data;
-using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Grid
 {
-    [ContentProperty("Columns")]
     public class GridControl : DataControlBase
     {
+        private readonly GridColumnCollection _columns;
+
         public GridControl()
         {
-            Columns = new GridColumnCollection();
-            Columns.CollectionChanged += (s, e) => RebuildColumns();
+            _columns = new GridColumnCollection();
+            _columns.CollectionChanged += (s, e) => RebuildColumns();
         }
 
-        public GridColumnCollection Columns { get; private set; }
+        public GridColumnCollection Columns
+        {
+            get { return _columns; }
+        }
 
         protected override IEnumerable<ColumnBase> ColumnsCore
         {

@@ -10,26 +10,28 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using System.Windows.Markup;
 using DevExpress.Data;
 using DevExpress.Xpf.Grid.TreeList;
 
 namespace DevExpress.Xpf.Grid
 {
-    [ContentProperty("Columns")]
     public class TreeListControl : DataControlBase
     {
+        private readonly TreeListColumnCollection _columns;
         private readonly List<TreeListNode> _roots = new List<TreeListNode>();
         private readonly List<INotifyCollectionChanged> _watched = new List<INotifyCollectionChanged>();
         private bool _filtering;
 
         public TreeListControl()
         {
-            Columns = new TreeListColumnCollection();
-            Columns.CollectionChanged += (s, e) => RebuildColumns();
+            _columns = new TreeListColumnCollection();
+            _columns.CollectionChanged += (s, e) => RebuildColumns();
         }
 
-        public TreeListColumnCollection Columns { get; private set; }
+        public TreeListColumnCollection Columns
+        {
+            get { return _columns; }
+        }
 
         public event TreeListSelectionChangedEventHandler SelectionChanged;
 
@@ -117,7 +119,8 @@ namespace DevExpress.Xpf.Grid
 
         internal void ExpandAll()
         {
-            foreach (var node in AllNodes(_roots)) node.IsExpanded = true;
+            foreach (var node in AllNodes(_roots)) node.SetExpanded(true);
+            RefreshRows();
         }
 
         /// <summary>Shows or removes the search box above the rows.</summary>

@@ -43,6 +43,11 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
+        internal void SetExpanded(bool isExpanded)
+        {
+            _isExpanded = isExpanded;
+        }
+
         /// <summary>True when the current filter or search hides the node.</summary>
         public bool IsFiltered { get; internal set; }
     }
