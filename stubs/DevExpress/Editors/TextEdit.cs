@@ -56,7 +56,8 @@ namespace DevExpress.Xpf.Editors
             return true;
         }
 
-        private void ShowText(object value)
+        /// <summary>Shows the value as text (the text box's change is not taken as input).</summary>
+        protected void ShowText(object value)
         {
             _settingText = true;
             try
