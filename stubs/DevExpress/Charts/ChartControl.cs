@@ -151,6 +151,12 @@ namespace DevExpress.Xpf.Charts
 
         public event XYDiagram2DZoomEventHandler Zoom;
 
+        /// <summary>Takes the given room; with unlimited height (a chart in a stack) a 40 point strip.</summary>
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            return new Size(0, double.IsInfinity(availableSize.Height) ? 40 : 0);
+        }
+
         /// <summary>The argument under a point given relative to the chart control.</summary>
         public DiagramCoordinates PointToDiagram(Point point)
         {

@@ -33,7 +33,7 @@ namespace DevExpress.Xpf.Editors
                 _selecting = true;
                 try
                 {
-                    EditValue = value;
+                    SetCurrentValue(EditValueProperty, value);
                 }
                 finally
                 {

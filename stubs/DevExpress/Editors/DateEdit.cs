@@ -32,7 +32,7 @@ namespace DevExpress.Xpf.Editors
                 if (!popup.IsOpen || calendar.SelectedDate == null) return;
                 var time = EditValue is DateTime ? ((DateTime)EditValue).TimeOfDay : TimeSpan.Zero;
                 var date = calendar.SelectedDate.Value.Date + time;
-                if (ValidateValue(date)) EditValue = date;
+                if (ValidateValue(date)) SetCurrentValue(EditValueProperty, date);
                 popup.IsOpen = false;
             };
             popup.PlacementTarget = this;

@@ -94,7 +94,7 @@ namespace DevExpress.Xpf.Editors
         private void Spin(int step)
         {
             if (IsReadOnly || !IsEnabled) return;
-            Value = Value + step;
+            SetCurrentValue(ValueProperty, Value + step);
         }
 
         private void EditBox_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -111,7 +111,7 @@ namespace DevExpress.Xpf.Editors
             _syncing = true;
             try
             {
-                EditValue = _editValueType == null ? (object)value : Convert.ChangeType(value, _editValueType, CultureInfo.InvariantCulture);
+                SetCurrentValue(EditValueProperty, _editValueType == null ? (object)value : Convert.ChangeType(value, _editValueType, CultureInfo.InvariantCulture));
             }
             finally
             {
@@ -127,7 +127,7 @@ namespace DevExpress.Xpf.Editors
                 _syncing = true;
                 try
                 {
-                    Value = newValue == null ? 0m : Convert.ToDecimal(newValue, CultureInfo.CurrentCulture);
+                    SetCurrentValue(ValueProperty, newValue == null ? 0m : Convert.ToDecimal(newValue, CultureInfo.CurrentCulture));
                 }
                 finally
                 {

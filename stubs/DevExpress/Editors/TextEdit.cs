@@ -85,7 +85,7 @@ namespace DevExpress.Xpf.Editors
             IsSettingFromText = true;
             try
             {
-                EditValue = value;
+                SetCurrentValue(EditValueProperty, value);
             }
             finally
             {

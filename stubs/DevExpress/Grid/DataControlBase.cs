@@ -312,7 +312,7 @@ namespace DevExpress.Xpf.Grid
             _syncingSelection = true;
             try
             {
-                SelectedItem = Grid.SelectedItem == null ? null : RowContent(Grid.SelectedItem);
+                SetCurrentValue(SelectedItemProperty, Grid.SelectedItem == null ? null : RowContent(Grid.SelectedItem));
                 var list = SelectedItems;
                 if (list != null)
                 {
@@ -460,7 +460,7 @@ namespace DevExpress.Xpf.Grid
         private void SetColumnFilter(ColumnBase column, CriteriaOperator filter)
         {
             var others = Operands().Where(o => !(o is BinaryOperator) || ((BinaryOperator)o).PropertyName != column.FieldName);
-            FilterCriteria = CriteriaOperator.And(others.Concat(new[] { filter }));
+            SetCurrentValue(FilterCriteriaProperty, CriteriaOperator.And(others.Concat(new[] { filter })));
         }
 
         #endregion

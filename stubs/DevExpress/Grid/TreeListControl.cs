@@ -110,7 +110,8 @@ namespace DevExpress.Xpf.Grid
                 Focusable = false,
                 Visibility = node.HasChildren ? Visibility.Visible : Visibility.Hidden
             };
-            expander.Click += (s, e) => node.IsExpanded = !node.IsExpanded;
+            // The rows are rebuilt after the click, not while the clicked row handles it.
+            expander.Click += (s, e) => Dispatcher.BeginInvoke(new Action(() => node.IsExpanded = !node.IsExpanded));
             var panel = new DockPanel();
             panel.Children.Add(expander);
             panel.Children.Add(cell);
