@@ -187,7 +187,7 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The grid row showing a data object, or null.</summary>
         protected virtual object ContentRow(object content)
         {
-            return content;
+            return Grid.Items.Contains(content) ? content : null;
         }
 
         /// <summary>Every data object, filtered or not (the column's filter list is made from them).</summary>
