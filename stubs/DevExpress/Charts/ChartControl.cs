@@ -72,13 +72,18 @@ namespace DevExpress.Xpf.Charts
 
     public abstract class Diagram : FrameworkElement
     {
+        private readonly SeriesCollection _series;
+
         protected Diagram()
         {
-            Series = new SeriesCollection();
-            Series.CollectionChanged += Series_CollectionChanged;
+            _series = new SeriesCollection();
+            _series.CollectionChanged += Series_CollectionChanged;
         }
 
-        public SeriesCollection Series { get; private set; }
+        public SeriesCollection Series
+        {
+            get { return _series; }
+        }
 
         private void Series_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -117,6 +122,9 @@ namespace DevExpress.Xpf.Charts
         }
 
         public AxisX2D AxisX { get; private set; }
+
+        /// <summary>The visible part of the axis after the zoom (MinValue and MaxValue are DateTime).</summary>
+        public AxisRange NewXRange { get; set; }
     }
 
     public class XYDiagram2D : Diagram
@@ -145,6 +153,12 @@ namespace DevExpress.Xpf.Charts
         public bool EnableAxisXNavigation { get; set; }
 
         public event XYDiagram2DZoomEventHandler Zoom;
+
+        /// <summary>Takes the given room; with unlimited height (a chart in a stack) a 40 point strip.</summary>
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            return new Size(0, double.IsInfinity(availableSize.Height) ? 40 : 0);
+        }
 
         /// <summary>The argument under a point given relative to the chart control.</summary>
         public DiagramCoordinates PointToDiagram(Point point)
@@ -184,7 +198,8 @@ namespace DevExpress.Xpf.Charts
             e.Handled = true;
 
             var handler = Zoom;
-            if (handler != null) handler(this, new XYDiagram2DZoomEventArgs(AxisX));
+            VisibleRange(out min, out max);
+            if (handler != null) handler(this, new XYDiagram2DZoomEventArgs(AxisX) { NewXRange = new AxisRange { MinValue = new DateTime(min), MaxValue = new DateTime(max) } });
         }
 
         protected override void OnRender(DrawingContext dc)
