@@ -1,34 +1,21 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
 using JALTEVIK.Data;
 
 namespace JALTEVIK.BusinessLogic.Repository
 {
     /// <summary>
-    /// История сеансов в таблице user_history; время хранится строкой TimeFormat, поэтому сравнивается как текст
+    /// История сеансов в таблице user_history (время в формате DbTime)
     /// </summary>
     public class UserHistoryRepository : IUserHistoryRepository
     {
-        public const string TimeFormat = "yyyy-MM-dd HH:mm:ss.fff";
-
-        public static string ToDb(DateTime time)
-        {
-            return time.ToString(TimeFormat, CultureInfo.InvariantCulture);
-        }
-
-        public static DateTime FromDb(string value)
-        {
-            return DateTime.ParseExact(value, TimeFormat, CultureInfo.InvariantCulture);
-        }
-
         public void Add(DateTime time, string userName, UserHistoryEventTypes eventType)
         {
             using (var connection = Database.OpenConnection())
             using (var command = Database.CreateCommand(connection,
                 "insert into user_history (time, user_name, event_type) values (@p0, @p1, @p2)",
-                ToDb(time), userName, (int)eventType))
+                DbTime.ToDb(time), userName, (int)eventType))
                 command.ExecuteNonQuery();
             UiLogService.Instance.AddUnreadMessage();
         }
@@ -39,13 +26,13 @@ namespace JALTEVIK.BusinessLogic.Repository
             using (var connection = Database.OpenConnection())
             using (var command = Database.CreateCommand(connection,
                 "select time, user_name, event_type from user_history where time >= @p0 and time <= @p1 and (@p2 = '' or user_name = @p2) order by time",
-                ToDb(from), ToDb(to), (userName ?? string.Empty).Trim()))
+                DbTime.ToDb(from), DbTime.ToDb(to), (userName ?? string.Empty).Trim()))
             using (var reader = command.ExecuteReader())
             {
                 while (reader.Read())
                     result.Add(new UserHistoryRecord
                     {
-                        Time = FromDb(reader.GetString(0)),
+                        Time = DbTime.FromDb(reader.GetString(0)),
                         UserName = reader.IsDBNull(1) ? null : reader.GetString(1),
                         EventType = (UserHistoryEventTypes)reader.GetInt64(2)
                     });

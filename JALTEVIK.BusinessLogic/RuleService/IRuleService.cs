@@ -9,5 +9,10 @@ namespace JALTEVIK.BusinessLogic.RuleService
         /// Загрузить правила из базы данных
         /// </summary>
         void Load();
+
+        /// <summary>
+        /// Правила внешнего клиента; null до загрузки
+        /// </summary>
+        System.Collections.Generic.IList<AlarmExternalRule> AlarmExternalRules { get; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Security.Principal;
+using JALTEVIK.BusinessLogic.Repository.Interfaces;
 using JALTEVIK.BusinessLogic.Security.Interfaces;
 using JALTEVIK.Data;
 
@@ -16,6 +17,14 @@ namespace JALTEVIK.BusinessLogic.Security
         {
             _passwordHasher = passwordHasher;
         }
+
+        /// <param name="userHistoryRepository">журнал сеансов: в него пишутся вход и выход</param>
+        public AccountController(IPasswordHasher passwordHasher, IUserHistoryRepository userHistoryRepository) : this(passwordHasher)
+        {
+            _userHistoryRepository = userHistoryRepository;
+        }
+
+        private readonly IUserHistoryRepository _userHistoryRepository;
 
         public IUser FindUserByName(string userName)
         {
@@ -50,11 +59,15 @@ namespace JALTEVIK.BusinessLogic.Security
             if (user == null || !CheckPassword(user.Id, password))
                 return false;
             AccountHelper.CurrentUserIdentity = new GenericIdentity(user.Name);
+            if (_userHistoryRepository != null)
+                _userHistoryRepository.Add(DateTime.Now, user.Name, UserHistoryEventTypes.Login);
             return true;
         }
 
         public void Logout()
         {
+            if (_userHistoryRepository != null && AccountHelper.CurrentUserIdentity != null)
+                _userHistoryRepository.Add(DateTime.Now, AccountHelper.CurrentUserIdentityName, UserHistoryEventTypes.Logout);
             AccountHelper.CurrentUserIdentity = null;
         }
     }

@@ -5,7 +5,7 @@ namespace JALTEVIK.BusinessLogic.SystemMaintenance
     /// <summary>
     /// Значения таблицы settings (name, value)
     /// </summary>
-    internal static class SettingsTable
+    public static class SettingsTable
     {
         /// <returns>null, если значения нет</returns>
         public static string Get(string name)

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using JALTEVIK.BusinessLogic;
+using JALTEVIK.Data;
 using JALTEVIK.Entities.DeviceOriented;
 
 namespace JALTEVIK.ViewModels.DeviceConfig
@@ -154,18 +155,26 @@ namespace JALTEVIK.ViewModels.DeviceConfig
         }
 
         /// <summary>
-        /// Параметры переносятся в устройство периметра
+        /// Параметры записываются в базу данных; периметр перечитывает устройства и подключает их заново
         /// </summary>
         private void Save()
         {
-            var device = _selectedDevice;
-            device.Name = Name.Trim();
-            device.IP = Ip.Trim();
-            device.Port = Port;
-            device.Login = UserName.Trim();
-            device.Password = Password;
-            foreach (var channel in _channels)
-                channel.Channel.Name = channel.Name.Trim();
+            var deviceGuid = _selectedDevice.DeviceGuid;
+            using (var connection = Database.OpenConnection())
+            using (var transaction = connection.BeginTransaction())
+            {
+                using (var command = Database.CreateCommand(connection, "update device set name = @p0, ip = @p1, port = @p2, login = @p3, password = @p4 where id = @p5",
+                    Name.Trim(), Ip.Trim(), Port, UserName.Trim(), Password ?? string.Empty, _selectedDevice.Id))
+                    command.ExecuteNonQuery();
+                foreach (var channel in _channels)
+                    using (var command = Database.CreateCommand(connection, "update channel set name = @p0 where id = @p1", channel.Name.Trim(), channel.Channel.Id))
+                        command.ExecuteNonQuery();
+                transaction.Commit();
+            }
+            _systemPerimeter.Load();
+            RaisePropertyChanged("Devices");
+            _selectedDevice = null;
+            SelectedDevice = _systemPerimeter.GetDevice(deviceGuid, false);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using JALTEVIK.BusinessLogic.Repository;
+using JALTEVIK.BusinessLogic.SystemMaintenance;
 
 namespace JALTEVIK.ViewModels.SystemLog
 {
@@ -52,12 +52,12 @@ namespace JALTEVIK.ViewModels.SystemLog
         public void Reset()
         {
             int days;
-            Days = int.TryParse(SettingsRepository.Get(_key), out days) ? days : _defaultDays;
+            Days = int.TryParse(SettingsTable.Get(_key), out days) ? days : _defaultDays;
         }
 
         private void Save()
         {
-            SettingsRepository.Set(_key, Days.ToString(CultureInfo.InvariantCulture));
+            SettingsTable.Set(_key, Days.ToString(CultureInfo.InvariantCulture));
             var handler = SaveEvent;
             if (handler != null)
                 handler(this, EventArgs.Empty);

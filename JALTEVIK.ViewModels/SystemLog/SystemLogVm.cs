@@ -65,13 +65,13 @@ namespace JALTEVIK.ViewModels.SystemLog
             using (var connection = Database.OpenConnection())
             using (var command = Database.CreateCommand(connection,
                 "select time, event_type, user_name, parameters from system_log where @p0 = 0 or (time >= @p1 and time <= @p2) order by time",
-                IsDateTimeFilterEnabled ? 1 : 0, UserHistoryRepository.ToDb(StartDateTime), UserHistoryRepository.ToDb(EndDateTime)))
+                IsDateTimeFilterEnabled ? 1 : 0, DbTime.ToDb(StartDateTime), DbTime.ToDb(EndDateTime)))
             using (var reader = command.ExecuteReader())
             {
                 while (reader.Read())
                     Records.Add(new SystemLogRecord
                     {
-                        Time = UserHistoryRepository.FromDb(reader.GetString(0)),
+                        Time = DbTime.FromDb(reader.GetString(0)),
                         EventText = EventText((SystemLogEventTypes)reader.GetInt64(1)),
                         UserName = reader.IsDBNull(2) ? null : reader.GetString(2),
                         Parameters = reader.IsDBNull(3) ? null : reader.GetString(3)

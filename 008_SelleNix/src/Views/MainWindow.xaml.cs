@@ -1,4 +1,11 @@
+using System.Windows;
+using JALTEVIK.BusinessLogic.Security;
+using JALTEVIK.BusinessLogic.Security.Interfaces;
 using JALTEVIK.ViewModels;
+using JALTEVIK.ViewModels.AlarmRules;
+using JALTEVIK.ViewModels.Security.Interface;
+using JALTEVIK.ViewModels.SystemLog;
+using SelleNix.Views.Security;
 
 namespace SelleNix.Views
 {
@@ -7,10 +14,69 @@ namespace SelleNix.Views
     /// </summary>
     public partial class MainWindow
     {
+        private SystemLogView _systemLogView;
+        private SessionLogWindow _sessionLogWindow;
+        private AlarmRulesCopyView _alarmRulesCopyView;
+
         public MainWindow(IMainWindowViewModel viewModel)
         {
             DataContext = viewModel;
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Окна журналов и копирования правил создаются один раз: при закрытии они только скрываются
+        /// </summary>
+        private void SystemLogButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (_systemLogView == null)
+                _systemLogView = new SystemLogView(IoCService.IoCService.Instance.Get<ISystemLogVm>()) { Owner = this };
+            _systemLogView.Show();
+            _systemLogView.Activate();
+        }
+
+        /// <summary>
+        /// Повторно открытый журнал сеансов перечитывает записи
+        /// </summary>
+        private void SessionLogButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (_sessionLogWindow == null)
+                _sessionLogWindow = new SessionLogWindow { Owner = this, DataContext = IoCService.IoCService.Instance.Get<ISessionLogViewModel>() };
+            else
+                ((ISessionLogViewModel)_sessionLogWindow.DataContext).InitStartSearch();
+            _sessionLogWindow.Show();
+            _sessionLogWindow.Activate();
+        }
+
+        private void AlarmRulesCopyButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (_alarmRulesCopyView == null)
+                _alarmRulesCopyView = new AlarmRulesCopyView { Owner = this, DataContext = IoCService.IoCService.Instance.Get<IAlarmRulesCopyVm>() };
+            _alarmRulesCopyView.Show();
+            _alarmRulesCopyView.Activate();
+        }
+
+        /// <summary>
+        /// После входа другого пользователя окно смены гаснет плавно (CloseWindow)
+        /// </summary>
+        private void ChangeUserButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            var previousUser = AccountHelper.CurrentUserIdentityName;
+            new ChangeUserWindow(IoCService.IoCService.Instance.Get<IAccountViewModel>()) { Owner = this }.ShowDialog();
+            if (AccountHelper.CurrentUserIdentityName != previousUser)
+                new CloseWindow { Owner = this, Width = ActualWidth, Height = ActualHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner }.Show();
+        }
+
+        /// <summary>
+        /// Рабочее место остаётся заблокированным, пока пароль не снимет блокировку
+        /// </summary>
+        private void BlockButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            var blockService = IoCService.IoCService.Instance.Get<IBlockService>();
+            blockService.Block(AccountHelper.CurrentUserIdentityName);
+            while (blockService.IsBlocked)
+                new UnBlockWindow(IoCService.IoCService.Instance.Get<IAccountController>(), blockService,
+                    IoCService.IoCService.Instance.Get<IAccountViewModel>()) { Owner = this }.ShowDialog();
         }
     }
 }

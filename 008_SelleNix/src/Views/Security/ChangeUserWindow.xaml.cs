@@ -119,6 +119,25 @@ namespace SelleNix.Views.Security
             if (account != null) account.IsValidate = true;
         }
         /// <summary>
+        /// The PasswordBox is not bound, so its password is handed to the view model before the
+        /// login command runs; empty fields get their error icons. A successful login closes the window.
+        /// </summary>
+        private void LoginButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            AccountModel.Password = Password.Password;
+            AccountModel.LoggedIn += AccountModelOnLoggedIn;
+            AccountModel.LoginCommand.Execute(null);
+            AccountModel.LoggedIn -= AccountModelOnLoggedIn;
+            UserNameErrorIcon.Visibility = AccountModel.IsUserNameEmpty ? Visibility.Visible : Visibility.Hidden;
+            PasswordErrorIcon.Visibility = AccountModel.IsPasswordEmpty ? Visibility.Visible : Visibility.Hidden;
+        }
+
+        private void AccountModelOnLoggedIn(object sender, System.EventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
         /// Runs when the version text block loads, joining the resource prefix with the value from
         /// DatabaseHelper.
         /// </summary>
