@@ -139,13 +139,16 @@ namespace JALTEVIK.ViewModels.DeviceConfig
         }
 
         /// <summary>
-        /// Четыре десятичных числа 0-255 через точку
+        /// Четыре десятичных числа 0-255 через точку или имя узла (в нём есть не только цифры)
         /// </summary>
         private static bool IsValidIp(string ip)
         {
-            var parts = (ip ?? string.Empty).Trim().Split('.');
+            var address = (ip ?? string.Empty).Trim();
+            var parts = address.Split('.');
             byte part;
-            return parts.Length == 4 && parts.All(p => p.Length > 0 && p.Length <= 3 && p.All(char.IsDigit) && byte.TryParse(p, out part));
+            if (parts.All(p => p.Length > 0 && p.All(char.IsDigit)))
+                return parts.Length == 4 && parts.All(p => p.Length <= 3 && byte.TryParse(p, out part));
+            return Uri.CheckHostName(address) == UriHostNameType.Dns;
         }
 
         private void SetField<T>(ref T field, T value, string propertyName)
