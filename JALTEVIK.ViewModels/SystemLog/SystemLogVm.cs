@@ -86,6 +86,8 @@ namespace JALTEVIK.ViewModels.SystemLog
                 case SystemLogEventTypes.Start: return "Запуск системы";
                 case SystemLogEventTypes.Stop: return "Остановка системы";
                 case SystemLogEventTypes.SdkError: return "Ошибка SDK";
+                case SystemLogEventTypes.ExternalClientAlarm: return "Тревога внешнего клиента";
+                case SystemLogEventTypes.RecordFolderUnavailable: return "Папка записи недоступна";
                 default: return eventType.ToString();
             }
         }

@@ -25,12 +25,15 @@ namespace SelleNix.Views
         }
 
         /// <summary>
-        /// Окна журналов и копирования правил создаются один раз: при закрытии они только скрываются
+        /// Окна журналов и копирования правил создаются один раз: при закрытии они только скрываются;
+        /// повторно открытый системный журнал получает новую модель (RefreshVm)
         /// </summary>
         private void SystemLogButton_OnClick(object sender, RoutedEventArgs e)
         {
             if (_systemLogView == null)
                 _systemLogView = new SystemLogView(IoCService.IoCService.Instance.Get<ISystemLogVm>()) { Owner = this };
+            else
+                _systemLogView.RefreshVm();
             _systemLogView.Show();
             _systemLogView.Activate();
         }
