@@ -2,5 +2,9 @@ namespace JALTEVIK.ViewModels
 {
     public interface IViewModelFactory
     {
+        /// <summary>
+        /// Новый экран наблюдения со следующим свободным номером (главное окно получает 0)
+        /// </summary>
+        ISurveillanceViewModel CreateSurveillanceViewModel();
     }
 }
