@@ -9,7 +9,8 @@ namespace JALTEVIK.ViewModels.AlarmWindow
     public class AlarmEventViewModel
     {
         public DateTime Time { get; set; }
-        public string ChannelName { get; set; }
         public AlarmEventType EventType { get; set; }
+        public string RuleName { get; set; }
+        public string UserName { get; set; }
     }
 }

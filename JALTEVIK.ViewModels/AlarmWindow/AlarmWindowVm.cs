@@ -1,9 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using JALTEVIK.BusinessLogic;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
-using JALTEVIK.Entities.DeviceOriented;
+using JALTEVIK.BusinessLogic.RuleService;
 using JALTEVIK.ViewModels.Surveillance;
 
 namespace JALTEVIK.ViewModels.AlarmWindow
@@ -14,18 +15,28 @@ namespace JALTEVIK.ViewModels.AlarmWindow
         private readonly ISurveillanceSystemGridRepository _systemGridRepository;
         private readonly ISystemPerimeter _systemPerimeter;
         private readonly IRepositoryManager _repositoryManager;
+        private readonly SynchronizationContext _context;
         private ISurveillanceViewModel _surveillanceViewModel;
 
         public event EventHandler ShowRequested;
 
         public AlarmWindowVm(ISurveillanceGridManager gridManager, ISurveillanceSystemGridRepository systemGridRepository,
-            ISystemPerimeter systemPerimeter, IRepositoryManager repositoryManager)
+            ISystemPerimeter systemPerimeter, IRepositoryManager repositoryManager, IAlarmWindowMessageService alarmWindowMessageService)
         {
             _gridManager = gridManager;
             _systemGridRepository = systemGridRepository;
             _systemPerimeter = systemPerimeter;
             _repositoryManager = repositoryManager;
             AlarmEvents = new ObservableCollection<AlarmEventViewModel>();
+            // Тревоги приходят из потоков правил; сетка и список меняются в потоке, создавшем модель.
+            _context = SynchronizationContext.Current;
+            alarmWindowMessageService.MessageReceived += (sender, message) =>
+            {
+                if (_context == null || _context == SynchronizationContext.Current)
+                    ShowAlarm(message);
+                else
+                    _context.Post(state => ShowAlarm(message), null);
+            };
         }
 
         /// <summary>
@@ -42,12 +53,14 @@ namespace JALTEVIK.ViewModels.AlarmWindow
 
         public ObservableCollection<AlarmEventViewModel> AlarmEvents { get; private set; }
 
-        public void ShowAlarm(IChannel channel, AlarmEventType eventType, DateTime time)
+        public void ShowAlarm(AlarmWindowMessage message)
         {
-            var name = channel.CoupledDevice == null ? channel.Name : channel.CoupledDevice.Name + " - " + channel.Name;
-            AlarmEvents.Insert(0, new AlarmEventViewModel { Time = time, ChannelName = name, EventType = eventType });
+            AlarmEvents.Insert(0, new AlarmEventViewModel
+            {
+                Time = message.Time, EventType = message.EventType, RuleName = message.RuleName, UserName = message.UserName
+            });
             var grid = SurveillanceViewModel;
-            if (grid.SurveillanceCellViewModelCollection.All(c => c.SurveillanceCellModel.Channel != channel))
+            foreach (var channel in message.Channels.Where(ch => grid.SurveillanceCellViewModelCollection.All(c => c.SurveillanceCellModel.Channel != ch)))
             {
                 try
                 {
@@ -58,6 +71,7 @@ namespace JALTEVIK.ViewModels.AlarmWindow
                 catch (OverflowException)
                 {
                     // Сетка заполнена: тревога остаётся в списке без ячейки.
+                    break;
                 }
             }
             var handler = ShowRequested;

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
-using JALTEVIK.Entities.DeviceOriented;
+using JALTEVIK.BusinessLogic.RuleService;
 
 namespace JALTEVIK.ViewModels.AlarmWindow
 {
     /// <summary>
-    /// Тревожное окно: сетка с видео каналов, по которым пришла тревога, и список тревог
+    /// Тревожное окно: сетка с видео каналов, по которым пришла тревога, и список тревог.
+    /// Тревоги приходят от IAlarmWindowMessageService.
     /// </summary>
     public interface IAlarmWindowVm
     {
@@ -22,9 +23,9 @@ namespace JALTEVIK.ViewModels.AlarmWindow
         ObservableCollection<AlarmEventViewModel> AlarmEvents { get; }
 
         /// <summary>
-        /// Добавить тревогу и, если канала ещё нет в сетке, его ячейку
+        /// Добавить тревогу и ячейки её каналов, которых ещё нет в сетке
         /// </summary>
-        void ShowAlarm(IChannel channel, AlarmEventType eventType, DateTime time);
+        void ShowAlarm(AlarmWindowMessage message);
 
         /// <summary>
         /// Окно закрыто: видео остановлено, сетка и список тревог очищены

@@ -2,35 +2,41 @@ using System;
 using System.Linq;
 using JALTEVIK.BusinessLogic;
 using JALTEVIK.BusinessLogic.Repository;
+using JALTEVIK.BusinessLogic.SystemLog;
 using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.ViewModels;
 using JALTEVIK.ViewModels.Surveillance;
+using Tests.Integration;
 using Xunit;
 
 namespace Tests.SelleNix
 {
     [Collection("Database")]
-    public class SurveillanceViewModelTests : IDisposable
+    public class SurveillanceViewModelTests
     {
-        private readonly SurveillanceDatabase _db = new SurveillanceDatabase();
-        private readonly SurveillanceGridManager _manager;
+        private readonly SystemPerimeter _perimeter;
+        private readonly IChannel _ptz, _fixed;
 
+        /// <summary>
+        /// Installer-made database with the integration perimeter: channels 1 (PTZ) and 2 of Camera.
+        /// </summary>
         public SurveillanceViewModelTests()
         {
+            IntegrationDatabase.Create();
+            _perimeter = new SystemPerimeter(new SystemLog());
+            _perimeter.Load();
+            _ptz = _perimeter.GetChannel(IntegrationDatabase.Camera, 1, false);
+            _fixed = _perimeter.GetChannel(IntegrationDatabase.Camera, 2, false);
+        }
+
+        /// <summary>
+        /// Screen 0 as the program opens it, with its own grid manager over the database
+        /// </summary>
+        private SurveillanceViewModel Screen()
+        {
             var schemes = new GridSchemeRepository();
-            _manager = new SurveillanceGridManager(schemes, new SurveillanceGridRepository(_db.Perimeter, schemes));
-        }
-
-        public void Dispose()
-        {
-            _db.Dispose();
-        }
-
-        private SurveillanceViewModel Screen(int number = 0)
-        {
-            return new SurveillanceViewModel(number, _manager,
-                new SurveillanceSystemGridRepository(_db.Perimeter, new GridSchemeRepository()),
-                new DeviceTreeViewModel(_db.Perimeter), null);
+            return new SurveillanceViewModel(0, new SurveillanceGridManager(schemes, new SurveillanceGridRepository(_perimeter, schemes)),
+                new SurveillanceSystemGridRepository(_perimeter, schemes), new DeviceTreeViewModel(_perimeter), new RepositoryManager());
         }
 
         private static void Add(ISurveillanceViewModel vm, int position, IChannel channel)
@@ -44,9 +50,9 @@ namespace Tests.SelleNix
         {
             var vm = Screen();
             Assert.Equal(0, vm.GetFirstFreePosition());
-            Add(vm, 0, _db.Device[1]);
-            Add(vm, 2, _db.Device[2]);
-            Add(vm, 3, _db.Device[3]);
+            Add(vm, 0, _ptz);
+            Add(vm, 2, _fixed);
+            Add(vm, 3, _fixed);
             Assert.Equal(1, vm.GetFirstFreePosition());
             Assert.Equal(1, vm.GetNextFreePosition(0));
             // Past the last cell of the 2x2 grid: the caller grows the scheme.
@@ -58,23 +64,23 @@ namespace Tests.SelleNix
         {
             var vm = Screen();
             Assert.Equal(4, vm.SelectedGridScheme.CellCount);
-            Add(vm, 4, _db.Device[1]);
+            Add(vm, 4, _ptz);
             Assert.Equal(9, vm.SelectedGridScheme.CellCount);
             Assert.Throws<OverflowException>(() => vm.CheckChangeNextSheme(false, 9));
             Assert.Throws<OverflowException>(() => vm.CheckChangeNextSheme(true, 25));
-            Assert.Throws<OverflowException>(() => vm.AddSurveillanceCell(new SurveillanceCell(9, _db.Device[2])));
+            Assert.Throws<OverflowException>(() => vm.AddSurveillanceCell(new SurveillanceCell(9, _fixed)));
         }
 
         [Fact]
         public void AddReplacesTheCellAtItsPositionAndCloseFreesIt()
         {
             var vm = Screen();
-            Add(vm, 1, _db.Device[1]);
+            Add(vm, 1, _ptz);
             vm.SelectedSurveillanceCellViewModel = vm.SurveillanceCellViewModelCollection[0];
             var first = vm.SurveillanceCellViewModelCollection[0];
-            Add(vm, 1, _db.Device[2]);
+            Add(vm, 1, _fixed);
             Assert.Single(vm.SurveillanceCellViewModelCollection);
-            Assert.Same(_db.Device[2], vm.SurveillanceCellViewModelCollection[0].SurveillanceCellModel.Channel);
+            Assert.Same(_fixed, vm.SurveillanceCellViewModelCollection[0].SurveillanceCellModel.Channel);
             Assert.False(first.IsPlaying);
             Assert.Null(vm.SelectedSurveillanceCellViewModel);
 
@@ -89,8 +95,8 @@ namespace Tests.SelleNix
         public void SmallerSchemeClosesCellsOutsideIt()
         {
             var vm = Screen();
-            Add(vm, 0, _db.Device[1]);
-            Add(vm, 3, _db.Device[2]);
+            Add(vm, 0, _ptz);
+            Add(vm, 3, _fixed);
             vm.SelectedGridScheme = vm.GridSchemeCollection.First();
             Assert.Equal(0, vm.SurveillanceCellViewModelCollection.Single().SurveillanceCellModel.GridPosition);
         }
@@ -101,13 +107,13 @@ namespace Tests.SelleNix
             var vm = Screen();
             var saved = 0;
             vm.OnGridSave += (s, e) => saved++;
-            Add(vm, 0, _db.Device[1]);
+            Add(vm, 0, _ptz);
             Assert.Throws<ArgumentNullException>(() => vm.SaveAsSurveillanceGridCommand.Execute(" "));
             vm.SaveAsSurveillanceGridCommand.Execute("Холл");
             Assert.Equal(1, saved);
             Assert.True(vm.IsRepositoryContainGrid(vm.CurrentSurveillanceGrid));
 
-            Add(vm, 1, _db.Device[2]);
+            Add(vm, 1, _fixed);
             var ex = Assert.Throws<ArgumentException>(() => vm.SaveAsSurveillanceGridCommand.Execute("холл"));
             Assert.IsNotType<ArgumentNullException>(ex);
             Assert.Single(vm.SavedSurveillanceGridCollection);
@@ -123,22 +129,21 @@ namespace Tests.SelleNix
         public void LayoutsAreKeptInTheDatabaseAndLoadedAgain()
         {
             var vm = Screen();
-            Add(vm, 4, _db.Device[3]);
+            Add(vm, 4, _ptz);
             vm.SurveillanceCellViewModelCollection[0].SelectStream(StreamTypes.FirstStream);
             vm.SurveillanceCellViewModelCollection[0].KeepAspectRatio = false;
             vm.SaveAsSurveillanceGridCommand.Execute("Двор");
-            Add(vm, 0, _db.Device[1]);
+            Add(vm, 0, _ptz);
             vm.WindowLeft = 10; vm.WindowTop = 20; vm.WindowWidth = 640; vm.WindowHeigth = 480;
             vm.RaiseSurvViewModelCloseEvent();
 
-            var schemes = new GridSchemeRepository();
-            var again = new SurveillanceViewModel(0, new SurveillanceGridManager(schemes, new SurveillanceGridRepository(_db.Perimeter, schemes)),
-                new SurveillanceSystemGridRepository(_db.Perimeter, schemes), new DeviceTreeViewModel(_db.Perimeter), null);
+            var again = Screen();
             Assert.Equal(9, again.SelectedGridScheme.CellCount);
             Assert.Equal(new long[] { 0, 4 }, again.SurveillanceCellViewModelCollection.Select(c => c.SurveillanceCellModel.GridPosition).OrderBy(p => p));
             var cell = again.SurveillanceCellViewModelCollection.Single(c => c.SurveillanceCellModel.GridPosition == 4);
-            Assert.Same(_db.Device[3], cell.SurveillanceCellModel.Channel);
+            Assert.Same(_ptz, cell.SurveillanceCellModel.Channel);
             Assert.Equal(StreamTypes.FirstStream, cell.SelectedMediaSource.Stream.StreamType);
+            Assert.Equal("rtsp://localhost:8554/ch1/main", cell.SelectedMediaSource.MediaSource.Uri.OriginalString);
             Assert.False(cell.KeepAspectRatio);
             Assert.True(again.IsRepositoryContainGrid(again.CurrentSurveillanceGrid));
             Assert.Equal(new[] { 10.0, 20, 640, 480 }, new[] { again.WindowLeft, again.WindowTop, again.WindowWidth, again.WindowHeigth });
@@ -161,7 +166,7 @@ namespace Tests.SelleNix
             vm.RemoveSurveillanceGridCommand.Execute(null);
             Assert.Empty(vm.SavedSurveillanceGridCollection);
             Assert.False(vm.IsRepositoryContainGrid(vm.CurrentSurveillanceGrid));
-            Assert.Empty(new SurveillanceGridRepository(_db.Perimeter, new GridSchemeRepository()).GetAll());
+            Assert.Empty(new SurveillanceGridRepository(_perimeter, new GridSchemeRepository()).GetAll());
         }
     }
 }
