@@ -125,6 +125,7 @@ namespace IoCService
 
             //ViewModels
             _container.Bind<IDeviceTreeViewModel>().To<DeviceTreeViewModel>();
+            _container.Bind<ISurveillanceViewModel>().To<SurveillanceViewModel>();
             _container.Bind<IMainWindowViewModel>().To<MainWindowViewModel>().InSingletonScope();
             _container.Bind<IViewModelFactory>().To<ViewModelFactory>().InSingletonScope();
             _container.Bind<ISnapshotArchiveViewModel>().To<SnapshotArchiveViewModel>().InSingletonScope();

@@ -22,15 +22,27 @@ namespace JALTEVIK.ViewModels.Surveillance
         private readonly ISurveillanceGridManager _gridManager;
         private readonly ISurveillanceSystemGridRepository _systemGridRepository;
         private readonly IRepositoryManager _repositoryManager;
+        private readonly ObservableCollection<ISurveillanceCellViewModel> _cells;
+        private ISurveillanceGrid _currentGrid;
         private ISurveillanceCellViewModel _selectedCell;
         private ISurveillanceGrid _selectedSavedGrid;
+        private double _windowLeft, _windowTop, _windowHeigth, _windowWidth;
 
         public event EventHandler<ConformationRequestEventArgs> ConfirmationRequest;
         public event EventHandler CellCollapseRequested;
         public event EventHandler OnGridSave;
         public event EventHandler SurvViewModelClose;
 
-        public SurveillanceViewModel(int screenNumber, ISurveillanceGridManager gridManager,
+        /// <summary>
+        /// Экран со следующим свободным номером (главное окно открывается первым и получает 0)
+        /// </summary>
+        public SurveillanceViewModel(ISurveillanceGridManager gridManager, ISurveillanceSystemGridRepository systemGridRepository,
+            IDeviceTreeViewModel deviceTreeViewModel, IRepositoryManager repositoryManager)
+            : this(gridManager.OpenScreen(), gridManager, systemGridRepository, deviceTreeViewModel, repositoryManager)
+        {
+        }
+
+        internal SurveillanceViewModel(int screenNumber, ISurveillanceGridManager gridManager,
             ISurveillanceSystemGridRepository systemGridRepository, IDeviceTreeViewModel deviceTreeViewModel,
             IRepositoryManager repositoryManager)
         {
@@ -39,7 +51,7 @@ namespace JALTEVIK.ViewModels.Surveillance
             _systemGridRepository = systemGridRepository;
             _repositoryManager = repositoryManager;
             DeviceTreeViewModel = deviceTreeViewModel;
-            SurveillanceCellViewModelCollection = new ObservableCollection<ISurveillanceCellViewModel>();
+            _cells = new ObservableCollection<ISurveillanceCellViewModel>();
 
             SaveSurveillanceGridCommand = new DirectCommand<ISurveillanceGrid>(Save);
             SaveAsSurveillanceGridCommand = new DirectCommand<string>(SaveAs);
@@ -47,8 +59,17 @@ namespace JALTEVIK.ViewModels.Surveillance
             RemoveSurveillanceGridCommand = new DirectCommand<object>(p => RemoveCurrentGrid());
             StopPlaybackCommand = new DirectCommand<object>(p => StopPlayback());
             StopRecordAllCellsCommand = new DirectCommand<object>(p => StopRecordAllCells());
+        }
 
-            WindowLeft = WindowTop = WindowHeigth = WindowWidth = double.NaN;
+        /// <summary>
+        /// Раскладка, положение окна и дерево устройств читаются при первом обращении к ним
+        /// (модель создаётся контейнером до входа пользователя и загрузки периметра).
+        /// </summary>
+        private void EnsureLoaded()
+        {
+            if (_currentGrid != null)
+                return;
+            _windowLeft = _windowTop = _windowHeigth = _windowWidth = double.NaN;
             ISurveillanceGrid grid = null;
             if (_screenNumber >= 0)
             {
@@ -56,30 +77,33 @@ namespace JALTEVIK.ViewModels.Surveillance
                 var position = _systemGridRepository.GetWindowPosition(_screenNumber);
                 if (position != null)
                 {
-                    WindowLeft = position.Left;
-                    WindowTop = position.Top;
-                    WindowWidth = position.Width;
-                    WindowHeigth = position.Height;
+                    _windowLeft = position.Left;
+                    _windowTop = position.Top;
+                    _windowWidth = position.Width;
+                    _windowHeigth = position.Height;
                 }
+                DeviceTreeViewModel.Load();
             }
             // Новая раскладка - 2x2, если такая схема есть.
-            CurrentSurveillanceGrid = grid ?? new SurveillanceGrid
+            _currentGrid = grid ?? new SurveillanceGrid
             {
                 Name = string.Empty,
                 GridScheme = _gridManager.GridSchemes.Skip(1).FirstOrDefault() ?? _gridManager.GridSchemes.First()
             };
-            foreach (var cell in CurrentSurveillanceGrid.Cells.Where(c => c.GridPosition < CurrentSurveillanceGrid.GridScheme.CellCount))
+            foreach (var cell in _currentGrid.Cells.Where(c => c.GridPosition < _currentGrid.GridScheme.CellCount))
                 AddCellViewModel(cell);
-        }
-
-        public int ScreenNumber
-        {
-            get { return _screenNumber; }
         }
 
         public IDeviceTreeViewModel DeviceTreeViewModel { get; private set; }
 
-        public ObservableCollection<ISurveillanceCellViewModel> SurveillanceCellViewModelCollection { get; private set; }
+        public ObservableCollection<ISurveillanceCellViewModel> SurveillanceCellViewModelCollection
+        {
+            get
+            {
+                EnsureLoaded();
+                return _cells;
+            }
+        }
 
         public ISurveillanceCellViewModel SelectedSurveillanceCellViewModel
         {
@@ -87,7 +111,14 @@ namespace JALTEVIK.ViewModels.Surveillance
             set { Set(ref _selectedCell, value); }
         }
 
-        public ISurveillanceGrid CurrentSurveillanceGrid { get; private set; }
+        public ISurveillanceGrid CurrentSurveillanceGrid
+        {
+            get
+            {
+                EnsureLoaded();
+                return _currentGrid;
+            }
+        }
 
         public IEnumerable<IGridScheme> GridSchemeCollection
         {
@@ -125,7 +156,7 @@ namespace JALTEVIK.ViewModels.Surveillance
                     return;
                 foreach (var cell in SurveillanceCellViewModelCollection.ToList())
                     RemoveCell(cell, true);
-                CurrentSurveillanceGrid = _gridManager.Copy(value);
+                _currentGrid = _gridManager.Copy(value);
                 foreach (var cell in CurrentSurveillanceGrid.Cells)
                     AddCellViewModel(cell);
                 RaiseCellCollapseRequested();
@@ -142,10 +173,29 @@ namespace JALTEVIK.ViewModels.Surveillance
         public ICommand StopPlaybackCommand { get; private set; }
         public ICommand StopRecordAllCellsCommand { get; private set; }
 
-        public double WindowLeft { get; set; }
-        public double WindowTop { get; set; }
-        public double WindowHeigth { get; set; }
-        public double WindowWidth { get; set; }
+        public double WindowLeft
+        {
+            get { EnsureLoaded(); return _windowLeft; }
+            set { EnsureLoaded(); _windowLeft = value; }
+        }
+
+        public double WindowTop
+        {
+            get { EnsureLoaded(); return _windowTop; }
+            set { EnsureLoaded(); _windowTop = value; }
+        }
+
+        public double WindowHeigth
+        {
+            get { EnsureLoaded(); return _windowHeigth; }
+            set { EnsureLoaded(); _windowHeigth = value; }
+        }
+
+        public double WindowWidth
+        {
+            get { EnsureLoaded(); return _windowWidth; }
+            set { EnsureLoaded(); _windowWidth = value; }
+        }
 
         public bool IsRepositoryContainGrid(ISurveillanceGrid grid)
         {
@@ -268,7 +318,7 @@ namespace JALTEVIK.ViewModels.Surveillance
         {
             var cellViewModel = new SurveillanceCellViewModel(cell, _repositoryManager);
             cellViewModel.PropertyChanged += CellViewModelOnPropertyChanged;
-            SurveillanceCellViewModelCollection.Add(cellViewModel);
+            _cells.Add(cellViewModel);
         }
 
         private bool RemoveCell(ISurveillanceCellViewModel cell, bool stopPlayback)

@@ -35,7 +35,7 @@ namespace Tests.SelleNix
         private SurveillanceViewModel Screen()
         {
             var schemes = new GridSchemeRepository();
-            return new SurveillanceViewModel(0, new SurveillanceGridManager(schemes, new SurveillanceGridRepository(_perimeter, schemes)),
+            return new SurveillanceViewModel(new SurveillanceGridManager(schemes, new SurveillanceGridRepository(_perimeter, schemes)),
                 new SurveillanceSystemGridRepository(_perimeter, schemes), new DeviceTreeViewModel(_perimeter), new RepositoryManager());
         }
 
