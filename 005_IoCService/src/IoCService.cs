@@ -125,7 +125,6 @@ namespace IoCService
 
             //ViewModels
             _container.Bind<IDeviceTreeViewModel>().To<DeviceTreeViewModel>();
-            _container.Bind<ISurveillanceViewModel>().To<SurveillanceViewModel>();
             _container.Bind<IMainWindowViewModel>().To<MainWindowViewModel>().InSingletonScope();
             _container.Bind<IViewModelFactory>().To<ViewModelFactory>().InSingletonScope();
             _container.Bind<ISnapshotArchiveViewModel>().To<SnapshotArchiveViewModel>().InSingletonScope();
@@ -151,6 +150,7 @@ namespace IoCService
             _container.Bind<ISystemSettingsViewModel>().To<SystemSettingsViewModel>().InSingletonScope();
             _container.Bind<IAutorunViewModel>().To<AutorunViewModel>().InSingletonScope();
             _container.Bind<IRecordFilesVerifierViewModel>().To<RecordFilesVerifierViewModel>().InSingletonScope();
+            _container.Bind<ISurveillanceViewModel>().To<SurveillanceViewModel>().InSingletonScope();
 
             _container.Bind<IMessenger>().To<Messenger>();
         }

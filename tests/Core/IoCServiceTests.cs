@@ -91,7 +91,8 @@ namespace Tests.Core
             typeof(IAlarmRulesCopyVm),
             typeof(ISystemSettingsViewModel),
             typeof(IAutorunViewModel),
-            typeof(IRecordFilesVerifierViewModel)
+            typeof(IRecordFilesVerifierViewModel),
+            typeof(ISurveillanceViewModel)
         };
 
         private static readonly Type[] Transients =
