@@ -5,8 +5,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using DevExpress.Xpf.Core;
-using GUI.Cameras.Helpers;
-using GUI.Common;
 using GUI.Settings;
 
 namespace NorroRio

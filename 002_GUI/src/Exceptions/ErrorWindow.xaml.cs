@@ -57,6 +57,14 @@ namespace GUI.Exceptions
 
         public static void ShowExceptionDialog(ExceptionDescriptor e)
         {
+            // AppDomain.UnhandledException may arrive on a worker thread: the window is created on
+            // the UI thread, which waits for it.
+            var application = Application.Current;
+            if (application != null && !application.Dispatcher.CheckAccess())
+            {
+                application.Dispatcher.Invoke(new Action(() => ShowExceptionDialog(e)));
+                return;
+            }
             var errorWindow = new ErrorWindow(e);
             try
             {

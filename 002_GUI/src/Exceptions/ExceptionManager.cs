@@ -23,7 +23,8 @@ namespace GUI.Exceptions
 		    handlers = ArrayList.Synchronized( new ArrayList());
 		    // This handler always marks the exception handled. Handlers added later with
 		    // AddTailHandler run only if it throws; AddHeadHandler puts one ahead of it.
-		    AddTailHandler(ErrorWindow.ShowExceptionDialog); //registering the default exception handler
+		    // The lambda loads the window type only when an exception reaches the tail.
+		    AddTailHandler(args => ErrorWindow.ShowExceptionDialog(args)); //registering the default exception handler
 		}
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace GUI.Exceptions
                 return;
             }
 
-            ErrorWindow.ShowExceptionDialog(new BusinessLogicException("", new Exception(args.Exception.ToString())));
+            ErrorWindow.ShowExceptionDialog(new BusinessLogicException("", new Exception(args.Exception.MessageException)));
             args.Handled = true;
             // ShowDialog blocks, so shutdown starts after the user closes the window.
             Application.Current.Shutdown();
@@ -52,6 +52,7 @@ namespace GUI.Exceptions
             else
             {
                 ErrorWindow.ShowExceptionDialog(args.Exception);
+                args.Handled = true;
                 Application.Current.Shutdown();
             }
         }

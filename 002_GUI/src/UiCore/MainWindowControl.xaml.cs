@@ -58,6 +58,7 @@ namespace GUI.UiCore
                                                    Title = UiCoreResource.ExportBusyIndicatorLocalArchiveTitle
                                                };
             DataContext = new MainWindowControlViewModel(viewModel);
+            _mediator.BusyIndicator = viewModel;
         }
 
         private void MainWindowControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

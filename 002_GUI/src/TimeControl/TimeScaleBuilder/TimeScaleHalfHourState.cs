@@ -11,7 +11,7 @@ namespace GUI.TimeControl.TimeScaleBuilder
         /// </summary>
         public override List<TimeSpan> TimeScaleBuilder()
         {
-            var times = new List<TimeSpan>();
+            times = new List<TimeSpan>();
             for (int i = 0; i < 23; i++)
             {
                 times.Add(new TimeSpan(23 - i, 30, 0));

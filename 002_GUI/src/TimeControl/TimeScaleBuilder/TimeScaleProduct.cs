@@ -27,6 +27,7 @@ namespace GUI.TimeControl.TimeScaleBuilder
         public void Clear()
         {
             Grid.RowDefinitions.Clear();
+            Grid.Children.Clear();
         }
         /// <summary>
         /// positionRow should equal the current row count, so each text lands in the row just

@@ -1,7 +1,6 @@
 using System.Windows;
 using API;
 using GUI.Client;
-using JALTEVIK.Log;
 
 namespace GUI.UiCore.TimePanel
 {

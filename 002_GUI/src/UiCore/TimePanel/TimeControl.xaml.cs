@@ -9,7 +9,6 @@ using GUI.TimeControl.DataServices;
 using GUI.UiCore.TimePanel.TimePanelViewModels;
 using GUI.Client;
 using JALTEVIK.Controls.Utils;
-using JALTEVIK.Log;
 using JALTEVIK.Utils.VisualHelpers;
 
 namespace GUI.UiCore.TimePanel
@@ -252,12 +251,13 @@ namespace GUI.UiCore.TimePanel
         }
 
 
-        public void Drop(List<NodeViewData> nodes, int cellNumber = -1)
+        public void DropNodes(List<NodeViewData> nodes, int cellNumber = -1)
         {
         }
 
         public void AddFileVideo(int number, DateTime time, bool needSetPosition = false)
         {
+            AddFileVideo(number, time);
         }
 
         #endregion

@@ -8,7 +8,6 @@ using JALTEVIK.Controls.Utils;
 using JALTEVIK.Controls.VideoControls.MediaSourcePlayer;
 using JALTEVIK.ViewModels.Tree;
 using GUI.Client;
-using GUI.UiCore.SearchTree;
 
 namespace GUI.UiCore.VideoPanel
 {
@@ -82,33 +81,7 @@ namespace GUI.UiCore.VideoPanel
                 controls[cellNumber].AddFileVideo(nodes[0]);
                 return;
             }
-            //Иначе получаем все незанятые ячейки
-            List<int> queueNumbers = new List<int>();
-            {
-                int i = 0;
-                foreach (VideoControl control in controls.Values)
-                {
-                    if (control.HasChannel)
-                    {
-                        queueNumbers.Add(i);
-                    }
-                    i++;
-                }
-            }
-            // Cells without a channel, in ascending order.
-            var free =
-                new List<int> { 0, 1, 2, 3 }.Except(queueNumbers).ToList();
-            // Extra nodes wrap over all cells from 0, occupied or not. Example: cells 1 and 3
-            // busy, five nodes: free becomes [0,2,0,1,2].
-            if (nodes.Count > free.Count)
-            {
-                //добираем в массив с которым работаем
-                int ocount = free.Count;
-                for (int i = 0; i < nodes.Count - ocount; i++)
-                {
-                    free.Add(i % 4);
-                }
-            }
+            var free = DropCellQueue.GetCells(controls.Values.Select(c => c.HasChannel).ToList(), nodes.Count);
 
             for (var i = 0; i < nodes.Count; i++)
             {
@@ -152,8 +125,8 @@ namespace GUI.UiCore.VideoPanel
             if (controls.ContainsKey(number))
             {
                 var c = controls[number];
-                // Receives the zero-based cell index, not the caller's number.
-                c.AddFileVideo(number, time, needSetPosition);
+                // Receives the caller's 1-based number back, as every other path does.
+                c.AddFileVideo(number + 1, time, needSetPosition);
             }
             else
                 throw new ArgumentOutOfRangeException("number");
