@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using API;
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository;
@@ -29,6 +30,33 @@ namespace JALTEVIK.BusinessLogic.Archive
                     FilePath = Convert.ToString(reader["file_path"])
                 };
             }
+        }
+
+        public List<IArchiveEvent> GetEvents(int channelId, DateTime start, DateTime end)
+        {
+            var events = new List<IArchiveEvent>();
+            using (var connection = Database.OpenConnection())
+            using (var command = Database.CreateCommand(connection,
+                "select id, record_type, external_event, start_time, end_time, file_path from archive_event where channel_id = @p0 and start_time <= @p2 and (end_time is null or end_time >= @p1) order by start_time",
+                channelId, DbTime.ToDb(start), DbTime.ToDb(end)))
+            using (var reader = command.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    Guid externalEvent;
+                    events.Add(new ArchiveEvent
+                    {
+                        Id = Convert.ToInt64(reader["id"]),
+                        ChannelId = channelId,
+                        ExternalEvent = Guid.TryParse(Convert.ToString(reader["external_event"]), out externalEvent) ? externalEvent : Guid.Empty,
+                        RecordType = (RecordEventType)Convert.ToInt32(reader["record_type"]),
+                        StartTime = DbTime.FromDb(reader["start_time"]),
+                        EndTime = reader["end_time"] is DBNull ? (DateTime?)null : DbTime.FromDb(reader["end_time"]),
+                        FilePath = Convert.ToString(reader["file_path"])
+                    });
+                }
+            }
+            return events;
         }
     }
 }

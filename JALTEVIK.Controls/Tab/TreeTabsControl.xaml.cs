@@ -115,7 +115,7 @@ namespace JALTEVIK.Controls.Tab
                 {
                     ChannelId = ev.ChannelId,
                     Start = ev.StartTime,
-                    End = ev.StopTime ?? DateTime.Now
+                    End = ev.EndTime ?? DateTime.Now
                 }).ToList();
             Mediator.Export(new DownloadArhiveInfoByFragment
             {

@@ -91,13 +91,13 @@ namespace JALTEVIK.ViewModels.Tree
                     var events = _archiveController.GetEvents(channel.Id, from, to);
                     if (events.Count == 0) continue;
                     var channelNode = deviceNode.AddChild(new NodeViewData(channel.Name, new ChannelNodeData(channel, from, to)));
-                    foreach (var group in events.GroupBy(e => e.EventType).OrderBy(g => g.Key))
+                    foreach (var group in events.GroupBy(e => e.RecordType).OrderBy(g => g.Key))
                     {
                         var typeNode = channelNode.AddChild(new NodeViewData(GetTypeName(group.Key),
                             new RecordTypeNodeData(channel, from, to, group.Key)));
                         foreach (var archiveEvent in group.OrderBy(e => e.StartTime))
                             typeNode.AddChild(new NodeViewData(string.Format("{0:HH:mm:ss} - {1:HH:mm:ss}",
-                                archiveEvent.StartTime, archiveEvent.StopTime), new EventNodeData(archiveEvent)));
+                                archiveEvent.StartTime, archiveEvent.EndTime), new EventNodeData(archiveEvent)));
                     }
                 }
                 if (deviceNode.Children.Count > 0)

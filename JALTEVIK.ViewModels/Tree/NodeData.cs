@@ -74,6 +74,6 @@ namespace GUI.Client.Modules.ArchiveSystemTime.Data
         public IArchiveEvent Event { get; private set; }
         public string Path { get { return Event.FilePath; } }
         public DateTime StartTime { get { return Event.StartTime; } }
-        public DateTime? StopTime { get { return Event.StopTime; } }
+        public DateTime? StopTime { get { return Event.EndTime; } }
     }
 }

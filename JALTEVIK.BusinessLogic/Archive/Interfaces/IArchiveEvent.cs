@@ -1,4 +1,5 @@
 using System;
+using API;
 
 namespace JALTEVIK.BusinessLogic.Archive.Interfaces
 {
@@ -26,5 +27,10 @@ namespace JALTEVIK.BusinessLogic.Archive.Interfaces
         /// Файл записи
         /// </summary>
         string FilePath { get; }
+
+        /// <summary>
+        /// Тип записи
+        /// </summary>
+        RecordEventType RecordType { get; }
     }
 }

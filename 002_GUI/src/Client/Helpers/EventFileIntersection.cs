@@ -18,7 +18,7 @@ namespace GUI.Client.Helpers
 
         public static List<IArchiveEvent> ExecuteIntersection(int channelId, DateTime start, DateTime end, RecordEventType videoType)
         {
-            return ExecuteIntersection(channelId, start, end).Where(e => e.EventType == videoType).ToList();
+            return ExecuteIntersection(channelId, start, end).Where(e => e.RecordType == videoType).ToList();
         }
     }
 }

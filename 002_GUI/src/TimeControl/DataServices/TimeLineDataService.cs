@@ -23,8 +23,8 @@ namespace GUI.TimeControl.DataServices
                 Periods = events.OrderBy(e => e.StartTime).Select(e => new TimePeriod
                 {
                     Start = e.StartTime,
-                    End = e.StopTime ?? DateTime.Now,
-                    Type = e.EventType
+                    End = e.EndTime ?? DateTime.Now,
+                    Type = e.RecordType
                 }).ToList()
             };
         }

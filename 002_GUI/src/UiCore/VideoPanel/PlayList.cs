@@ -44,7 +44,7 @@ namespace GUI.UiCore.VideoPanel
         /// <summary>
         /// Конец записи; пока запись идёт — текущее время
         /// </summary>
-        public DateTime Stop { get { return Event.StopTime ?? DateTime.Now; } }
+        public DateTime Stop { get { return Event.EndTime ?? DateTime.Now; } }
 
         public PlayListFileStatus Status { get; set; }
 
