@@ -58,6 +58,7 @@ namespace NorroRio
 
         protected override void OnStartup(StartupEventArgs e)
         {
+            base.OnStartup(e);
             DispatcherHelper.Initialize();
             // Runs in addition to the ExceptionManager handlers registered below; because it sets
             // Handled, the dispatcher error does not end the application.

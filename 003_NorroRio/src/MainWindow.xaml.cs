@@ -100,10 +100,6 @@ namespace NorroRio
 		{
 			base.OnStateChanged(e);
 			
-			// Hides the window when it is minimized, so it leaves the taskbar until something
-			// shows it again.
-			if(this.WindowState == WindowState.Minimized)
-				this.Hide(); 
 		}
 
 		private void MainWindow_OnActivated(object sender, EventArgs e)

@@ -117,6 +117,9 @@ namespace DevExpress.Xpf.Charts
         }
 
         public AxisX2D AxisX { get; private set; }
+
+        /// <summary>The visible part of the axis after the zoom (MinValue and MaxValue are DateTime).</summary>
+        public AxisRange NewXRange { get; set; }
     }
 
     public class XYDiagram2D : Diagram
@@ -184,7 +187,8 @@ namespace DevExpress.Xpf.Charts
             e.Handled = true;
 
             var handler = Zoom;
-            if (handler != null) handler(this, new XYDiagram2DZoomEventArgs(AxisX));
+            VisibleRange(out min, out max);
+            if (handler != null) handler(this, new XYDiagram2DZoomEventArgs(AxisX) { NewXRange = new AxisRange { MinValue = new DateTime(min), MaxValue = new DateTime(max) } });
         }
 
         protected override void OnRender(DrawingContext dc)

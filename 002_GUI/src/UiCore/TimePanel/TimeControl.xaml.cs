@@ -102,6 +102,10 @@ namespace GUI.UiCore.TimePanel
             var chart = (XYDiagram2D)sender;
             var chartVm = chart.DataContext as ChartControlViewModel;
 
+            // The labels of the main chart follow its visible interval.
+            if (chart == _mainDiagram && e.NewXRange != null)
+                _timeControlViewModel.ChangeScale((DateTime)e.NewXRange.MaxValue - (DateTime)e.NewXRange.MinValue);
+
             if (chartVm.IsPlayingVideo == false)
                 return;
 

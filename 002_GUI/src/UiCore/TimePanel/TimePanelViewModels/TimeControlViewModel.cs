@@ -17,6 +17,11 @@ namespace GUI.UiCore.TimePanel.TimePanelViewModels
         /// </summary>
         public static readonly DateTime InitialMinValue = new DateTime(2000, 1, 1);
 
+        /// <summary>
+        /// Конец оси времени: следующий день
+        /// </summary>
+        public static readonly DateTime InitialMaxValue = InitialMinValue.AddDays(1);
+
         public TimeControlViewModel()
         {
             ChartControlViewModels = Enumerable.Range(0, 4).Select(i => new ChartControlViewModel(i)).ToList();
