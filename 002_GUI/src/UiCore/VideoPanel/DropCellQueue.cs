@@ -4,7 +4,7 @@ using System.Linq;
 namespace GUI.UiCore.VideoPanel
 {
     /// <summary>
-    /// Очередь ячеек (с 0) для перетащенных записей, когда ячейка не указана
+    /// Ячейки (с 0) для перетащенных записей по порядку записей, когда ячейка не указана
     /// </summary>
     public static class DropCellQueue
     {
@@ -39,7 +39,7 @@ namespace GUI.UiCore.VideoPanel
                     free.Add(i % hasChannel.Count);
                 }
             }
-            return free;
+            return free.Take(nodesCount).ToList();
         }
     }
 }
