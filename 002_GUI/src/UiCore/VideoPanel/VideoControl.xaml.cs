@@ -138,7 +138,6 @@ namespace GUI.UiCore.VideoPanel
             _title = null;
             TitleText.Text = "";
             _context.State = new VideoNotExistsState(_context, Player, LabelInfo);
-            LabelInfo.Content = "";
         }
 
         public void Dispose()
