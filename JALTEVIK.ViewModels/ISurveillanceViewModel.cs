@@ -109,7 +109,7 @@ namespace JALTEVIK.ViewModels
         void AddSurveillanceCell(ISurveillanceCell cell);
 
         /// <summary>
-        /// Убрать ячейку из сетки; stopPlayback false оставляет её видео (перенос ячейки)
+        /// Убрать ячейку из сетки; stopPlayback false оставляет её видео и запись (перенос ячейки)
         /// </summary>
         void CloseCell(ISurveillanceCellViewModel cell, bool stopPlayback = true);
 

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using JALTEVIK.BusinessLogic;
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
 using JALTEVIK.BusinessLogic.RuleService;
 using JALTEVIK.ViewModels.Surveillance;
@@ -15,18 +16,21 @@ namespace JALTEVIK.ViewModels.AlarmWindow
         private readonly ISurveillanceSystemGridRepository _systemGridRepository;
         private readonly ISystemPerimeter _systemPerimeter;
         private readonly IRepositoryManager _repositoryManager;
+        private readonly IArchiveManager _archiveManager;
         private readonly SynchronizationContext _context;
         private ISurveillanceViewModel _surveillanceViewModel;
 
         public event EventHandler ShowRequested;
 
         public AlarmWindowVm(ISurveillanceGridManager gridManager, ISurveillanceSystemGridRepository systemGridRepository,
-            ISystemPerimeter systemPerimeter, IRepositoryManager repositoryManager, IAlarmWindowMessageService alarmWindowMessageService)
+            ISystemPerimeter systemPerimeter, IRepositoryManager repositoryManager, IArchiveManager archiveManager,
+            IAlarmWindowMessageService alarmWindowMessageService)
         {
             _gridManager = gridManager;
             _systemGridRepository = systemGridRepository;
             _systemPerimeter = systemPerimeter;
             _repositoryManager = repositoryManager;
+            _archiveManager = archiveManager;
             AlarmEvents = new ObservableCollection<AlarmEventViewModel>();
             // Тревоги приходят из потоков правил; сетка и список меняются в потоке, создавшем модель.
             _context = SynchronizationContext.Current;
@@ -47,7 +51,7 @@ namespace JALTEVIK.ViewModels.AlarmWindow
             get
             {
                 return _surveillanceViewModel ?? (_surveillanceViewModel = new SurveillanceViewModel(-1, _gridManager,
-                    _systemGridRepository, new DeviceTreeViewModel(_systemPerimeter), _repositoryManager));
+                    _systemGridRepository, new DeviceTreeViewModel(_systemPerimeter), _repositoryManager, _archiveManager));
             }
         }
 

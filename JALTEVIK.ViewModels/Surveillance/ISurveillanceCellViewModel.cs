@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Windows.Input;
 using JALTEVIK.BusinessLogic;
 using JALTEVIK.Entities.DeviceOriented;
 
@@ -41,5 +42,17 @@ namespace JALTEVIK.ViewModels.Surveillance
         /// Остановить воспроизведение
         /// </summary>
         void Stop();
+
+        /// <summary>
+        /// Идёт ручная запись канала
+        /// </summary>
+        bool IsRecording { get; }
+
+        /// <summary>
+        /// Включить или выключить ручную запись
+        /// </summary>
+        ICommand RecordCommand { get; }
+
+        void StopRecord();
     }
 }

@@ -1,7 +1,11 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows.Input;
+using API;
 using GalaSoft.MvvmLight;
 using JALTEVIK.BusinessLogic;
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
 using JALTEVIK.Entities.DeviceOriented;
 
@@ -12,10 +16,14 @@ namespace JALTEVIK.ViewModels.Surveillance
         private MediaSourceContainer _selectedMediaSource;
         private bool _isPlaying = true;
         private PtzViewModel _ptz;
+        private readonly IArchiveManager _archiveManager;
+        private IArchiveEvent _record;
 
-        public SurveillanceCellViewModel(ISurveillanceCell surveillanceCell, IRepositoryManager repositoryManager)
+        public SurveillanceCellViewModel(ISurveillanceCell surveillanceCell, IRepositoryManager repositoryManager, IArchiveManager archiveManager)
         {
             SurveillanceCellModel = surveillanceCell;
+            _archiveManager = archiveManager;
+            RecordCommand = new DirectCommand<object>(p => Record());
             MediaSourceCollection = new ObservableCollection<MediaSourceContainer>(
                 surveillanceCell.Channel.Streams.OrderBy(s => s.StreamType).Select(s => new MediaSourceContainer(s, repositoryManager)));
             // Канал без потока ячейки показывает свой первый поток.
@@ -91,6 +99,36 @@ namespace JALTEVIK.ViewModels.Surveillance
         public void Stop()
         {
             IsPlaying = false;
+        }
+
+        public bool IsRecording
+        {
+            get { return _record != null; }
+        }
+
+        public ICommand RecordCommand { get; private set; }
+
+        public void StopRecord()
+        {
+            if (_record == null)
+                return;
+            _archiveManager.StopRec(_record);
+            _record = null;
+            RaisePropertyChanged("IsRecording");
+        }
+
+        /// <summary>
+        /// Ручная запись канала: включить или выключить
+        /// </summary>
+        private void Record()
+        {
+            if (_record != null)
+            {
+                StopRecord();
+                return;
+            }
+            _record = _archiveManager.StartRec(SurveillanceCellModel.Channel, RecordEventType.ManualRecord, Guid.Empty);
+            RaisePropertyChanged("IsRecording");
         }
     }
 }

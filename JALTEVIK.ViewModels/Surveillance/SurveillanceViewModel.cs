@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using JALTEVIK.BusinessLogic;
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
 
@@ -22,6 +23,7 @@ namespace JALTEVIK.ViewModels.Surveillance
         private readonly ISurveillanceGridManager _gridManager;
         private readonly ISurveillanceSystemGridRepository _systemGridRepository;
         private readonly IRepositoryManager _repositoryManager;
+        private readonly IArchiveManager _archiveManager;
         private readonly ObservableCollection<ISurveillanceCellViewModel> _cells;
         private ISurveillanceGrid _currentGrid;
         private ISurveillanceCellViewModel _selectedCell;
@@ -37,15 +39,16 @@ namespace JALTEVIK.ViewModels.Surveillance
         /// Экран со следующим свободным номером (главное окно открывается первым и получает 0)
         /// </summary>
         public SurveillanceViewModel(ISurveillanceGridManager gridManager, ISurveillanceSystemGridRepository systemGridRepository,
-            IDeviceTreeViewModel deviceTreeViewModel, IRepositoryManager repositoryManager)
-            : this(gridManager.OpenScreen(), gridManager, systemGridRepository, deviceTreeViewModel, repositoryManager)
+            IDeviceTreeViewModel deviceTreeViewModel, IRepositoryManager repositoryManager, IArchiveManager archiveManager)
+            : this(gridManager.OpenScreen(), gridManager, systemGridRepository, deviceTreeViewModel, repositoryManager, archiveManager)
         {
         }
 
         internal SurveillanceViewModel(int screenNumber, ISurveillanceGridManager gridManager,
             ISurveillanceSystemGridRepository systemGridRepository, IDeviceTreeViewModel deviceTreeViewModel,
-            IRepositoryManager repositoryManager)
+            IRepositoryManager repositoryManager, IArchiveManager archiveManager)
         {
+            _archiveManager = archiveManager;
             _screenNumber = screenNumber;
             _gridManager = gridManager;
             _systemGridRepository = systemGridRepository;
@@ -312,11 +315,13 @@ namespace JALTEVIK.ViewModels.Surveillance
 
         private void StopRecordAllCells()
         {
+            foreach (var cell in SurveillanceCellViewModelCollection)
+                cell.StopRecord();
         }
 
         private void AddCellViewModel(ISurveillanceCell cell)
         {
-            var cellViewModel = new SurveillanceCellViewModel(cell, _repositoryManager);
+            var cellViewModel = new SurveillanceCellViewModel(cell, _repositoryManager, _archiveManager);
             cellViewModel.PropertyChanged += CellViewModelOnPropertyChanged;
             _cells.Add(cellViewModel);
         }
@@ -329,7 +334,10 @@ namespace JALTEVIK.ViewModels.Surveillance
             if (removed)
                 cell.PropertyChanged -= CellViewModelOnPropertyChanged;
             if (stopPlayback)
+            {
                 cell.Stop();
+                cell.StopRecord();
+            }
             return removed;
         }
 

@@ -24,7 +24,7 @@ namespace Tests.SelleNix
             var messages = new AlarmWindowMessageService();
             var schemes = new GridSchemeRepository();
             var alarmWindow = new AlarmWindowVm(new SurveillanceGridManager(schemes, new SurveillanceGridRepository(perimeter, schemes)),
-                new SurveillanceSystemGridRepository(perimeter, schemes), perimeter, new RepositoryManager(), messages);
+                new SurveillanceSystemGridRepository(perimeter, schemes), perimeter, new RepositoryManager(), new ArchiveManager(new ArchiveSettings(new RepositoryManager())), messages);
             var shown = 0;
             alarmWindow.ShowRequested += (s, e) => shown++;
             var rules = new RuleService(new ArchiveSettings(new RepositoryManager()), perimeter, log, messages);

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using JALTEVIK.BusinessLogic;
+using JALTEVIK.BusinessLogic.Archive;
 using JALTEVIK.BusinessLogic.Repository;
 using JALTEVIK.BusinessLogic.SystemLog;
 using JALTEVIK.Entities.DeviceOriented;
@@ -15,6 +16,7 @@ namespace Tests.SelleNix
     public class SurveillanceViewModelTests
     {
         private readonly SystemPerimeter _perimeter;
+        private readonly ArchiveManager _archive;
         private readonly IChannel _ptz, _fixed;
 
         /// <summary>
@@ -22,7 +24,10 @@ namespace Tests.SelleNix
         /// </summary>
         public SurveillanceViewModelTests()
         {
-            IntegrationDatabase.Create();
+            var records = IntegrationDatabase.Create();
+            var settings = new ArchiveSettings(new RepositoryManager());
+            settings.DefaultRecordFolder.Path = records;
+            _archive = new ArchiveManager(settings);
             _perimeter = new SystemPerimeter(new SystemLog());
             _perimeter.Load();
             _ptz = _perimeter.GetChannel(IntegrationDatabase.Camera, 1, false);
@@ -36,7 +41,7 @@ namespace Tests.SelleNix
         {
             var schemes = new GridSchemeRepository();
             return new SurveillanceViewModel(new SurveillanceGridManager(schemes, new SurveillanceGridRepository(_perimeter, schemes)),
-                new SurveillanceSystemGridRepository(_perimeter, schemes), new DeviceTreeViewModel(_perimeter), new RepositoryManager());
+                new SurveillanceSystemGridRepository(_perimeter, schemes), new DeviceTreeViewModel(_perimeter), new RepositoryManager(), _archive);
         }
 
         private static void Add(ISurveillanceViewModel vm, int position, IChannel channel)
@@ -135,7 +140,13 @@ namespace Tests.SelleNix
             vm.SaveAsSurveillanceGridCommand.Execute("Двор");
             Add(vm, 0, _ptz);
             vm.WindowLeft = 10; vm.WindowTop = 20; vm.WindowWidth = 640; vm.WindowHeigth = 480;
+            var recorded = vm.SurveillanceCellViewModelCollection.Single(c => c.SurveillanceCellModel.GridPosition == 0);
+            recorded.RecordCommand.Execute(null);
+            Assert.True(recorded.IsRecording);
+            vm.StopRecordAllCellsCommand.Execute(null);
             vm.RaiseSurvViewModelCloseEvent();
+            Assert.False(recorded.IsRecording);
+            Assert.Equal(0L, IntegrationDatabase.Scalar("select count(*) from archive_event where end_time is null"));
 
             var again = Screen();
             Assert.Equal(9, again.SelectedGridScheme.CellCount);
