@@ -155,7 +155,8 @@ namespace JALTEVIK.ViewModels.Surveillance
             get { return _selectedSavedGrid; }
             set
             {
-                if (!Set(ref _selectedSavedGrid, value) || value == null)
+                // Выбор раскладки, которая уже текущая, её не перечитывает.
+                if (!Set(ref _selectedSavedGrid, value) || value == null || value.Id == CurrentSurveillanceGrid.Id)
                     return;
                 foreach (var cell in SurveillanceCellViewModelCollection.ToList())
                     RemoveCell(cell, true);

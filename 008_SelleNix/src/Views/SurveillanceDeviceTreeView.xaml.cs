@@ -23,6 +23,7 @@ namespace SelleNix.Views
         public SurveillanceDeviceTreeView()
         {
             InitializeComponent();
+            DataContextChanged += OnDataContextChanged;
         }
 
         /// <summary>
@@ -152,17 +153,17 @@ namespace SelleNix.Views
         {
             if (_isDragStarted && e.LeftButton == MouseButtonState.Pressed)
             {
-                var device = SurveillanceDeviceTreeViewControl.SelectedItems[0] as IDeviceViewModel;
+                var device = SurveillanceDeviceTreeViewControl.SelectedItem as IDeviceViewModel;
                 if (device != null)
                 {
                     SurveillanceView.DragDropMediator.Instance.DragData = device;
-                    DragDrop.DoDragDrop(this, device, DragDropEffects.Copy);
+                    System.Windows.DragDrop.DoDragDrop(this, device, DragDropEffects.Copy);
                 }
-                var area = SurveillanceDeviceTreeViewControl.SelectedItems[0] as IChannelViewModel;
+                var area = SurveillanceDeviceTreeViewControl.SelectedItem as IChannelViewModel;
                 if (area != null)
                 {
                     SurveillanceView.DragDropMediator.Instance.DragData = area;
-                    DragDrop.DoDragDrop(this, area, DragDropEffects.Copy);
+                    System.Windows.DragDrop.DoDragDrop(this, area, DragDropEffects.Copy);
                 }
             }
         }

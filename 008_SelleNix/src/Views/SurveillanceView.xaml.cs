@@ -125,10 +125,10 @@ namespace SelleNix.Views
 		#region DockLayoutManager Events
 		private void LayoutManager_OnShowingDockHints(object sender, ShowingDockHintsEventArgs e)
 		{
-			// Hiding these hints keeps the device tree from being docked as fill, as a document or
+			// Hiding these hints keeps the device tree from being docked in the centre, at the top or
 			// at the bottom.
-			e.Hide(DockGuide.Fill);
-			e.Hide(DockGuide.Document);
+			e.Hide(DockGuide.Center);
+			e.Hide(DockGuide.Top);
 			e.Hide(DockGuide.Bottom);
 		}
 		private void DockLeft_OnClick(object sender, RoutedEventArgs e)
@@ -143,9 +143,9 @@ namespace SelleNix.Views
 
 		private void DeviceTreeView_OnMouseDown(object sender, MouseButtonEventArgs e)
 		{
-			// Reads the first selected tree item on every mouse down, before the double-click
-			// check. Assumes at least one item is selected.
-			object currentObj = ViewModel.DeviceTreeViewModel.SelectedItems[0];
+			// Reads the first selected tree item (null when none) on every mouse down, before the
+			// double-click check.
+			object currentObj = ViewModel.DeviceTreeViewModel.SelectedItems.FirstOrDefault();
 			if (e.ClickCount == 2)
 			{
 				if (currentObj is DeviceViewModel)
@@ -394,7 +394,7 @@ namespace SelleNix.Views
 				// DoDragDrop blocks until the drop ends. A drop on this view runs OnDrop, which
 				// moves the dragged cell and puts the cell it displaced into FeedbackData. On
 				// return, that displaced cell is placed at ocpos, so the two cells swap.
-				var behaviors = (DragDropEffects)DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
+				var behaviors = (DragDropEffects)System.Windows.DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
 				if (behaviors != DragDropEffects.None)
 				{
 					ViewModel.CloseCell(cell.SurveillanceCellViewModel);

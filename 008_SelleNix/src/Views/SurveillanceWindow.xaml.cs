@@ -42,6 +42,15 @@ namespace SelleNix.Views
             SurvRepoCollectionListBox.ScrollToItem(ViewModel.SavedSurveillanceGridCollection.LastOrDefault());
         }
 
+        /// <summary>
+        /// Раскладка сменилась: в списке сохранённых выделяется она, если она сохранена
+        /// </summary>
+        private void SurveillanceViewControl_GridChanged(object sender, EventArgs e)
+        {
+            SurvRepoCollectionListBox.ScrollToItem(ViewModel.SavedSurveillanceGridCollection
+                .FirstOrDefault(grid => grid.Id == ViewModel.CurrentSurveillanceGrid.Id));
+        }
+
         public ISurveillanceViewModel ViewModel
         {
             // This is null if the DataContext is replaced by something other than

@@ -6,14 +6,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Docking.Base;
 using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.ViewModels;
 using JALTEVIK.ViewModels.Surveillance;
 using SelleNix.Controls.SurveillanceCellControl;
-using SelleNix.SurveillanceView;
 using SelleNix.Views.Dialogs;
 using VideoCellLayoutControl;
-using DragDropMediator = SelleNix.SurveillanceView.DragDropMediator;
+using DragDropMediator = SelleNix.Views.SurveillanceView.DragDropMediator;
 
 namespace SelleNix.Views.AlarmWindow
 {
@@ -23,7 +23,7 @@ namespace SelleNix.Views.AlarmWindow
     public partial class AlarmWindowSurveillanceView : UserControl
     {
         /// <summary>
-        /// Bubbling event, raised whenever the view model's SelectedGridScheme changes.
+        /// Bubbling event, raised whenever the view model's CurrentSurveillanceGrid changes.
         /// </summary>
         public static readonly RoutedEvent GridChangedEvent = EventManager.RegisterRoutedEvent(
             "GridChanged", RoutingStrategy.Bubble, typeof(EventHandler), typeof(AlarmWindowSurveillanceView));
@@ -135,7 +135,7 @@ namespace SelleNix.Views.AlarmWindow
         {
             switch (e.PropertyName)
             {
-                case "SelectedGridScheme":
+                case "CurrentSurveillanceGrid":
                     RaiseEvent(new RoutedEventArgs(GridChangedEvent, this));
                     SurveillanceCellsPanel panel;
                     if (GetSurveillanceCellsPanel(out panel)) return;
@@ -310,7 +310,7 @@ namespace SelleNix.Views.AlarmWindow
             }
 
             var control = sender as SurveillanceCellControl;
-            if (control != null) SurveillanceViewModel.RemoveSurveillanceCell(control.SurveillanceCellViewModel, true);
+            if (control != null) SurveillanceViewModel.CloseCell(control.SurveillanceCellViewModel, true);
         }
 
         private SurveillanceCellsPanel GetSurveillanceCellsPanel()
@@ -385,7 +385,7 @@ namespace SelleNix.Views.AlarmWindow
                 DragDropMediator.Instance.DragData = surveillanceCellControl.SurveillanceCellViewModel;
                 var currentPostion = surveillanceCellControl.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
                 // DoDragDrop blocks until the drop completes or is cancelled.
-                DragDropEffects dde = DragDrop.DoDragDrop(this,
+                DragDropEffects dde = System.Windows.DragDrop.DoDragDrop(this,
                                          surveillanceCellControl.SurveillanceCellViewModel,
                                      DragDropEffects.Move);
                 // None means cancelled or refused, and the grid stays unchanged. Otherwise the
@@ -399,7 +399,7 @@ namespace SelleNix.Views.AlarmWindow
                     if (cell != null)
                     {
                         cell.SurveillanceCellModel.GridPosition = currentPostion;
-                        ViewModel.AddSurveillanceCell(cell);
+                        ViewModel.AddSurveillanceCell(cell.SurveillanceCellModel);
                     }
                 }
                 _dragDropStarted = false;

@@ -1,0 +1,13 @@
+namespace SelleNix.Views
+{
+    /// <summary>
+    /// Управление поворотной камерой выбранной ячейки (DataContext - PtzViewModel)
+    /// </summary>
+    public partial class PtzControlView
+    {
+        public PtzControlView()
+        {
+            InitializeComponent();
+        }
+    }
+}
