@@ -95,6 +95,7 @@ namespace JALTEVIK.ViewModels.Surveillance
             };
             foreach (var cell in _currentGrid.Cells.Where(c => c.GridPosition < _currentGrid.GridScheme.CellCount))
                 AddCellViewModel(cell);
+            _selectedSavedGrid = _gridManager.SavedGrids.FirstOrDefault(g => g.Id == _currentGrid.Id);
         }
 
         public IDeviceTreeViewModel DeviceTreeViewModel { get; private set; }
@@ -155,8 +156,7 @@ namespace JALTEVIK.ViewModels.Surveillance
             get { return _selectedSavedGrid; }
             set
             {
-                // Выбор раскладки, которая уже текущая, её не перечитывает.
-                if (!Set(ref _selectedSavedGrid, value) || value == null || value.Id == CurrentSurveillanceGrid.Id)
+                if (!Set(ref _selectedSavedGrid, value) || value == null)
                     return;
                 foreach (var cell in SurveillanceCellViewModelCollection.ToList())
                     RemoveCell(cell, true);
@@ -265,6 +265,7 @@ namespace JALTEVIK.ViewModels.Surveillance
             SyncCurrentGrid();
             _gridManager.Save(grid);
             SaveScreenGrid();
+            SelectSavedGrid();
         }
 
         private void SaveAs(string name)
@@ -272,6 +273,7 @@ namespace JALTEVIK.ViewModels.Surveillance
             SyncCurrentGrid();
             _gridManager.SaveAs(CurrentSurveillanceGrid, name);
             SaveScreenGrid();
+            SelectSavedGrid();
             RaisePropertyChanged("CurrentSurveillanceGrid");
             var handler = OnGridSave;
             if (handler != null)
@@ -283,6 +285,7 @@ namespace JALTEVIK.ViewModels.Surveillance
             SyncCurrentGrid();
             _gridManager.Rewrite(grid);
             SaveScreenGrid();
+            SelectSavedGrid();
             RaisePropertyChanged("CurrentSurveillanceGrid");
         }
 
@@ -305,7 +308,17 @@ namespace JALTEVIK.ViewModels.Surveillance
             _gridManager.Remove(CurrentSurveillanceGrid);
             CurrentSurveillanceGrid.Id = 0;
             SaveScreenGrid();
+            SelectSavedGrid();
             RaisePropertyChanged("CurrentSurveillanceGrid");
+        }
+
+        /// <summary>
+        /// Выбранной в списке становится сохранённая раскладка текущей, без её перечитывания
+        /// </summary>
+        private void SelectSavedGrid()
+        {
+            _selectedSavedGrid = _gridManager.SavedGrids.FirstOrDefault(g => g.Id == CurrentSurveillanceGrid.Id);
+            RaisePropertyChanged("SelectedSavedSurveillanceGrid");
         }
 
         private void StopPlayback()

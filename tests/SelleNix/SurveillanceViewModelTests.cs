@@ -159,7 +159,9 @@ namespace Tests.SelleNix
             Assert.True(again.IsRepositoryContainGrid(again.CurrentSurveillanceGrid));
             Assert.Equal(new[] { 10.0, 20, 640, 480 }, new[] { again.WindowLeft, again.WindowTop, again.WindowWidth, again.WindowHeigth });
 
-            // The saved layout keeps its one cell; choosing it drops the unsaved one.
+            // The saved layout keeps its one cell; choosing it again drops the unsaved one.
+            Assert.Same(again.SavedSurveillanceGridCollection.Single(), again.SelectedSavedSurveillanceGrid);
+            again.SelectedSavedSurveillanceGrid = null;
             again.SelectedSavedSurveillanceGrid = again.SavedSurveillanceGridCollection.Single();
             Assert.Equal(4, again.SurveillanceCellViewModelCollection.Single().SurveillanceCellModel.GridPosition);
         }
