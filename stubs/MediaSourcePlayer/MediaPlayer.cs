@@ -1,5 +1,5 @@
 // Stand-in for the video renderer's player element (the renderer is not rebuilt): it opens a file
-// source, keeps the playback state, position and duration as a player does, and draws nothing.
+// or live network source, keeps the playback state, position and duration as a player does, and draws nothing.
 // The duration is read from the AVI main header when the file is an AVI; for other files it stays
 // unknown (null) and the caller decides where the file ends.
 using System;
@@ -84,6 +84,13 @@ namespace MediaSourcePlayer
         {
             Close();
             Source = source;
+            // A network source (rtsp, http) is live: it opens at once, without a duration.
+            if (source.Uri.IsAbsoluteUri && !source.Uri.IsFile)
+            {
+                State = MediaPlayerState.Stopped;
+                MediaOpened?.Invoke(this, EventArgs.Empty);
+                return;
+            }
             var path = source.Uri.IsAbsoluteUri ? source.Uri.LocalPath : source.Uri.OriginalString;
             if (!File.Exists(path))
             {

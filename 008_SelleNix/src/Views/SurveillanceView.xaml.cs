@@ -94,13 +94,19 @@ namespace SelleNix.Views
 		}
 		private void SurveillanceView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
+			// The view that leaves the window (its DataContext becomes null) lets go of the old model.
+			var old = e.OldValue as ISurveillanceViewModel;
+			if (old != null)
+			{
+				old.PropertyChanged -= ipropChanged_PropertyChanged;
+				old.ConfirmationRequest -= SurveillanceViewModel_DeleteRequest;
+			}
 			var vm = ViewModel as INotifyPropertyChanged;
 			if (vm != null)
 			{
 				vm.PropertyChanged += ipropChanged_PropertyChanged;
+				ViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
 			}
-			// Assumes the new DataContext implements ISurveillanceViewModel.
-			ViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
 		}
 		private void SurveillanceViewModel_DeleteRequest(object sender, ConformationRequestEventArgs e)
 		{

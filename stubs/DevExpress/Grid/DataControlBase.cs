@@ -77,6 +77,8 @@ namespace DevExpress.Xpf.Grid
             Grid.PreviewMouseRightButtonUp += Grid_PreviewMouseRightButtonUp;
             // The DataGrid marks button releases handled; the grid's own MouseUp still reaches its users.
             Grid.AddHandler(MouseUpEvent, new MouseButtonEventHandler((s, e) => e.Handled = false), true);
+            // Presses too: the MouseDown of the control and its parents sees clicks on rows.
+            Grid.AddHandler(MouseDownEvent, new MouseButtonEventHandler((s, e) => e.Handled = false), true);
             ((INotifyCollectionChanged)Grid.Items).CollectionChanged += (s, e) => UpdateVisibleRowCount();
             _panel.Children.Add(Grid);
             Child = _panel;
