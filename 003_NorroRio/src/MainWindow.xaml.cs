@@ -104,8 +104,7 @@ namespace NorroRio
 
 		private void MainWindow_OnActivated(object sender, EventArgs e)
 		{
-			// Shows the application's main window whenever this window is activated, undoing the
-			// hide done on minimize.
+			// Shows the application's main window whenever this window is activated.
 			System.Windows.Application.Current.MainWindow.Show();
 		}
 	}
