@@ -41,6 +41,7 @@ namespace ExportImportUtilite.Actions
                 {
                     OnOperationAborted(new ActionEventArgs(OperationStatuses.AbortedByUser,
                         Resources.AbortedByUserText));
+                    IsDoNotContinueTask = true;
                     return;
                 }
 
