@@ -150,6 +150,7 @@ namespace IoCService
             _container.Bind<ISystemSettingsViewModel>().To<SystemSettingsViewModel>().InSingletonScope();
             _container.Bind<IAutorunViewModel>().To<AutorunViewModel>().InSingletonScope();
             _container.Bind<IRecordFilesVerifierViewModel>().To<RecordFilesVerifierViewModel>().InSingletonScope();
+            _container.Bind<ISurveillanceViewModel>().To<SurveillanceViewModel>().InSingletonScope();
 
             _container.Bind<IMessenger>().To<Messenger>();
         }
