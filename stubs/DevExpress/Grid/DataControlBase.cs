@@ -187,7 +187,7 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The grid row showing a data object, or null.</summary>
         protected virtual object ContentRow(object content)
         {
-            return content;
+            return Grid.Items.Contains(content) ? content : null;
         }
 
         /// <summary>Every data object, filtered or not (the column's filter list is made from them).</summary>
@@ -312,7 +312,7 @@ namespace DevExpress.Xpf.Grid
             _syncingSelection = true;
             try
             {
-                SelectedItem = Grid.SelectedItem == null ? null : RowContent(Grid.SelectedItem);
+                SetCurrentValue(SelectedItemProperty, Grid.SelectedItem == null ? null : RowContent(Grid.SelectedItem));
                 var list = SelectedItems;
                 if (list != null)
                 {
@@ -460,7 +460,7 @@ namespace DevExpress.Xpf.Grid
         private void SetColumnFilter(ColumnBase column, CriteriaOperator filter)
         {
             var others = Operands().Where(o => !(o is BinaryOperator) || ((BinaryOperator)o).PropertyName != column.FieldName);
-            FilterCriteria = CriteriaOperator.And(others.Concat(new[] { filter }));
+            SetCurrentValue(FilterCriteriaProperty, CriteriaOperator.And(others.Concat(new[] { filter })));
         }
 
         #endregion
