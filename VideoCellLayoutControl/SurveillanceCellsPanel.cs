@@ -45,6 +45,14 @@ namespace VideoCellLayoutControl
         }
 
         /// <summary>
+        /// Позиция развёрнутого элемента; -1, если развёрнутого нет
+        /// </summary>
+        public int ExpandedPosition
+        {
+            get { return _expandedPosition; }
+        }
+
+        /// <summary>
         /// Развернуть на всю панель элемент в позиции position
         /// </summary>
         public void ExpandChild(int position)
@@ -82,6 +90,14 @@ namespace VideoCellLayoutControl
         private int ColumnCount
         {
             get { return Math.Max(Columns, 1); }
+        }
+
+        protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
+        {
+            base.OnVisualChildrenChanged(visualAdded, visualRemoved);
+            // Убранный развёрнутый элемент возвращает панель к сетке.
+            if (visualRemoved != null && GetGridPosition(visualRemoved) == _expandedPosition)
+                _expandedPosition = -1;
         }
 
         protected override Size MeasureOverride(Size availableSize)

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using JALTEVIK.ViewModels;
 using JALTEVIK.ViewModels.Surveillance;
+using VideoCellLayoutControl;
 
 namespace SelleNix.Controls.SurveillanceCellControl
 {
@@ -17,7 +18,6 @@ namespace SelleNix.Controls.SurveillanceCellControl
     {
         private ISurveillanceCellViewModel _viewModel;
         private Point? _pressedAt;
-        private bool _isExpanded;
 
         public event EventHandler Expand;
         public event EventHandler Collapse;
@@ -106,11 +106,23 @@ namespace SelleNix.Controls.SurveillanceCellControl
             VideoBox.Stretch = _viewModel == null || _viewModel.KeepAspectRatio ? Stretch.Uniform : Stretch.Fill;
         }
 
+        /// <summary>
+        /// Ячейка развёрнута на всю панель сетки
+        /// </summary>
+        private bool IsExpanded
+        {
+            get
+            {
+                var container = VisualTreeHelper.GetParent(this);
+                var panel = container == null ? null : VisualTreeHelper.GetParent(container) as SurveillanceCellsPanel;
+                return panel != null && panel.ExpandedPosition >= 0 && panel.ExpandedPosition == SurveillanceCellsPanel.GetGridPosition(container);
+            }
+        }
+
         private void ExpandButton_OnClick(object sender, RoutedEventArgs e)
         {
-            _isExpanded = !_isExpanded;
-            ExpandButton.IsChecked = _isExpanded;
-            Raise(_isExpanded ? Expand : Collapse);
+            Raise(IsExpanded ? Collapse : Expand);
+            ExpandButton.IsChecked = IsExpanded;
         }
 
         /// <summary>
@@ -150,11 +162,10 @@ namespace SelleNix.Controls.SurveillanceCellControl
                 return;
             _pressedAt = null;
             Raise(DragDropStart);
-            if (!_isExpanded)
+            if (!IsExpanded)
                 return;
-            _isExpanded = false;
-            ExpandButton.IsChecked = false;
             Raise(CollapseOnDragEnd);
+            ExpandButton.IsChecked = IsExpanded;
         }
 
         protected override void OnDragEnter(DragEventArgs e)
