@@ -28,10 +28,15 @@ namespace JALTEVIK.BusinessLogic.Archive
 
         public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent)
         {
+            return StartRec(channel, recordType, externalEvent, null);
+        }
+
+        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder)
+        {
             var sdkChannel = channel as Channel;
             if (sdkChannel == null)
                 throw new ArgumentException("Канал не принадлежит периметру", "channel");
-            var folder = _archiveSettings.DefaultRecordFolder.Path;
+            var folder = (recordFolder ?? _archiveSettings.DefaultRecordFolder).Path;
             if (folder == ArchiveSettings.DefaultPath)
                 throw new InvalidOperationException("Папка записи по умолчанию не выбрана");
 
@@ -98,6 +103,13 @@ namespace JALTEVIK.BusinessLogic.Archive
                 recordings = _recordings.Values.ToList();
             foreach (var recording in recordings)
                 StopRec(recording.Event);
+        }
+
+        public bool IsFolderRecording(string path)
+        {
+            var folder = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            lock (_recordings)
+                return _recordings.Values.Any(r => Path.GetFullPath(r.Event.FilePath).StartsWith(folder, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>

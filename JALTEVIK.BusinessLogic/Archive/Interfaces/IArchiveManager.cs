@@ -29,5 +29,15 @@ namespace JALTEVIK.BusinessLogic.Archive.Interfaces
         /// Остановить запись события; событие, которое не записывается, пропускается
         /// </summary>
         void StopRec(IArchiveEvent archiveEvent);
+
+        /// <summary>
+        /// Начать запись канала в файл в заданной папке записи (null — папка по умолчанию)
+        /// </summary>
+        IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder);
+
+        /// <summary>
+        /// Ведётся ли сейчас запись в файл внутри папки
+        /// </summary>
+        bool IsFolderRecording(string path);
     }
 }
