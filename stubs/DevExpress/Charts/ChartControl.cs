@@ -72,13 +72,18 @@ namespace DevExpress.Xpf.Charts
 
     public abstract class Diagram : FrameworkElement
     {
+        private readonly SeriesCollection _series;
+
         protected Diagram()
         {
-            Series = new SeriesCollection();
-            Series.CollectionChanged += Series_CollectionChanged;
+            _series = new SeriesCollection();
+            _series.CollectionChanged += Series_CollectionChanged;
         }
 
-        public SeriesCollection Series { get; private set; }
+        public SeriesCollection Series
+        {
+            get { return _series; }
+        }
 
         private void Series_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -145,6 +150,12 @@ namespace DevExpress.Xpf.Charts
         public bool EnableAxisXNavigation { get; set; }
 
         public event XYDiagram2DZoomEventHandler Zoom;
+
+        /// <summary>Takes the given room; with unlimited height (a chart in a stack) a 40 point strip.</summary>
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            return new Size(0, double.IsInfinity(availableSize.Height) ? 40 : 0);
+        }
 
         /// <summary>The argument under a point given relative to the chart control.</summary>
         public DiagramCoordinates PointToDiagram(Point point)
