@@ -46,6 +46,11 @@ namespace JALTEVIK.BusinessLogic.Repository
             Execute("delete from record_folder where id = @p0", folder.Id);
         }
 
+        public void SetDefault(IRecordFolder folder)
+        {
+            Execute("update record_folder set is_default = case when id = @p0 then 1 else 0 end", folder.Id);
+        }
+
         private static List<IRecordFolder> Read(string sql)
         {
             var result = new List<IRecordFolder>();

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using API;
 using JALTEVIK.BusinessLogic;
+using JALTEVIK.BusinessLogic.Archive;
+using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.Entities.DeviceOriented;
 
 namespace Tests.SelleNix
@@ -90,5 +92,37 @@ namespace Tests.SelleNix
             public StreamTypes StreamType { get; private set; }
             public IChannel Channel { get; private set; }
         }
+    }
+
+    /// <summary>
+    /// Archive manager that notes the recordings started and stopped; the folders in RecordingFolders
+    /// count as recorded into.
+    /// </summary>
+    internal class ArchiveManagerFake : IArchiveManager, IArchiveReserver
+    {
+        public readonly List<string> Calls = new List<string>();
+        public readonly List<string> RecordingFolders = new List<string>();
+        private long _id;
+
+        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder)
+        {
+            Calls.Add("start " + channel.Id + (recordFolder == null ? "" : " " + recordFolder.Path));
+            return new ArchiveEvent { Id = ++_id, ChannelId = channel.Id };
+        }
+
+        public void StopRec(IArchiveEvent archiveEvent)
+        {
+            Calls.Add("stop " + ((ArchiveEvent)archiveEvent).ChannelId);
+        }
+
+        public void Reserve(IRecordFolder folder)
+        {
+            Calls.Add("reserve " + folder.Path + " " + folder.MaxSize);
+        }
+
+        public bool IsFolderRecording(string path) { return RecordingFolders.Contains(path); }
+        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent) { throw new NotSupportedException(); }
+        public void Restore() { }
+        public void StopAllRec() { }
     }
 }

@@ -14,28 +14,6 @@ namespace Tests.SelleNix
     [Collection("Database")]
     public class ArchivePlannerTests
     {
-        private class Manager : IArchiveManager
-        {
-            public readonly List<string> Calls = new List<string>();
-            private long _id;
-
-            public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder)
-            {
-                Calls.Add("start " + channel.Id + (recordFolder == null ? "" : " " + recordFolder.Path));
-                return new ArchiveEvent { Id = ++_id, ChannelId = channel.Id };
-            }
-
-            public void StopRec(IArchiveEvent archiveEvent)
-            {
-                Calls.Add("stop " + ((ArchiveEvent)archiveEvent).ChannelId);
-            }
-
-            public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent) { throw new NotSupportedException(); }
-            public void Restore() { }
-            public void StopAllRec() { }
-            public bool IsFolderRecording(string path) { return false; }
-        }
-
         [Fact]
         public void PlannerRecordsChannelsWhoseModeAsksForItNowAndStopsOnlyItsOwn()
         {
@@ -51,7 +29,7 @@ namespace Tests.SelleNix
             var folder = new RecordFolder { Path = "/records/second" };
             var repositoryManager = new RepositoryManager();
             repositoryManager.RecordFolderRepository.Add(folder);
-            var manager = new Manager();
+            var manager = new ArchiveManagerFake();
 
             using (var planner = new RecordPlanner(new ArchivePerimeter(2, 1), manager, repositoryManager, schedules, modes))
             {

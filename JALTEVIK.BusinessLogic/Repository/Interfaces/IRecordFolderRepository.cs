@@ -14,5 +14,10 @@ namespace JALTEVIK.BusinessLogic.Repository.Interfaces
         /// Папка записи по умолчанию, null если её нет
         /// </summary>
         IRecordFolder GetDefault();
+
+        /// <summary>
+        /// Делает папку папкой записи по умолчанию (вместо прежней)
+        /// </summary>
+        void SetDefault(IRecordFolder folder);
     }
 }

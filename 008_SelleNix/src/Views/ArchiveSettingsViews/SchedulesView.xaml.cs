@@ -192,9 +192,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
 
         private bool VerifyScheduleName(long id, string name)
         {
-            // Every item must be a Schedule, or Cast throws.
-            _schedules = SchedulesListBox.ItemsSource.Cast<Schedule>().ToList();
-            return _schedules.Any(x => x.Id != id && x.Name == name);
+            return ViewModel.IsScheduleNameUsed(id, name);
         }
     }
 }

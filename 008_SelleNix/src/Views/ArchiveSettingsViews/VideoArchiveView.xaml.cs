@@ -14,8 +14,6 @@ namespace SelleNix.Views.ArchiveSettingsViews
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Grid;
 
-    using GUI.Client.Utils.Enums;
-
     using JALTEVIK.ViewModels;
     using JALTEVIK.ViewModels.Archive;
     using JALTEVIK.ViewModels.Archive.Interface;
@@ -65,7 +63,35 @@ namespace SelleNix.Views.ArchiveSettingsViews
 
         private void DispatcherOnShutdownStarted(object sender, System.EventArgs eventArgs)
         {
-            ViewModel.CleanNewFolders();
+            if (ViewModel != null)
+                ViewModel.CleanNewFolders();
+        }
+
+        /// <summary>
+        /// Удаление выбранной папки: диалог спрашивает, удалять ли записи, и не удаляет папку, в
+        /// которую идёт запись
+        /// </summary>
+        private void DeleteButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            var recordFolderViewModel = RecordFoldersDataGrid.SelectedItem as IRecordFolderViewModel;
+            if (recordFolderViewModel == null) return;
+            new DeleteFolderDialog(recordFolderViewModel, IsFolderRecording, ViewModel.DeleteRecordFolder)
+            {
+                Owner = Application.Current.MainWindow
+            }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Двойной щелчок по папке открывает правку её квоты; изменение вступает в силу по «Применить»
+        /// </summary>
+        private void RecordFoldersDataGrid_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            var recordFolderViewModel = RecordFoldersDataGrid.SelectedItem as IRecordFolderViewModel;
+            if (recordFolderViewModel == null) return;
+            new EditFolderDialog(recordFolderViewModel, IsFolderRecording)
+            {
+                Owner = Application.Current.MainWindow
+            }.ShowDialog();
         }
 
         private void AddButton_OnClick(object sender, RoutedEventArgs e)
@@ -123,7 +149,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
         /// <summary>
         /// A drag starts only while the left button is held. A drag that begins on a Thumb (such as
         /// a scrollbar) is left to that control. The payload carries the live SelectedItems list
-        /// and the source ListBox, which the drop uses to remove items from it.
+        /// and the source channel grid, which the drop uses to remove items from it.
         /// </summary>
         private void UIElement_OnMouseMove(object sender, MouseEventArgs e)
         {
@@ -132,7 +158,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
 
             if (e.OriginalSource is Thumb) return;
 
-            ListBox dragSource = sender as ListBox;
+            GridControl dragSource = sender as GridControl;
 
             if (dragSource != null && dragSource.SelectedItems.Count > 0)
             {
@@ -169,11 +195,11 @@ namespace SelleNix.Views.ArchiveSettingsViews
             var students = e.Data.GetData("myFormat") as IList;
             var dragSource = e.Data.GetData("DragSource");
 
-            var dropTarget = sender as ListBox;
+            var dropTarget = sender as GridControl;
 
             if (dropTarget != null)
             {
-                var sourceChannelViewModels = ((ListBox)dragSource).ItemsSource as IList<IChannelViewModel>;
+                var sourceChannelViewModels = ((GridControl)dragSource).ItemsSource as IList<IChannelViewModel>;
                 var targetChannelViewModels = (dropTarget).ItemsSource as IList<IChannelViewModel>;
 
                 // Dropping onto the list the items came from does nothing.

@@ -102,7 +102,7 @@ namespace SelleNix.Views.Dialogs
                 MessageBox.Show(StringsResources.FolderIsSubFolderMessage, StringsResources.ErrorTitle,
                                 MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            else if (PathTextBox.Text.Contains(Directory.GetCurrentDirectory()))
+            else if (VideoArchiveViewModel.IsApplicationFolder(PathTextBox.Text))
             {
                 MessageBox.Show(StringsResources.ArchiveFolderSameAsApplicationDirectory,
                                 StringsResources.ErrorTitle,
@@ -232,21 +232,8 @@ namespace SelleNix.Views.Dialogs
         private static bool CheckFolderIsSubFolder(string path,
                                                    IEnumerable<IRecordFolderViewModel> recordFolderViewModels)
         {
-            foreach (var recordFolderViewModel in recordFolderViewModels)
-            {
-                var checkedFolder = new DirectoryInfo(path);
-                var referenceFolder = new DirectoryInfo(recordFolderViewModel.Path);
-                while (checkedFolder.Parent != null)
-                {
-                    // FullName comparison is case-sensitive here, unlike the duplicate check.
-                    if (checkedFolder.Parent.FullName == referenceFolder.FullName)
-                    {
-                        return true;
-                    }
-                    checkedFolder = checkedFolder.Parent;
-                }
-            }
-            return false;
+            // FullName comparison is case-sensitive here, unlike the duplicate check.
+            return VideoArchiveViewModel.CheckFolderIsSubFolder(path, recordFolderViewModels);
         }
 
         /// <summary>
@@ -256,9 +243,7 @@ namespace SelleNix.Views.Dialogs
         private static bool CheckDuplicateFolder(string path,
                                                  IEnumerable<IRecordFolderViewModel> recordFolderViewModels)
         {
-            return recordFolderViewModels.Any(recordFolderViewModel
-                                              => string.Equals(path, recordFolderViewModel.Path,
-                                                               StringComparison.OrdinalIgnoreCase));
+            return VideoArchiveViewModel.CheckDuplicateFolder(path, recordFolderViewModels);
         }
 
         private void PART_CloseButton_OnClick(object sender, RoutedEventArgs e)
@@ -343,8 +328,7 @@ namespace SelleNix.Views.Dialogs
         /// </summary>
         private bool IsArchiveSpaceCorrect()
         {
-            return ArchiveSpaceSpinEdit.Value >= _minDriveSpace
-                && ArchiveSpaceSpinEdit.Value <= _availableSpace;
+            return VideoArchiveViewModel.IsArchiveSpaceCorrect(ArchiveSpaceSpinEdit.Value, _availableSpace);
         }
 
         private bool IsDriveSpaceEnough()

@@ -63,8 +63,12 @@ namespace SelleNix.Views.Dialogs
         private void SaveButton_OnClick(object sender, RoutedEventArgs e)
         {
             //если значение не поменялось, закрывем окно.
-            if (ArchiveSpaceSpinEdit.Value == _recordFolderViewModel.ArchiveSpaceInGb) Close();
- 
+            if (ArchiveSpaceSpinEdit.Value == _recordFolderViewModel.ArchiveSpaceInGb)
+            {
+                Close();
+                return;
+            }
+
             // Only shrinking is blocked during recording; raising the quota is always allowed.
             if (_isFolderRecording(_recordFolderViewModel) == true && ArchiveSpaceSpinEdit.Value < _recordFolderViewModel.ArchiveSpaceInGb)
             {
@@ -75,6 +79,7 @@ namespace SelleNix.Views.Dialogs
             }
             // The spin edit value is truncated to whole gigabytes when written to the view model.
             _recordFolderViewModel.ArchiveSpaceInGb = (long) ArchiveSpaceSpinEdit.Value;
+            DialogResult = true;
         }
 
         private void CancelButton_OnClick(object sender, RoutedEventArgs e)

@@ -23,12 +23,12 @@ namespace SelleNix.Views.Dialogs
         {
             Owner = Application.Current.MainWindow;
             InitializeComponent();
+            datesListBox.ItemsSource = _dates;
         }
 
         /// <summary>
         /// Works on a copy of the given dates, so the caller's collection is untouched until it
-        /// reads Dates after Continue. The parameterless constructor leaves the list box with no
-        /// items source.
+        /// reads Dates after Continue.
         /// </summary>
         public HolidaysDialogView(IEnumerable<DateTime> dates) : this()
         {
