@@ -199,17 +199,23 @@ namespace JALTEVIK.ViewModels.Archive
             var target = wasDefault
                 ? _recordFoldersViewModels.FirstOrDefault()
                 : _recordFoldersViewModels.FirstOrDefault(f => f.RecordFolderModel.Id == _archiveSettings.DefaultRecordFolder.Id);
-            if (target != null)
+            if (target == null) return;
+            foreach (var channel in recordFolderViewModel.ChannelViewModels.ToList())
             {
-                foreach (var channel in recordFolderViewModel.ChannelViewModels)
-                    _recordModeRepository.SaveRecordFolder(channel.ChannelModel.Id, target.RecordFolderModel.Id);
-                if (wasDefault)
-                {
-                    _repositoryManager.RecordFolderRepository.SetDefault(target.RecordFolderModel);
-                    _archiveSettings.Load();
-                }
+                _recordModeRepository.SaveRecordFolder(channel.ChannelModel.Id, target.RecordFolderModel.Id);
+                target.ChannelViewModels.Add(channel);
             }
-            Load();
+            if (wasDefault)
+            {
+                // Настройки архива читают новую папку по умолчанию; папки строятся заново над ней
+                _repositoryManager.RecordFolderRepository.SetDefault(target.RecordFolderModel);
+                _archiveSettings.Load();
+                Load();
+            }
+            else
+            {
+                RefreshRecordFoldersInfo();
+            }
         }
 
         /// <summary>

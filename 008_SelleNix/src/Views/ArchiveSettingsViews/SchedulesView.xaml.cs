@@ -167,6 +167,17 @@ namespace SelleNix.Views.ArchiveSettingsViews
         }
 
         /// <summary>
+        /// Кнопка копирования в расписании дня открывает то же окно копирования (обработчик висит на
+        /// панели шаблона: событие своего класса в шаблоне разметка не подключает)
+        /// </summary>
+        private void ScheduleDeyViews_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var dayView = (ScheduleDeyViews)((Grid)sender).Children[0];
+            dayView.OnCopyButtonClick -= CopyButton_OnClick;
+            dayView.OnCopyButtonClick += CopyButton_OnClick;
+        }
+
+        /// <summary>
         /// Closing here ends the modal ShowDialog started in CopyButton_OnClick.
         /// </summary>
         void model_OnApply(object sender, EventArgs e)
