@@ -39,7 +39,9 @@ namespace Tests.Core
             timer.Start();
             stopped.Start();
             stopped.Stop();
-            Thread.Sleep(2500);
+            for (var i = 0; i < 100 && fired == 0; i++)
+                Thread.Sleep(100);
+            Thread.Sleep(1500);
             Assert.Equal(1, fired);
         }
     }
