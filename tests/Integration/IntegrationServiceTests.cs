@@ -111,16 +111,16 @@ namespace Tests.Integration
         {
             var session = Login();
             var byItself = Guid.NewGuid();
-            var started = _service.VideoRecordStart(new VideoRecordStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 2, EventGuid = byItself, TimeOut = 1 });
+            var started = _service.VideoRecordStart(new VideoRecordStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 2, EventGuid = byItself, TimeOut = 2 });
             Assert.Equal(0, Code(started));
             Assert.InRange(started.StarTime, DateTime.Now.AddSeconds(-5), DateTime.Now);
             var file = new VideoFileIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 2, EventGuid = byItself };
             Assert.Equal(405, Code(_service.GetVideoFile(file)));
-            Thread.Sleep(1800);
+            Thread.Sleep(2800);
             Assert.Equal(404, Code(_service.VideoRecordStop(new VideoRecordStopIn { Header = Header(session), EventGuid = byItself })));
 
             var recorded = File.ReadAllBytes((string)Scalar("select file_path from archive_event where external_event = @p0", byItself.ToString()));
-            Assert.True(recorded.Length > ArchiveImpSegment, "a second of the stand-in stream spans segments");
+            Assert.True(recorded.Length > ArchiveImpSegment, "two seconds of the stand-in stream span segments");
             var received = new MemoryStream();
             VideoFileOut segment;
             do
@@ -180,19 +180,21 @@ namespace Tests.Integration
         private const int ArchiveImpSegment = JALTEVIK.IntegrationSupport.Implementation.ArchiveImp.SegmentSize;
 
         [Fact]
-        public void J5_PtzPresetAndTourReachTheCameraAndTheTourStopsAfterItsTimeOut()
+        public void J5_PtzPresetAndTourReachTheCameraAndTheTourStopsOnRequestOrAfterItsTimeOut()
         {
             var session = Login();
             Assert.Equal(0, Code(_service.SetPtzPreset(new PtzPresetIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 7 })));
             Assert.Equal(7, Camera().Camera.GetPreset(1));
 
+            // A tour stopped on request keeps its timer from stopping the next tour
             Assert.Equal(0, Code(_service.PtzTemplateBypassStart(new PtzTemplateBypassStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 2, TimeOut = 1 })));
             Assert.Equal(2, Camera().Camera.GetTour(1));
-            Thread.Sleep(1500);
+            Assert.Equal(0, Code(_service.PtzTemplateBypassStop(new PtzTemplateBypassStopIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 2 })));
             Assert.Equal(0, Camera().Camera.GetTour(1));
-
-            Assert.Equal(0, Code(_service.PtzTemplateBypassStart(new PtzTemplateBypassStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 3, TimeOut = 600 })));
-            Assert.Equal(0, Code(_service.PtzTemplateBypassStop(new PtzTemplateBypassStopIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 3 })));
+            Assert.Equal(0, Code(_service.PtzTemplateBypassStart(new PtzTemplateBypassStartIn { Header = Header(session), DeviceGuid = IntegrationDatabase.Camera, ChannelNumber = 1, Number = 3, TimeOut = 2 })));
+            Thread.Sleep(1500);
+            Assert.Equal(3, Camera().Camera.GetTour(1));
+            Thread.Sleep(1500);
             Assert.Equal(0, Camera().Camera.GetTour(1));
         }
 
@@ -248,7 +250,10 @@ namespace Tests.Integration
             Assert.Equal("Gate", message.RuleName);
             Assert.Equal(new[] { "PTZ", "Fixed", "Offline 1" }, message.Channels.Select(c => c.Name));
             Assert.Equal(5, Camera().Camera.GetPreset(1));
-            Assert.Equal(1L, Scalar("select count(*) from archive_event where external_event = @p0 and channel_id = 2", externalEvent.ToString()));
+            // The reaction's recording stops after its second; wait for it while this database is current
+            for (var i = 0; i < 50 && Scalar("select end_time from archive_event where external_event = @p0 and channel_id = 2", externalEvent.ToString()) is DBNull; i++)
+                Thread.Sleep(100);
+            Assert.IsType<string>(Scalar("select end_time from archive_event where external_event = @p0 and channel_id = 2", externalEvent.ToString()));
             Assert.Equal(1L, Scalar("select count(*) from system_log where event_type = @p0 and user_name = 'admin'", (int)SystemLogEventTypes.ExternalClientAlarm));
         }
 
