@@ -9,7 +9,6 @@ using GUI.TimeControl.DataServices;
 using GUI.UiCore.TimePanel.TimePanelViewModels;
 using GUI.Client;
 using JALTEVIK.Controls.Utils;
-using JALTEVIK.Log;
 using JALTEVIK.Utils.VisualHelpers;
 
 namespace GUI.UiCore.TimePanel
@@ -102,6 +101,10 @@ namespace GUI.UiCore.TimePanel
         {
             var chart = (XYDiagram2D)sender;
             var chartVm = chart.DataContext as ChartControlViewModel;
+
+            // The labels of the main chart follow its visible interval.
+            if (chart == _mainDiagram && e.NewXRange != null)
+                _timeControlViewModel.ChangeScale((DateTime)e.NewXRange.MaxValue - (DateTime)e.NewXRange.MinValue);
 
             if (chartVm.IsPlayingVideo == false)
                 return;
@@ -252,12 +255,13 @@ namespace GUI.UiCore.TimePanel
         }
 
 
-        public void Drop(List<NodeViewData> nodes, int cellNumber = -1)
+        public void DropNodes(List<NodeViewData> nodes, int cellNumber = -1)
         {
         }
 
         public void AddFileVideo(int number, DateTime time, bool needSetPosition = false)
         {
+            AddFileVideo(number, time);
         }
 
         #endregion

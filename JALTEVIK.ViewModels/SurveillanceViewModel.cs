@@ -1,6 +1,0 @@
-namespace JALTEVIK.ViewModels
-{
-    public class SurveillanceViewModel : ISurveillanceViewModel
-    {
-    }
-}
