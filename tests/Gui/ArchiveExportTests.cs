@@ -62,7 +62,7 @@ namespace Tests.Gui
             Assert.Equal("alarm", File.ReadAllText(Path.Combine(output, "Канал 1 2024-03-01 10-00-00.avi")));
         }
 
-        private static ArchiveEvent AddEvent(string folder, int channelId, RecordEventType type, DateTime start, DateTime end)
+        internal static ArchiveEvent AddEvent(string folder, int channelId, RecordEventType type, DateTime start, DateTime end)
         {
             var path = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".dat");
             File.WriteAllText(path, type == RecordEventType.Alarm ? "alarm" : "ordinary");

@@ -90,7 +90,9 @@ namespace GUI.UiCore.VideoPanel
             var events = typeNode != null
                 ? EventFileIntersection.ExecuteIntersection(export.Channel.Id, export.From, export.To, typeNode.VideoType)
                 : EventFileIntersection.ExecuteIntersection(export.Channel.Id, export.From, export.To);
-            return new PlayList(export.Channel.Id, export.From, events);
+            var playList = new PlayList(export.Channel.Id, export.From, events);
+            playList.MoveTo(export.From);
+            return playList;
         }
 
         public int ChannelId { get; private set; }
