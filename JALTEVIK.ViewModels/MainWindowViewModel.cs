@@ -14,8 +14,8 @@ namespace JALTEVIK.ViewModels
         public MainWindowViewModel(ISurveillanceViewModel surveillanceViewModel, IAppSettingsViewModel appSettingsViewModel)
         {
             _visibleViewModel = surveillanceViewModel;
-            ShowSurveillanceCommand = new RelayCommand(() => VisibleViewModel = surveillanceViewModel);
-            ShowAppSettingsCommand = new RelayCommand(() => VisibleViewModel = appSettingsViewModel);
+            ShowSurveillanceCommand = new RelayCommand(() => VisibleViewModel = surveillanceViewModel, true);
+            ShowAppSettingsCommand = new RelayCommand(() => VisibleViewModel = appSettingsViewModel, true);
         }
 
         public object VisibleViewModel

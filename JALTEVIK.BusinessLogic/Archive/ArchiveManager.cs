@@ -31,7 +31,8 @@ namespace JALTEVIK.BusinessLogic.Archive
             return StartRec(channel, recordType, externalEvent, null);
         }
 
-        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder)
+        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder,
+            StreamTypes streamType = StreamTypes.FirstStream)
         {
             var sdkChannel = channel as Channel;
             if (sdkChannel == null)
@@ -58,7 +59,7 @@ namespace JALTEVIK.BusinessLogic.Archive
             recording.File = new FileStream(recording.Event.FilePath, FileMode.CreateNew, FileAccess.Write, FileShare.Read);
             try
             {
-                recording.Handle = sdkChannel.StartRealData(recording.Write);
+                recording.Handle = sdkChannel.StartRealData(streamType, recording.Write);
             }
             catch
             {

@@ -5,6 +5,7 @@ using API;
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
+using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.Utils.Logger;
 using JALTEVIK.Utils.Timers;
 
@@ -43,8 +44,8 @@ namespace JALTEVIK.BusinessLogic.Archive
         }
 
         /// <summary>
-        /// Канал пишется, пока его режим велит писать; смена папки записи перезапускает запись в
-        /// новой папке. Ошибка запуска одного канала не мешает остальным: канал пробуется снова
+        /// Канал пишется, пока его режим велит писать, выбранным в режиме потоком; смена папки записи
+        /// или потока перезапускает запись в новой папке или новым потоком. Ошибка запуска одного канала не мешает остальным: канал пробуется снова
         /// на следующем шаге.
         /// </summary>
         public void Plan(DateTime now)
@@ -67,9 +68,12 @@ namespace JALTEVIK.BusinessLogic.Archive
                         mode = new RecordMode { ChannelId = channel.Id };
                     var folder = folders.FirstOrDefault(f => f.Id == mode.RecordFolderId);
                     var record = mode.IsRecordingTime(schedules, now);
+                    var stream = mode.GetRecordableStream(channel);
+                    var streamType = stream == null ? StreamTypes.FirstStream : stream.StreamType;
 
                     PlannedRecording planned;
-                    if (_recordings.TryGetValue(channel.Id, out planned) && (!record || planned.FolderId != mode.RecordFolderId))
+                    if (_recordings.TryGetValue(channel.Id, out planned)
+                        && (!record || planned.FolderId != mode.RecordFolderId || planned.StreamType != streamType))
                     {
                         Stop(channel.Id);
                         planned = null;
@@ -77,8 +81,8 @@ namespace JALTEVIK.BusinessLogic.Archive
                     if (!record || planned != null) continue;
                     try
                     {
-                        var archiveEvent = _archiveManager.StartRec(channel, RecordEventType.Ordinary, Guid.Empty, folder);
-                        _recordings[channel.Id] = new PlannedRecording { Event = archiveEvent, FolderId = mode.RecordFolderId };
+                        var archiveEvent = _archiveManager.StartRec(channel, RecordEventType.Ordinary, Guid.Empty, folder, streamType);
+                        _recordings[channel.Id] = new PlannedRecording { Event = archiveEvent, FolderId = mode.RecordFolderId, StreamType = streamType };
                     }
                     catch (Exception e)
                     {
@@ -125,6 +129,7 @@ namespace JALTEVIK.BusinessLogic.Archive
         {
             public IArchiveEvent Event;
             public int? FolderId;
+            public StreamTypes StreamType;
         }
     }
 }

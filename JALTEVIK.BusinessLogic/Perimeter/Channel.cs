@@ -70,9 +70,9 @@ namespace JALTEVIK.BusinessLogic.Perimeter
         /// Начать приём видеопотока канала
         /// </summary>
         /// <returns>Дескриптор приёма</returns>
-        public int StartRealData(Action<byte[]> callback)
+        public int StartRealData(StreamTypes streamType, Action<byte[]> callback)
         {
-            return _device.Camera.StartRealData(ChannelNumber, callback);
+            return _device.Camera.StartRealData(ChannelNumber, (int)streamType, callback);
         }
 
         public void StopRealData(int handle)

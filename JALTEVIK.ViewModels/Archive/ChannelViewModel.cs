@@ -1,3 +1,4 @@
+using GalaSoft.MvvmLight;
 using JALTEVIK.BusinessLogic.Archive;
 using JALTEVIK.Entities.DeviceOriented;
 
@@ -6,7 +7,7 @@ namespace JALTEVIK.ViewModels.Archive
     /// <summary>
     /// Канал в списке каналов папки записи
     /// </summary>
-    public class ChannelViewModel : IChannelViewModel
+    public class ChannelViewModel : ObservableObject, IChannelViewModel
     {
         /// <summary>
         /// Тексты состояния записи (совпадают с Properties.Resources.Record и NoRecord программы)
@@ -49,6 +50,15 @@ namespace JALTEVIK.ViewModels.Archive
         public string IsRecordedStatus
         {
             get { return IsRecorded ? RecordText : NoRecordText; }
+        }
+
+        /// <summary>
+        /// Режим, изменённый на вкладке режимов записи; папка записи канала остаётся своей
+        /// </summary>
+        public void UpdateRecordMode(RecordMode recordMode)
+        {
+            RecordMode.CopyFrom(recordMode);
+            RaisePropertyChanged(() => IsRecordedStatus);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace JALTEVIK.ViewModels.Archive
             _systemPerimeter = systemPerimeter;
             _recordModeRepository = recordModeRepository;
             ApplyCommand = new RelayCommand(Apply);
-            RefreshCommand = new RelayCommand(RefreshRecordFoldersInfo);
+            RefreshCommand = new RelayCommand(Refresh);
         }
 
         public IArchiveSettings ArchiveSettingsModel
@@ -165,6 +165,26 @@ namespace JALTEVIK.ViewModels.Archive
                 drive.Value.FreeSpace = DriveHelper.GetFreeSpaceOnDrive(existing.Path)
                                         - folders.Sum(f => Math.Max(0, f.ArchiveSpace - f.UsedArchiveSpace));
             }
+        }
+
+        /// <summary>
+        /// Режимы каналов перечитываются (их меняют на вкладке режимов записи) и записываемые
+        /// каналы папок пересчитываются; затем заполнение папок и место дисков
+        /// </summary>
+        private void Refresh()
+        {
+            var modes = _recordModeRepository.GetAll();
+            foreach (var folder in RecordFoldersViewModels)
+            {
+                foreach (var channel in folder.ChannelViewModels.OfType<ChannelViewModel>())
+                {
+                    RecordMode mode;
+                    if (modes.TryGetValue(channel.ChannelModel.Id, out mode))
+                        channel.UpdateRecordMode(mode);
+                }
+                CountRecordedChannelsDevices(folder.ChannelViewModels, folder);
+            }
+            RefreshRecordFoldersInfo();
         }
 
         public bool IsFolderRecording(IRecordFolderViewModel recordFolderViewModel)

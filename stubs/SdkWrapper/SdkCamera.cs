@@ -1,6 +1,7 @@
 // Stand-in for the camera SDK wrapper (the vendor SDKs are not rebuilt here): a plain camera that
-// connects, reports its channels, obeys preset and tour commands and delivers the bytes of its
-// video stream for recording. It opens no network connection; the frames are generated.
+// connects, reports its channels, obeys preset and tour commands and delivers the bytes of the
+// channel's video stream asked for, for recording. It opens no network connection; the frames are
+// generated, and each names its channel and stream.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -114,13 +115,14 @@ namespace SdkWrapper
         }
 
         /// <summary>
-        /// Начать приём потока канала: callback получает каждый кадр в потоке приёма
+        /// Начать приём потока канала (0 — основной): callback получает каждый кадр в потоке приёма;
+        /// кадр начинается с номера канала, номера кадра, времени и номера потока
         /// </summary>
         /// <returns>Дескриптор приёма для StopRealData</returns>
-        public int StartRealData(int channel, Action<byte[]> callback)
+        public int StartRealData(int channel, int stream, Action<byte[]> callback)
         {
             CheckChannel(channel);
-            var realData = new RealData(channel, callback);
+            var realData = new RealData(channel, stream, callback);
             lock (_realData)
                 _realData[++_lastHandle] = realData;
             realData.Start();
@@ -153,13 +155,15 @@ namespace SdkWrapper
         private class RealData
         {
             private readonly int _channel;
+            private readonly int _stream;
             private readonly Action<byte[]> _callback;
             private readonly ManualResetEvent _stop = new ManualResetEvent(false);
             private readonly Thread _thread;
 
-            public RealData(int channel, Action<byte[]> callback)
+            public RealData(int channel, int stream, Action<byte[]> callback)
             {
                 _channel = channel;
+                _stream = stream;
                 _callback = callback;
                 _thread = new Thread(Run) { IsBackground = true };
             }
@@ -184,8 +188,9 @@ namespace SdkWrapper
                     BitConverter.GetBytes(_channel).CopyTo(frame, 0);
                     BitConverter.GetBytes(number).CopyTo(frame, 4);
                     BitConverter.GetBytes(DateTime.Now.Ticks).CopyTo(frame, 8);
-                    for (var i = 16; i < frame.Length; i++)
-                        frame[i] = (byte)(number + i);
+                    BitConverter.GetBytes(_stream).CopyTo(frame, 16);
+                    for (var i = 20; i < frame.Length; i++)
+                        frame[i] = (byte)(number + i + _stream);
                     _callback(frame);
                 }
             }

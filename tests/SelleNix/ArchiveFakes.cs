@@ -104,7 +104,8 @@ namespace Tests.SelleNix
         public readonly List<string> RecordingFolders = new List<string>();
         private long _id;
 
-        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder)
+        public IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder,
+            StreamTypes streamType = StreamTypes.FirstStream)
         {
             Calls.Add("start " + channel.Id + (recordFolder == null ? "" : " " + recordFolder.Path));
             return new ArchiveEvent { Id = ++_id, ChannelId = channel.Id };

@@ -4,6 +4,7 @@ using System.Linq;
 using JALTEVIK.BusinessLogic.Archive;
 using JALTEVIK.BusinessLogic.Helpers;
 using JALTEVIK.BusinessLogic.Repository;
+using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.ViewModels.Archive;
 using JALTEVIK.ViewModels.Archive.Interface;
 using Tests.Installer;
@@ -98,6 +99,23 @@ namespace Tests.SelleNix
             Assert.Equal(new[] { "reserve " + second.Path + " " + Gb }, _manager.Calls);
             Assert.Equal(new[] { Gb, Gb }, _repositoryManager.RecordFolderRepository.GetAll().Select(f => f.MaxSize).ToArray());
             Assert.False(viewModel.SettingsChanged);
+        }
+
+        [Fact]
+        public void RefreshShowsTheRecordStateOfModesChangedOnTheRecordModesTab()
+        {
+            var viewModel = NewViewModel();
+            var folder = viewModel.RecordFoldersViewModels[0];
+            var channel = folder.ChannelViewModels.OfType<ChannelViewModel>().First();
+            Assert.Equal(ChannelViewModel.NoRecordText, channel.IsRecordedStatus);
+
+            var modes = new RecordModesViewModel(new ArchivePerimeter(2, 1), new SchedulesViewModel(new ScheduleRepository()), new RecordModeRepository());
+            modes.ChannelCollection.First(c => c.ChannelModel.Id == channel.ChannelModel.Id).SelectedScheduleType = ScheduleType.OnAlways;
+            viewModel.RefreshCommand.Execute(null);
+
+            Assert.Equal(ChannelViewModel.RecordText, channel.IsRecordedStatus);
+            Assert.Equal(1, folder.RecordedChannelsCount);
+            Assert.Equal(1, folder.RecordedDevicesCount);
         }
 
         [Fact]

@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using API;
+using JALTEVIK.BusinessLogic;
 using JALTEVIK.BusinessLogic.Archive;
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository;
 using JALTEVIK.Entities.DeviceOriented;
+using JALTEVIK.BusinessLogic.SystemLog;
 using Tests.Installer;
+using Tests.Integration;
 using Xunit;
 
 namespace Tests.SelleNix
@@ -49,6 +54,47 @@ namespace Tests.SelleNix
                 manager.Calls.Clear();
             }
             Assert.Equal(new[] { "stop 11", "stop 21" }, manager.Calls.OrderBy(c => c));
+        }
+
+        [Fact]
+        public void PlannerRecordsTheStreamTheModeNamesAndRestartsWhenItChanges()
+        {
+            var records = IntegrationDatabase.Create();
+            var perimeter = new SystemPerimeter(new SystemLog());
+            perimeter.Load();
+            var settings = new ArchiveSettings(new RepositoryManager());
+            settings.DefaultRecordFolder.Path = records;
+            var modes = new RecordModeRepository();
+            modes.Save(new RecordMode { ChannelId = 1, ScheduleType = ScheduleType.OnAlways, StreamType = StreamTypes.SecondStream });
+
+            using (var planner = new RecordPlanner(perimeter, new ArchiveManager(settings), new RepositoryManager(), new ScheduleRepository(), modes))
+            {
+                planner.Plan(DateTime.Now);
+                var first = new ArchiveController().FindEvent(1, Guid.Empty);
+                modes.Save(new RecordMode { ChannelId = 1, ScheduleType = ScheduleType.OnAlways, StreamType = StreamTypes.FirstStream });
+                Thread.Sleep(300);
+                planner.Plan(DateTime.Now);
+                Thread.Sleep(300);
+
+                Assert.Equal(StreamTypes.SecondStream, RecordedStream(first.FilePath));
+                var events = Convert.ToInt64(IntegrationDatabase.Scalar("select count(*) from archive_event where channel_id = 1"));
+                var second = (string)IntegrationDatabase.Scalar("select file_path from archive_event where channel_id = 1 and end_time is null");
+                Assert.Equal(2, events);
+                Assert.Equal(StreamTypes.FirstStream, RecordedStream(second));
+            }
+        }
+
+        /// <summary>
+        /// The camera stand-in names the stream in each frame (bytes 16-19)
+        /// </summary>
+        private static StreamTypes RecordedStream(string path)
+        {
+            using (var file = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                var header = new byte[20];
+                Assert.Equal(20, file.Read(header, 0, 20));
+                return (StreamTypes)BitConverter.ToInt32(header, 16);
+            }
         }
     }
 }

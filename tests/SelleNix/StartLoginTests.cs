@@ -2,6 +2,7 @@ using System;
 using IoCService;
 using JALTEVIK.BusinessLogic.Security;
 using JALTEVIK.BusinessLogic.SystemLog;
+using JALTEVIK.ViewModels;
 using JALTEVIK.ViewModels.Security;
 using Tests.Installer;
 using Tests.Integration;
@@ -50,6 +51,22 @@ namespace Tests.SelleNix
             container.Get<IAccountController>().Logout();
             Assert.Null(AccountHelper.CurrentUserIdentity);
             Assert.Equal("admin", IntegrationDatabase.Scalar("select user_name from system_log where event_type = @p0", (int)SystemLogEventTypes.Stop));
+        }
+
+        [Fact]
+        public void MainWindowButtonsSwitchTheViewAfterAGarbageCollection()
+        {
+            TestDatabase.Create();
+            var container = IoCService.IoCService.Instance;
+            var main = container.Get<IMainWindowViewModel>();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+
+            main.ShowAppSettingsCommand.Execute(null);
+            Assert.Same(container.Get<IAppSettingsViewModel>(), main.VisibleViewModel);
+            main.ShowSurveillanceCommand.Execute(null);
+            Assert.Same(container.Get<ISurveillanceViewModel>(), main.VisibleViewModel);
         }
     }
 }

@@ -31,9 +31,10 @@ namespace JALTEVIK.BusinessLogic.Archive.Interfaces
         void StopRec(IArchiveEvent archiveEvent);
 
         /// <summary>
-        /// Начать запись канала в файл в заданной папке записи (null — папка по умолчанию)
+        /// Начать запись потока канала в файл в заданной папке записи (null — папка по умолчанию)
         /// </summary>
-        IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder);
+        IArchiveEvent StartRec(IChannel channel, RecordEventType recordType, Guid externalEvent, IRecordFolder recordFolder,
+            StreamTypes streamType = StreamTypes.FirstStream);
 
         /// <summary>
         /// Ведётся ли сейчас запись в файл внутри папки
