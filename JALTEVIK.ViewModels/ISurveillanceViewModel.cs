@@ -109,6 +109,11 @@ namespace JALTEVIK.ViewModels
         void AddSurveillanceCell(ISurveillanceCell cell);
 
         /// <summary>
+        /// Вернуть в сетку перенесённую ячейку (убранную без остановки) с её видео и записью
+        /// </summary>
+        void AddSurveillanceCell(ISurveillanceCellViewModel cellViewModel);
+
+        /// <summary>
         /// Убрать ячейку из сетки; stopPlayback false оставляет её видео и запись (перенос ячейки)
         /// </summary>
         void CloseCell(ISurveillanceCellViewModel cell, bool stopPlayback = true);

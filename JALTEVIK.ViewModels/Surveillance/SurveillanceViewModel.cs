@@ -232,12 +232,22 @@ namespace JALTEVIK.ViewModels.Surveillance
 
         public void AddSurveillanceCell(ISurveillanceCell cell)
         {
+            AddSurveillanceCell(cell, null);
+        }
+
+        public void AddSurveillanceCell(ISurveillanceCellViewModel cellViewModel)
+        {
+            AddSurveillanceCell(cellViewModel.SurveillanceCellModel, cellViewModel);
+        }
+
+        private void AddSurveillanceCell(ISurveillanceCell cell, ISurveillanceCellViewModel cellViewModel)
+        {
             if (cell.GridPosition < 0 || cell.GridPosition >= SelectedGridScheme.CellCount)
                 throw new OverflowException("Позиция вне сетки");
             var occupant = SurveillanceCellViewModelCollection.FirstOrDefault(c => c.SurveillanceCellModel.GridPosition == cell.GridPosition);
             if (occupant != null)
                 RemoveCell(occupant, true);
-            AddCellViewModel(cell);
+            AddCellViewModel(cell, cellViewModel);
             RaiseCellCollapseRequested();
             SaveScreenGrid();
         }
@@ -333,9 +343,9 @@ namespace JALTEVIK.ViewModels.Surveillance
                 cell.StopRecord();
         }
 
-        private void AddCellViewModel(ISurveillanceCell cell)
+        private void AddCellViewModel(ISurveillanceCell cell, ISurveillanceCellViewModel cellViewModel = null)
         {
-            var cellViewModel = new SurveillanceCellViewModel(cell, _repositoryManager, _archiveManager);
+            cellViewModel = cellViewModel ?? new SurveillanceCellViewModel(cell, _repositoryManager, _archiveManager);
             cellViewModel.PropertyChanged += CellViewModelOnPropertyChanged;
             _cells.Add(cellViewModel);
         }

@@ -97,6 +97,32 @@ namespace Tests.SelleNix
         }
 
         [Fact]
+        public void SwappedCellsKeepTheirViewModelsAndRecording()
+        {
+            var vm = Screen();
+            Add(vm, 0, _ptz);
+            Add(vm, 1, _fixed);
+            var dragged = vm.SurveillanceCellViewModelCollection.Single(c => c.SurveillanceCellModel.GridPosition == 0);
+            var target = vm.SurveillanceCellViewModelCollection.Single(c => c.SurveillanceCellModel.GridPosition == 1);
+            target.RecordCommand.Execute(null);
+
+            // SurveillanceView's drop on cell 1 (OnDrop), then its drag source (same grid)
+            vm.CloseCell(dragged, false);
+            vm.CloseCell(target, false);
+            dragged.SurveillanceCellModel.GridPosition = 1;
+            vm.AddSurveillanceCell(dragged);
+            target.SurveillanceCellModel.GridPosition = 0;
+            vm.AddSurveillanceCell(target);
+
+            Assert.Same(target, vm.SurveillanceCellViewModelCollection.Single(c => c.SurveillanceCellModel.GridPosition == 0));
+            Assert.Same(dragged, vm.SurveillanceCellViewModelCollection.Single(c => c.SurveillanceCellModel.GridPosition == 1));
+            Assert.True(target.IsRecording);
+            vm.StopRecordAllCellsCommand.Execute(null);
+            Assert.False(target.IsRecording);
+            Assert.Equal(0L, IntegrationDatabase.Scalar("select count(*) from archive_event where end_time is null"));
+        }
+
+        [Fact]
         public void SmallerSchemeClosesCellsOutsideIt()
         {
             var vm = Screen();

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
 using JALTEVIK.BusinessLogic.Security;
 using JALTEVIK.BusinessLogic.Security.Interfaces;
 using JALTEVIK.ViewModels;
@@ -20,11 +23,15 @@ namespace SelleNix.Views
         private SystemLogView _systemLogView;
         private SessionLogWindow _sessionLogWindow;
         private AlarmRulesCopyView _alarmRulesCopyView;
+        private readonly ObservableCollection<KeyValuePair<string, SurveillanceWindow>> _surveillanceWindows =
+            new ObservableCollection<KeyValuePair<string, SurveillanceWindow>>();
+        private int _surveillanceWindowNumber;
 
         public MainWindow(IMainWindowViewModel viewModel)
         {
             DataContext = viewModel;
             InitializeComponent();
+            SurveillanceWindowsComboBox.ItemsSource = _surveillanceWindows;
             // Окно тревог создаётся один раз и показывается при каждой тревоге.
             new AlarmWindowView(IoCService.IoCService.Instance.Get<IAlarmWindowVm>());
         }
@@ -45,7 +52,23 @@ namespace SelleNix.Views
                 window.Width = width;
                 window.Height = height;
             }
+            var item = new KeyValuePair<string, SurveillanceWindow>("Окно наблюдения " + ++_surveillanceWindowNumber, window);
+            _surveillanceWindows.Add(item);
+            window.Closed += (s, args) => _surveillanceWindows.Remove(item);
             window.Show();
+        }
+
+        /// <summary>
+        /// Выбранное в списке открытое окно наблюдения (свёрнутое окно скрыто) показывается и активируется
+        /// </summary>
+        private void SurveillanceWindowsComboBox_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (SurveillanceWindowsComboBox.SelectedItem == null) return;
+            var window = ((KeyValuePair<string, SurveillanceWindow>)SurveillanceWindowsComboBox.SelectedItem).Value;
+            window.Show();
+            if (window.WindowState == WindowState.Minimized)
+                window.WindowState = WindowState.Normal;
+            window.Activate();
         }
 
         /// <summary>

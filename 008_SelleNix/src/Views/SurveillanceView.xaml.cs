@@ -32,10 +32,12 @@ namespace SelleNix.Views
 		/// Remember type of stream on expanded/collapsed cell
 		/// </summary>
 		private StreamTypes _beforeExpand;
+		private ISurveillanceCellViewModel _expandedCell;
 		/// <summary>
 		/// One shared instance carries the dragged object between the WPF drop path and the cell
 		/// controls, whose events use Windows Forms DragEventArgs. DragData is set when a cell drag
-		/// starts. FeedbackData goes from the drop back to the drag source.
+		/// starts. FeedbackData and DropTarget (the view model of the grid the cell went to) go from
+		/// the drop back to the drag source.
 		/// </summary>
 		public class DragDropMediator
 		{
@@ -49,6 +51,7 @@ namespace SelleNix.Views
 			}
 			public object DragData { get; set; }
 			public object FeedbackData { get; set; }
+			public object DropTarget { get; set; }
 		}
 		public event EventHandler GridChanged
 		{ add { AddHandler(GridChangedEvent, value); } remove { RemoveHandler(GridChangedEvent, value); } }
@@ -100,13 +103,27 @@ namespace SelleNix.Views
 			{
 				old.PropertyChanged -= ipropChanged_PropertyChanged;
 				old.ConfirmationRequest -= SurveillanceViewModel_DeleteRequest;
+				old.CellCollapseRequested -= ViewModelOnCellCollapseRequested;
 			}
 			var vm = ViewModel as INotifyPropertyChanged;
 			if (vm != null)
 			{
 				vm.PropertyChanged += ipropChanged_PropertyChanged;
 				ViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
+				ViewModel.CellCollapseRequested += ViewModelOnCellCollapseRequested;
 			}
+		}
+		/// <summary>
+		/// Collapse asked for by the view model (a cell added, another grid): the expanded cell, if
+		/// it is still in the grid, gets back the stream it had before the expand.
+		/// </summary>
+		private void ViewModelOnCellCollapseRequested(object sender, EventArgs e)
+		{
+			var panel = GetSurveillanceCellsPanel();
+			if (panel == null || panel.ExpandedPosition < 0) return;
+			panel.CollapseChild();
+			if (ViewModel.SurveillanceCellViewModelCollection.Contains(_expandedCell))
+				_expandedCell.SelectStream(_beforeExpand);
 		}
 		private void SurveillanceViewModel_DeleteRequest(object sender, ConformationRequestEventArgs e)
 		{
@@ -253,6 +270,7 @@ namespace SelleNix.Views
                     // and collapse restores it. If the cell has no media source, the field keeps
                     // its earlier value.
                     _beforeExpand = surveillanceCellControl.SurveillanceCellViewModel.SelectedMediaSource.Stream.StreamType;
+                    _expandedCell = surveillanceCellControl.SurveillanceCellViewModel;
                     surveillanceCellControl.SurveillanceCellViewModel.SelectStream(StreamTypes.FirstStream);
                 }
             }
@@ -396,19 +414,22 @@ namespace SelleNix.Views
 			if (cell != null)
 			{
 				DragDropMediator.Instance.DragData = cell.SurveillanceCellViewModel;
+				DragDropMediator.Instance.DropTarget = null;
 				long ocpos = cell.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
-				// DoDragDrop blocks until the drop ends. A drop on this view runs OnDrop, which
-				// moves the dragged cell and puts the cell it displaced into FeedbackData. On
-				// return, that displaced cell is placed at ocpos, so the two cells swap.
+				// DoDragDrop blocks until the drop ends. A drop on a surveillance view runs OnDrop, which
+				// moves the dragged cell (its view model, with its video and recording) and puts the
+				// cell it displaced into FeedbackData. On return, a cell that went to another grid
+				// leaves this one, and the displaced cell is placed at ocpos, so the two cells swap.
 				var behaviors = (DragDropEffects)System.Windows.DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
 				if (behaviors != DragDropEffects.None)
 				{
-					ViewModel.CloseCell(cell.SurveillanceCellViewModel);
+					if (DragDropMediator.Instance.DropTarget != ViewModel)
+						ViewModel.CloseCell(cell.SurveillanceCellViewModel, false);
 					var vm = DragDropMediator.Instance.FeedbackData as SurveillanceCellViewModel;
 					if (vm != null)
 					{
 						vm.SurveillanceCellModel.GridPosition = ocpos;
-						ViewModel.AddSurveillanceCell(vm.SurveillanceCellModel);
+						ViewModel.AddSurveillanceCell(vm);
 					}	
 				}
 				_dragDropStarted = false;
@@ -474,6 +495,7 @@ namespace SelleNix.Views
 			// Dropping onto a cell uses that cell's grid position as the target.
 			var pos = (int) cell.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
 			OnDrop(pos);
+			e.Effect = System.Windows.Forms.DragDropEffects.Move;
 		}
 
 		private void OnDrop(int pos)
@@ -493,8 +515,9 @@ namespace SelleNix.Views
 				// The drag source reads this after DoDragDrop returns. Null means the target was
 				// empty, so nothing moves back to the old position.
 				DragDropMediator.Instance.FeedbackData = search;
+				DragDropMediator.Instance.DropTarget = ViewModel;
 				dragCell.SurveillanceCellModel.GridPosition = pos;
-				ViewModel.AddSurveillanceCell(dragCell.SurveillanceCellModel);
+				ViewModel.AddSurveillanceCell(dragCell);
 			}
 			else if (DragDropMediator.Instance.DragData is IChannelViewModel)
 			{
@@ -542,7 +565,7 @@ namespace SelleNix.Views
 			VideoCellLayoutControl.SurveillanceCellsPanel panel;
 			if(GetSurveillanceCellsPanel(out panel))
 				return -1;
-			return panel.GetPosition(pt); 
+			return panel.GetPosition(TranslatePoint(pt, panel));
 		}
 	}
 }

@@ -133,8 +133,8 @@ namespace SelleNix.Views
         protected override void OnStateChanged(EventArgs e)
         {
             base.OnStateChanged(e);
-            // Minimizing hides the window, so it also leaves the taskbar. Only code that calls
-            // Show can bring it back.
+            // Minimizing hides the window, so it also leaves the taskbar; the main window's list of
+            // open surveillance windows shows it again.
             if (WindowState == WindowState.Minimized)
             {
                 Hide();

@@ -75,6 +75,7 @@ namespace DevExpress.Xpf.Grid
             };
             Grid.SelectionChanged += Grid_SelectionChanged;
             Grid.PreviewMouseRightButtonUp += Grid_PreviewMouseRightButtonUp;
+            Grid.PreviewMouseLeftButtonDown += Grid_PreviewMouseLeftButtonDown;
             // The DataGrid marks button releases handled; the grid's own MouseUp still reaches its users.
             Grid.AddHandler(MouseUpEvent, new MouseButtonEventHandler((s, e) => e.Handled = false), true);
             // Presses too: the MouseDown of the control and its parents sees clicks on rows.
@@ -380,6 +381,20 @@ namespace DevExpress.Xpf.Grid
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        /// A plain press selects its row before the handlers in the row's cells run, so a drag they
+        /// start on the press carries the pressed row.
+        /// </summary>
+        private void Grid_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            var element = e.OriginalSource as DependencyObject;
+            while (element != null && !(element is DataGridRow))
+                element = element is Visual ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
+            var row = element as DataGridRow;
+            if (row != null && !row.IsSelected && Keyboard.Modifiers == ModifierKeys.None)
+                Grid.SelectedItem = row.Item;
         }
 
         private void ShowColumnMenu(DataGridColumnHeader header, ColumnBase column)

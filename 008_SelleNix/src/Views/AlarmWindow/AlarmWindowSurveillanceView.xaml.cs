@@ -383,23 +383,26 @@ namespace SelleNix.Views.AlarmWindow
                 // The drop target reads the dragged cell from the mediator, not only from the drag
                 // data.
                 DragDropMediator.Instance.DragData = surveillanceCellControl.SurveillanceCellViewModel;
+                DragDropMediator.Instance.DropTarget = null;
                 var currentPostion = surveillanceCellControl.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
                 // DoDragDrop blocks until the drop completes or is cancelled.
                 DragDropEffects dde = System.Windows.DragDrop.DoDragDrop(this,
                                          surveillanceCellControl.SurveillanceCellViewModel,
                                      DragDropEffects.Move);
                 // None means cancelled or refused, and the grid stays unchanged. Otherwise the
-                // dragged cell is closed, and the cell the target left in FeedbackData takes the
-                // dragged cell's old position.
+                // dragged cell, which went on to the target's grid with its video and recording,
+                // leaves this one, and the cell the target left in FeedbackData takes the dragged
+                // cell's old position.
                 if (dde != DragDropEffects.None)
                 {
-                    ViewModel.CloseCell(surveillanceCellControl.SurveillanceCellViewModel, true);
+                    if (DragDropMediator.Instance.DropTarget != ViewModel)
+                        ViewModel.CloseCell(surveillanceCellControl.SurveillanceCellViewModel, false);
 
                     var cell = DragDropMediator.Instance.FeedbackData as SurveillanceCellViewModel;
                     if (cell != null)
                     {
                         cell.SurveillanceCellModel.GridPosition = currentPostion;
-                        ViewModel.AddSurveillanceCell(cell.SurveillanceCellModel);
+                        ViewModel.AddSurveillanceCell(cell);
                     }
                 }
                 _dragDropStarted = false;
