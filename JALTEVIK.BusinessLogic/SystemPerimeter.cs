@@ -120,6 +120,13 @@ namespace JALTEVIK.BusinessLogic
                 Connect(device);
         }
 
+        public void Reconnect(IDevice device)
+        {
+            var sdkDevice = (Device)device;
+            sdkDevice.Disconnect();
+            Connect(sdkDevice);
+        }
+
         private void Connect(Device device)
         {
             try

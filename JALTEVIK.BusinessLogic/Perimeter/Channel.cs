@@ -11,6 +11,8 @@ namespace JALTEVIK.BusinessLogic.Perimeter
     {
         private readonly Device _device;
         private readonly List<IStream> _streams = new List<IStream>();
+        private readonly Dictionary<int, Reception> _receptions = new Dictionary<int, Reception>();
+        private int _lastHandle;
 
         public Channel(int id, Device device, int channelNumber)
         {
@@ -67,17 +69,50 @@ namespace JALTEVIK.BusinessLogic.Perimeter
         }
 
         /// <summary>
-        /// Начать приём видеопотока канала
+        /// Начать приём видеопотока канала; приём идёт, пока его не остановят, и после
+        /// переподключения устройства
         /// </summary>
         /// <returns>Дескриптор приёма</returns>
         public int StartRealData(StreamTypes streamType, Action<byte[]> callback)
         {
-            return _device.Camera.StartRealData(ChannelNumber, (int)streamType, callback);
+            var reception = new Reception { StreamType = streamType, Callback = callback };
+            reception.CameraHandle = _device.Camera.StartRealData(ChannelNumber, (int)streamType, callback);
+            lock (_receptions)
+            {
+                _receptions[++_lastHandle] = reception;
+                return _lastHandle;
+            }
         }
 
         public void StopRealData(int handle)
         {
-            _device.Camera.StopRealData(handle);
+            Reception reception;
+            lock (_receptions)
+            {
+                if (!_receptions.TryGetValue(handle, out reception))
+                    return;
+                _receptions.Remove(handle);
+            }
+            _device.Camera.StopRealData(reception.CameraHandle);
+        }
+
+        /// <summary>
+        /// Идущие приёмы канала начинаются заново на камере переподключенного устройства
+        /// </summary>
+        internal void RestartRealData()
+        {
+            lock (_receptions)
+            {
+                foreach (var reception in _receptions.Values)
+                    reception.CameraHandle = _device.Camera.StartRealData(ChannelNumber, (int)reception.StreamType, reception.Callback);
+            }
+        }
+
+        private class Reception
+        {
+            public StreamTypes StreamType;
+            public Action<byte[]> Callback;
+            public int CameraHandle;
         }
     }
 }

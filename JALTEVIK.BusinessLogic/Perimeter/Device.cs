@@ -56,7 +56,8 @@ namespace JALTEVIK.BusinessLogic.Perimeter
         }
 
         /// <summary>
-        /// Подключить устройство с текущими адресом и учётными данными
+        /// Подключить устройство с текущими адресом и учётными данными; приёмы потоков его каналов,
+        /// начатые до переподключения, идут дальше
         /// </summary>
         public void Connect()
         {
@@ -66,6 +67,7 @@ namespace JALTEVIK.BusinessLogic.Perimeter
             {
                 _camera.Connect();
                 Status = DeviceStatuses.Connected;
+                _channels.ForEach(c => c.RestartRealData());
             }
             catch
             {

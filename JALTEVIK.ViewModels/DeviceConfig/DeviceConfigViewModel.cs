@@ -158,11 +158,14 @@ namespace JALTEVIK.ViewModels.DeviceConfig
         }
 
         /// <summary>
-        /// Параметры записываются в базу данных; периметр перечитывает устройства и подключает их заново
+        /// Параметры записываются в базу данных и в само устройство и его каналы; устройство
+        /// переподключается, только если сменились адрес или учётные данные. Прочие устройства и
+        /// их записи не затрагиваются.
         /// </summary>
         private void Save()
         {
-            var deviceGuid = _selectedDevice.DeviceGuid;
+            var device = _selectedDevice;
+            var reconnect = device.IP != Ip.Trim() || device.Port != Port || device.Login != UserName.Trim() || device.Password != (Password ?? string.Empty);
             using (var connection = Database.OpenConnection())
             using (var transaction = connection.BeginTransaction())
             {
@@ -174,10 +177,17 @@ namespace JALTEVIK.ViewModels.DeviceConfig
                         command.ExecuteNonQuery();
                 transaction.Commit();
             }
-            _systemPerimeter.Load();
+            device.Name = Name.Trim();
+            device.IP = Ip.Trim();
+            device.Port = Port;
+            device.Login = UserName.Trim();
+            device.Password = Password ?? string.Empty;
+            _channels.ForEach(c => c.Channel.Name = c.Name.Trim());
+            if (reconnect)
+                _systemPerimeter.Reconnect(device);
             RaisePropertyChanged("Devices");
             _selectedDevice = null;
-            SelectedDevice = _systemPerimeter.GetDevice(deviceGuid, false);
+            SelectedDevice = device;
         }
     }
 }

@@ -33,6 +33,7 @@ namespace Tests.SelleNix
         public IDevice GetDevice(Guid deviceGuid, bool deleting) { return Devices.FirstOrDefault(d => d.DeviceGuid == deviceGuid); }
         public IChannel GetChannel(Guid deviceGuid, int channelNumber, bool deleting) { return null; }
         public void Load() { }
+        public void Reconnect(IDevice device) { }
 
         private class Device : IDevice
         {

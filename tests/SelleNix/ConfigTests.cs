@@ -5,6 +5,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using API;
 using JALTEVIK.BusinessLogic;
 using JALTEVIK.BusinessLogic.Archive;
 using JALTEVIK.BusinessLogic.Repository;
@@ -12,6 +13,7 @@ using JALTEVIK.BusinessLogic.Repository.Interfaces;
 using JALTEVIK.BusinessLogic.RuleService;
 using JALTEVIK.BusinessLogic.Security;
 using JALTEVIK.BusinessLogic.SystemLog;
+using JALTEVIK.Entities.DeviceOriented;
 using JALTEVIK.ViewModels.AlarmRules;
 using JALTEVIK.ViewModels.DeviceConfig;
 using JALTEVIK.ViewModels.SystemLog;
@@ -77,7 +79,7 @@ namespace Tests.SelleNix
         }
 
         [Fact]
-        public void SaveWritesTheDeviceAndReloadsThePerimeter()
+        public void SaveWritesTheDeviceToTheDatabaseAndItsPerimeterObjects()
         {
             SystemPerimeter perimeter;
             var vm = DeviceConfig(out perimeter);
@@ -94,6 +96,41 @@ namespace Tests.SelleNix
             Assert.Equal(new[] { "PTZ", "Entrance" }, device.Channels.Select(c => c.Name).ToArray());
             Assert.Equal("Gate", IntegrationDatabase.Scalar("select name from device where guid = @p0", IntegrationDatabase.Camera.ToString()));
             Assert.Equal("Gate", vm.Name);
+        }
+
+        [Fact]
+        public void SavingADeviceReconnectsOnlyItAndEveryRecordingGoesOn()
+        {
+            var records = IntegrationDatabase.Create();
+            var yardGuid = new Guid("11111111-0000-0000-0000-000000000005");
+            IntegrationDatabase.Execute("insert into device (guid, name, ip, port, login, password, vendor, deleted) values ('" + yardGuid + "', 'Yard', 'localhost', 8000, 'admin', '', 2, 0);"
+                + "insert into channel (device_id, number, name, ptz, max_preset, max_tour) values (5, 1, 'Yard 1', 0, 0, 0); insert into stream (channel_id, type) values (6, 0)");
+            var perimeter = new SystemPerimeter(new SystemLog());
+            perimeter.Load();
+            var settings = new ArchiveSettings(new RepositoryManager());
+            settings.DefaultRecordFolder.Path = records;
+            var manager = new ArchiveManager(settings);
+            var yard = perimeter.GetDevice(yardGuid, false);
+            var other = manager.StartRec(yard.Channels.Single(), RecordEventType.ManualRecord, Guid.Empty);
+            var edited = manager.StartRec(perimeter.GetChannel(IntegrationDatabase.Camera, 1, false), RecordEventType.ManualRecord, Guid.Empty);
+            var vm = new DeviceConfigViewModel(perimeter);
+            var device = perimeter.GetDevice(IntegrationDatabase.Camera, false);
+            vm.SelectedDevice = device;
+            vm.Ip = "127.0.0.1";
+
+            vm.SaveCommand.Execute(null);
+            var sizes = new[] { new FileInfo(other.FilePath).Length, new FileInfo(edited.FilePath).Length };
+            Thread.Sleep(300);
+
+            Assert.True(new FileInfo(other.FilePath).Length > sizes[0]);
+            Assert.True(new FileInfo(edited.FilePath).Length > sizes[1]);
+            Assert.Equal(2L, IntegrationDatabase.Scalar("select count(*) from archive_event where end_time is null"));
+            Assert.Same(device, perimeter.GetDevice(IntegrationDatabase.Camera, false));
+            Assert.Same(yard, perimeter.GetDevice(yardGuid, false));
+            Assert.Equal(DeviceStatuses.Connected, device.Status);
+            Assert.Equal("127.0.0.1", device.IP);
+            Assert.Equal("127.0.0.1", IntegrationDatabase.Scalar("select ip from device where guid = @p0", IntegrationDatabase.Camera.ToString()));
+            manager.StopAllRec();
         }
 
         [Fact]
