@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows;
 using ExportImportUtilite.Actions;
@@ -31,7 +32,7 @@ namespace ExportImportUtilite
         protected override void OnStartup(StartupEventArgs e)
         {
             // Диспетчер ViewModel-ей
-            var viewModel = new ActionViewModel(new ImportAction(e.Args[0], e.Args[1]));
+            var viewModel = new ActionViewModel(new ImportAction(e.Args[0], e.Args[1], e.Args[2]));
             // Путь к "VSS.exe"
             PathToGarvoLixApplication = e.Args[2];
             // Окно импорта/экспорта
@@ -56,8 +57,8 @@ namespace ExportImportUtilite
 
         protected override void OnExit(ExitEventArgs e)
         {
-            // Если принятый процесс "GarvolixApplication" не запущен - запуск "GarvoLix VSS.exe"
-            if (!Process.GetProcessesByName("GarvoLix VSS").Any(x => string.Equals(x.MainModule.FileName, PathToGarvoLixApplication)))
+            // Если принятая программа не запущена (имя процесса - имя её файла) - её запуск
+            if (!Process.GetProcessesByName(Path.GetFileNameWithoutExtension(PathToGarvoLixApplication)).Any(x => string.Equals(x.MainModule.FileName, PathToGarvoLixApplication)))
             {
                 Process.Start(PathToGarvoLixApplication);
             }

@@ -13,6 +13,12 @@ namespace Tests.ImportUtility
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The main program's path (App's third argument): a workstation that is not running.</summary>
+        private string MainProgram
+        {
+            get { return Path.Combine(_folder, "SelleNix.exe"); }
+        }
+
         private string MakeFile(string name, byte[] content)
         {
             Directory.CreateDirectory(_folder);
@@ -46,7 +52,7 @@ namespace Tests.ImportUtility
             var source = Bytes(2500000, 1);
             var old = Bytes(1000, 2);
             var target = MakeFile("JalteVik.sqlite", old);
-            var viewModel = new ActionViewModel(new ImportAction(MakeFile("new.sqlite", source), target));
+            var viewModel = new ActionViewModel(new ImportAction(MakeFile("new.sqlite", source), target, MainProgram));
 
             var result = Run(viewModel);
 
@@ -84,7 +90,7 @@ namespace Tests.ImportUtility
         {
             var old = Bytes(1000, 5);
             var target = MakeFile("JalteVik.sqlite", old);
-            var viewModel = new ActionViewModel(new ImportAction(Path.Combine(_folder, "missing.sqlite"), target));
+            var viewModel = new ActionViewModel(new ImportAction(Path.Combine(_folder, "missing.sqlite"), target, MainProgram));
 
             var result = Run(viewModel);
 

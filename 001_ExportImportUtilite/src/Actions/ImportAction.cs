@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using ExportImportUtilite.CustomEventArgs;
@@ -12,15 +13,19 @@ namespace ExportImportUtilite.Actions
     /// </summary>
     internal class ImportAction : ActionBase
     {
+        private readonly string _mainProgramPath;
+
         /// <summary>
         /// Конструктор класса операции
         /// </summary>
         /// <param name="sourceFile">Исходный файл</param>
         /// <param name="targetFile">Папка назначения</param>
-        public ImportAction(string sourceFile, string targetFile)
+        /// <param name="mainProgramPath">Путь к главной программе, завершения которой операция дожидается</param>
+        public ImportAction(string sourceFile, string targetFile, string mainProgramPath)
         {
             SourceFile = sourceFile;
             TargetFile = targetFile;
+            _mainProgramPath = mainProgramPath;
 
             Title = Resources.ImportWindowTitle;
         }
@@ -30,9 +35,9 @@ namespace ExportImportUtilite.Actions
         /// </summary>
         protected override void PerformOperation(CancellationToken token)
         {
-            // Если есть запущенные процессы
-            var process = Process.GetProcessesByName("GarvoLix VSS").FirstOrDefault(x => string.Equals(x.MainModule.FileName,
-                    App.PathToGarvoLixApplication));
+            // Если есть запущенные процессы (имя процесса - имя файла программы)
+            var process = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(_mainProgramPath)).FirstOrDefault(x => string.Equals(x.MainModule.FileName,
+                    _mainProgramPath));
             // Ожидание закрытия процесса приложения 
             if (process != null && !process.WaitForExit(ProcessTimeout))
             {
