@@ -415,6 +415,7 @@ namespace SelleNix.Views
 			{
 				DragDropMediator.Instance.DragData = cell.SurveillanceCellViewModel;
 				DragDropMediator.Instance.DropTarget = null;
+				_dragDropStarted = true;
 				long ocpos = cell.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
 				// DoDragDrop blocks until the drop ends. A drop on a surveillance view runs OnDrop, which
 				// moves the dragged cell (its view model, with its video and recording) and puts the

@@ -110,13 +110,20 @@ namespace SelleNix.Views.AlarmWindow
 
         void SurveillanceView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var old = e.OldValue as ISurveillanceViewModel;
+            if (old != null)
+            {
+                old.PropertyChanged -= ipropChanged_PropertyChanged;
+                old.ConfirmationRequest -= SurveillanceViewModel_DeleteRequest;
+                old.CellCollapseRequested -= ViewModelOnCellCollapseRequested;
+            }
             var ipropChanged = this.SurveillanceViewModel as INotifyPropertyChanged;
             if (ipropChanged != null)
             {
                 ipropChanged.PropertyChanged += ipropChanged_PropertyChanged;
+                SurveillanceViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
+                SurveillanceViewModel.CellCollapseRequested += ViewModelOnCellCollapseRequested;
             }
-            SurveillanceViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
-            SurveillanceViewModel.CellCollapseRequested += ViewModelOnCellCollapseRequested;
         }
 
         /// <summary>
@@ -307,6 +314,8 @@ namespace SelleNix.Views.AlarmWindow
             if (_expandedCell != null)
             {
                 panel.CollapseChild();
+                if (_expandedCell != sender) _expandedCell.SurveillanceCellViewModel.SelectStream(_beforeExpand);
+                _expandedCell = null;
             }
 
             var control = sender as SurveillanceCellControl;
@@ -384,6 +393,7 @@ namespace SelleNix.Views.AlarmWindow
                 // data.
                 DragDropMediator.Instance.DragData = surveillanceCellControl.SurveillanceCellViewModel;
                 DragDropMediator.Instance.DropTarget = null;
+                _dragDropStarted = true;
                 var currentPostion = surveillanceCellControl.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
                 // DoDragDrop blocks until the drop completes or is cancelled.
                 DragDropEffects dde = System.Windows.DragDrop.DoDragDrop(this,

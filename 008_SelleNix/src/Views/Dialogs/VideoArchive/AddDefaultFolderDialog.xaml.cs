@@ -39,6 +39,8 @@ namespace SelleNix.Views.Dialogs.VideoArchive
 
         private string _defaultSnapshotPath;
 
+        private bool _snapshotFolderCreated;
+
         private bool _validSpinEditValue;
 
         private bool _validDriveSpace;
@@ -89,7 +91,9 @@ namespace SelleNix.Views.Dialogs.VideoArchive
             catch
             {
                 // Any failure during the automatic setup is reported as missing write rights,
-                // whatever its actual cause.
+                // whatever its actual cause; Continue waits for a folder chosen by Browse.
+                _validDriveSpace = false;
+                SetContinueButtonEnabling();
                 MessageBox.Show("Отсутствуют права на запись!", "Ошибка создания директории архива", MessageBoxButton.OK);
             }
         }
@@ -171,6 +175,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
             if (!Directory.Exists(result))
             {
                 Directory.CreateDirectory(result);  
+                _snapshotFolderCreated = true;
             }
 
             _defaultSnapshotPath = result;
@@ -181,7 +186,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
 
         private void Browse_OnClick(object sender, RoutedEventArgs e)
         {
-            var dialog = new System.Windows.Forms.FolderBrowserDialog();
+            using var dialog = new System.Windows.Forms.FolderBrowserDialog();
 
             // When the helper rejects the selection or the user cancels, the previous path and
             // flags are kept unchanged.
@@ -249,9 +254,10 @@ namespace SelleNix.Views.Dialogs.VideoArchive
                 }
             }
 
-            // Uses the same rule as the archive folder. It compares against SnapshotPathTextBox,
-            // which may differ from DefaultSnapshotFolder when the box is empty.
-            if (_defaultSnapshotPath != null &&
+            // Uses the same rule as the archive folder, for a snapshot folder this window created. It
+            // compares against SnapshotPathTextBox, which may differ from DefaultSnapshotFolder when
+            // the box is empty.
+            if (_snapshotFolderCreated && _defaultSnapshotPath != null &&
         (_continueClicked && _defaultSnapshotPath != SnapshotPathTextBox.Text || !_continueClicked))
             {
                 if (Directory.Exists(_defaultSnapshotPath))
@@ -264,7 +270,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
         private void ContinueButton_OnClick(object sender, RoutedEventArgs e)
         {  
             // проверка на папку архива
-            if (PathTextBox.Text.Contains(Directory.GetCurrentDirectory()))
+            if ((PathTextBox.Text + "\\").Contains(Directory.GetCurrentDirectory().TrimEnd('\\') + "\\"))
             {
                 MessageBox.Show(StringsResources.ArchiveFolderSameAsApplicationDirectory, StringsResources.ErrorTitle,
                     MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -366,7 +372,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
 
         private void SnapshotBrowseButton_OnClick(object sender, RoutedEventArgs e)
         {
-            var dialog = new System.Windows.Forms.FolderBrowserDialog();
+            using var dialog = new System.Windows.Forms.FolderBrowserDialog();
 
             if (!SnapshotArchiveViewModel.CheckedFolderForSnapshot(dialog))
             {
