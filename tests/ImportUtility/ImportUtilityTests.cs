@@ -4,11 +4,14 @@ using System.Linq;
 using System.Threading;
 using ExportImportUtilite.Actions;
 using ExportImportUtilite.CustomEventArgs;
+using ExportImportUtilite.ExportImportHelpers;
 using ExportImportUtilite.Properties;
+using JALTEVIK.Data;
 using Xunit;
 
 namespace Tests.ImportUtility
 {
+    [Collection("Database")]
     public class ImportUtilityTests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N"));
@@ -97,6 +100,13 @@ namespace Tests.ImportUtility
             Assert.Equal(OperationStatuses.FileIsBusy, result.ActionStatus);
             Assert.Equal(Resources.DatabaseIsBusyText, result.Message);
             Assert.Equal(old, File.ReadAllBytes(target));
+        }
+
+        [Fact]
+        public void CurrentVersionOfADatabaseWithoutMarkerTableIsEmpty()
+        {
+            Database.Path = MakeFile("empty.sqlite", new byte[0]);
+            Assert.Equal(string.Empty, DatabaseHelper.GetCurrentVersion());
         }
     }
 }

@@ -95,6 +95,20 @@ namespace Tests.Installer
         }
 
         [Fact]
+        public void FoldersRunInVersionOrder()
+        {
+            var folder = NewFolder();
+            lock (TestDatabase.Lock)
+            {
+                var nine = Directory.CreateDirectory(Path.Combine(Scripts, "9.9.9.9")).FullName;
+                var ten = Directory.CreateDirectory(Path.Combine(Scripts, "9.9.9.10")).FullName;
+                try { TestDatabase.RunInstaller(folder); }
+                finally { Directory.Delete(nine); Directory.Delete(ten); }
+            }
+            Assert.Equal(new[] { "9.9.9.9", "9.9.9.10" }, Markers().Skip(Markers().Count - 2));
+        }
+
+        [Fact]
         public void ParseCommandsKeepsATriggerBodyWhole()
         {
             const string script = "CREATE TABLE a (x INTEGER);\r\nCREATE TRIGGER a_insert AFTER INSERT ON a BEGIN\r\n\tUPDATE a SET x = x + 1;\r\n\tUPDATE a SET x = x * 10;\r\nEND;\r\n";

@@ -72,6 +72,9 @@ namespace ExportImportUtilite.ExportImportHelpers
                 // пропуск исключения, несоответствия в базе данных, например, отсутствие таблицы
                 // возвращается string.Empty
             }
+            catch (SQLiteException)
+            {
+            }
             return version;
         }
 

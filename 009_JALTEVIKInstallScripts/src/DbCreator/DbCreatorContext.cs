@@ -37,7 +37,7 @@ namespace JALTEVIK.InstallScripts.DbCreator
 
             Logger.Write(Resource.InstallingVersionStart);
             currentVersion = _dbCreator.GetCurrentVersion();
-            if (currentVersion == string.Empty)
+            if (currentVersion != string.Empty)
             {
                 Logger.Write(Resource.CurrentVersionDB, currentVersion);
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using JALTEVIK.InstallScripts.Utils;
 using JALTEVIK.Utils;
 using System.Data.SQLite;
@@ -114,8 +115,8 @@ namespace JALTEVIK.InstallScripts.DbCreator
         }
 
         /// <summary>
-        /// Splits on semicolons, then rejoins pieces from one containing "begin" up to one
-        /// containing "end", so a trigger body runs as one command.
+        /// Splits on semicolons, then rejoins pieces from one containing the word "begin" up to one
+        /// containing the word "end", so a trigger body runs as one command.
         /// </summary>
         public List<string> ParseCommands(string textFile)
         {
@@ -128,10 +129,10 @@ namespace JALTEVIK.InstallScripts.DbCreator
             {
                 var query = items[i];
 
-                // The tests are case-insensitive substring matches, so any word containing "begin"
-                // or "end" counts. If no later piece contains "end", the rest of the file is
+                // The tests are case-insensitive whole-word matches, so a name such as "end_time"
+                // does not count. If no later piece contains "end", the rest of the file is
                 // joined.
-                if (query.ToLower().Contains("begin") && !query.ToLower().Contains("end"))
+                if (Regex.IsMatch(query, @"\bbegin\b", RegexOptions.IgnoreCase) && !Regex.IsMatch(query, @"\bend\b", RegexOptions.IgnoreCase))
                 {
                     do
                     {
@@ -141,7 +142,7 @@ namespace JALTEVIK.InstallScripts.DbCreator
                         var item = items[i];
                         query += "; " + item;
 
-                    } while (i < items.Length && !items[i].ToLower().Contains("end"));
+                    } while (i < items.Length && !Regex.IsMatch(items[i], @"\bend\b", RegexOptions.IgnoreCase));
                 }
 
                 queries.Add(query);

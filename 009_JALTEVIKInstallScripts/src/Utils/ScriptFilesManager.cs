@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -5,6 +6,8 @@ namespace JALTEVIK.InstallScripts.Utils
 {
     class ScriptFilesManager
     {
+        private static readonly IComparer<string> VersionComparer = Comparer<string>.Create((a, b) => new Version(a).CompareTo(new Version(b)));
+
         /// <summary>
         /// Keys are folder names under SQLiteScripts next to the executable, and each key maps to
         /// that folder's file paths.
@@ -17,11 +20,11 @@ namespace JALTEVIK.InstallScripts.Utils
 
         private static SortedList<string, IList<string>> GetFiles(string path, string version)
         {
-            SortedList<string, IList<string>> scriptFiles = new SortedList<string, IList<string>>();
+            SortedList<string, IList<string>> scriptFiles = new SortedList<string, IList<string>>(VersionComparer);
             DirectoryInfo dir = new DirectoryInfo(path);
             DirectoryInfo[] dirs = dir.GetDirectories();
-            // Folders sort by string comparison, not numerically, so "1.10" comes before "1.9".
-            SortedList<string, string> folders = new SortedList<string, string>();
+            // Folders sort as version numbers, so "1.9" comes before "1.10".
+            SortedList<string, string> folders = new SortedList<string, string>(VersionComparer);
 
             foreach (DirectoryInfo subDir in dirs)
             {
