@@ -5,7 +5,7 @@ namespace JALTEVIK.ViewModels
     /// </summary>
     public static class Resources
     {
-        public static string EnableSound { get { return "Звук включён"; } }
-        public static string DisableSound { get { return "Звук выключен"; } }
+        public static string EnableSound { get { return "Включить звук"; } }
+        public static string DisableSound { get { return "Выключить звук"; } }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using GUI.Exceptions;
 using GUI.Resources;
 using Xunit;
@@ -55,6 +56,13 @@ namespace Tests.Gui
                 ExceptionManager.RemoveHandler(handler);
             }
             Assert.Equal(new[] { "arg", "text", ExceptionResource.UnknownExceptionOccured }, messages);
+        }
+
+        [Fact]
+        public void ThreadApartmentCallPassesTheActionsExceptionBack()
+        {
+            var other = Thread.CurrentThread.GetApartmentState() == ApartmentState.STA ? ApartmentState.MTA : ApartmentState.STA;
+            Assert.Throws<InvalidOperationException>(() => ThreadApartmentCall.Run(other, () => { throw new InvalidOperationException("x"); }));
         }
     }
 }

@@ -17,9 +17,9 @@ namespace GUI.Converters
             switch (val)
             {
                 case !SOUND_IS_DISABLED: // Звук включен
-                    return JALTEVIK.ViewModels.Resources.EnableSound;
-                case SOUND_IS_DISABLED: // Звук отключен
                     return JALTEVIK.ViewModels.Resources.DisableSound;
+                case SOUND_IS_DISABLED: // Звук отключен
+                    return JALTEVIK.ViewModels.Resources.EnableSound;
 
                 // A bool never reaches this, because the two cases cover both values.
                 default:

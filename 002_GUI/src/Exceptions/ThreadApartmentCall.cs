@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 namespace GUI.Exceptions
@@ -28,12 +29,15 @@ namespace GUI.Exceptions
             else
             {
                 // A new thread with the requested state runs the action while the caller blocks in
-                // Join. An exception from the action is not passed back to the caller.
-                var thread = new Thread(() => { action(); });
+                // Join. An exception from the action is rethrown to the caller after Join.
+                ExceptionDispatchInfo error = null;
+                var thread = new Thread(() => { try { action(); } catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); } });
                 thread.SetApartmentState(state);
 
                 thread.Start();
                 thread.Join();
+                if (error != null)
+                    error.Throw();
             }
         }
 
