@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Xml;
@@ -84,6 +85,16 @@ namespace Tests.Integration
             Assert.Equal(0, Code(_service.SessionClose(new SessionCloseIn { Header = Header(session) })));
             Assert.Equal(103, Code(_service.GetPerimeter(new PerimeterIn { Header = Header(session) })));
             Assert.Equal(103, Code(_service.SessionKeepAlive(new SessionKeepAliveIn { Header = Header(session) })));
+        }
+
+        [Fact]
+        public void J1_RequestsLoggedAgainAddNoSerializerAssembly()
+        {
+            Func<int> generated = () => AppDomain.CurrentDomain.GetAssemblies().Count(a => a.GetName().Name == "Microsoft.GeneratedCode");
+            Login();
+            var count = generated();
+            Login();
+            Assert.Equal(count, generated());
         }
 
         [Fact]
@@ -224,13 +235,24 @@ namespace Tests.Integration
         }
 
         [Fact]
+        public void J6_SnapshotReplyCarriesItsGuid()
+        {
+            var serializer = new DataContractSerializer(typeof(SnapshotDoOut));
+            var stream = new MemoryStream();
+            var guid = Guid.NewGuid();
+            serializer.WriteObject(stream, new SnapshotDoOut { Guid = guid });
+            stream.Position = 0;
+            Assert.Equal(guid, ((SnapshotDoOut)serializer.ReadObject(stream)).Guid);
+        }
+
+        [Fact]
         public void J7_AlarmRuleRunsItsReactionsForTheSessionUserAndTellsTheAlarmWindow()
         {
             var session = Login();
             var rules = _service.GetAlarmRules(new AlarmRulesIn { Header = Header(session) }).AlarmRules;
             Assert.Equal("Gate", rules.Single().Name);
             Assert.Equal(0, Code(_service.AlarmRuleCheckExist(new AlarmRuleCheckExistIn { Header = Header(session), AlarmRuleGuid = Rule })));
-            Assert.Equal(1000, Code(_service.AlarmRuleCheckExist(new AlarmRuleCheckExistIn { Header = Header(session), AlarmRuleGuid = Guid.NewGuid() })));
+            Assert.Equal(702, Code(_service.AlarmRuleCheckExist(new AlarmRuleCheckExistIn { Header = Header(session), AlarmRuleGuid = Guid.NewGuid() })));
             Assert.Equal(702, Code(_service.AlarmRuleExecute(new AlarmRuleExecuteIn { Header = Header(session), AlarmRuleGuid = Guid.NewGuid() })));
 
             AlarmWindowMessage message = null;

@@ -13,6 +13,7 @@ namespace JALTEVIK.IntegrationInterface.XmlSchemas
         /// <summary>
         /// Уникальный идентификатор снепшота
         /// </summary>
+        [DataMember]
         public Guid Guid;
     }
    

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -22,6 +23,12 @@ namespace JALTEVIK.IntegrationSupport.Helpers
         private readonly XmlWriterSettings _xmlWriterSettings = new XmlWriterSettings { OmitXmlDeclaration = true, Indent = true };
 
         /// <summary>
+        /// One serializer per document type and runtime type for the whole process: each new one
+        /// with extra types builds an assembly that is never unloaded.
+        /// </summary>
+        private static readonly ConcurrentDictionary<Tuple<Type, Type>, XmlSerializer> _serializers = new ConcurrentDictionary<Tuple<Type, Type>, XmlSerializer>();
+
+        /// <summary>
         /// Returns null for a null value; the logged message is then whatever the logger does with
         /// null.
         /// </summary>
@@ -34,7 +41,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
 
             // The runtime type is passed as an extra type so a derived document can be serialized
             // through its base type T without an unknown-type error.
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(T), new[] { value.GetType() });
+            XmlSerializer xmlSerializer = _serializers.GetOrAdd(Tuple.Create(typeof(T), value.GetType()), key => new XmlSerializer(key.Item1, new[] { key.Item2 }));
 
             using (StringWriter textWriter = new StringWriter())
             {

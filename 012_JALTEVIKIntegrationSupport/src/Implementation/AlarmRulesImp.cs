@@ -113,9 +113,8 @@ namespace JALTEVIK.IntegrationSupport.Implementation
             catch (Exception ex)
             {
                 _loggerHelper.WriteLog(documentIn.Header.Session, ex.Message);
-                // Every failure, including a missing rule, reaches the caller as a plain
-                // Exception; only the log keeps the reason.
-                throw new Exception();
+                // Rethrown as is, so AlarmRuleNotExistException reaches the caller unchanged.
+                throw;
             }
 
             return documentOut;
