@@ -87,6 +87,27 @@ namespace Tests.Integration
         }
 
         [Fact]
+        public void J1_ALoginRepeatedUnderTheSameSessionClosesWithOneClose()
+        {
+            var session = Login();
+            Assert.Equal(0, Code(_service.SessionInitialiazation(new SessionInitialiazationIn { Header = Header(session), Login = "admin", Password = "admin" })));
+            Assert.Equal(0, Code(_service.SessionClose(new SessionCloseIn { Header = Header(session) })));
+            Assert.Equal(103, Code(_service.GetPerimeter(new PerimeterIn { Header = Header(session) })));
+        }
+
+        [Fact]
+        public void Wcf_EndpointAddressOfAProtocolTakesTheConfiguredPort()
+        {
+            Assert.Equal(8000, WcfAutomationHelper.GetEndpointAddress(NetworkConstants.Integration, "localhost", "http").Uri.Port);
+        }
+
+        [Fact]
+        public void Wcf_HostFromAnAddressWithAPathIsTheBareHostName()
+        {
+            Assert.Equal("hostname", WcfAutomationHelper.GetHostFromAddress("http://hostname/webstreaming"));
+        }
+
+        [Fact]
         public void J2_PerimeterListsDevicesChannelsStreamsAndLinksWithRemovedOnesLast()
         {
             var session = Login();

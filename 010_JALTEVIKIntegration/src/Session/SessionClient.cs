@@ -29,6 +29,8 @@ namespace JALTEVIK.Integration.Session
 
         public void Create(Guid guid, string login)
         {
+            // A repeated login under the same Guid replaces the earlier session and its timer.
+            Remove(guid);
             var sessionInfo = new SessionInfo {Guid = guid, Login = login};
 
             // The timer callback removes by Guid, so a session renewed later under the same Guid

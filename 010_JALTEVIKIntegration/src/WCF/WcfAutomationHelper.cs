@@ -21,7 +21,7 @@ namespace JALTEVIK.Integration.WCF
         public static string GetHostFromAddress(string wcfAddress)
         {
             string uri = wcfAddress.Split(':')[1];
-            return uri.Trim('/');
+            return uri.Trim('/').Split('/')[0];
         }
         /// <summary>
         /// Gets uri adress
@@ -100,7 +100,7 @@ namespace JALTEVIK.Integration.WCF
         /// <returns></returns>
         public static EndpointAddress GetEndpointAddress(string serviceName, string hostName, string protocol)
         {
-            Uri address = new Uri(GetUri(serviceName, protocol, 0, hostName));
+            Uri address = new Uri(GetUri(serviceName, protocol, new EndpointElementBase().Port, hostName));
             return new EndpointAddress(address, new AddressHeader[] { });
         }
         /// <summary>

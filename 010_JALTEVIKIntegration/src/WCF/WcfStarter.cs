@@ -58,8 +58,16 @@ namespace JALTEVIK.Integration.WCF
             }
             
             // Open throws if the address is in use or the binding is invalid, which stops
-            // StartHosts before later services start.
-            host.Open();
+            // StartHosts before later services start; the failed host is aborted.
+            try
+            {
+                host.Open();
+            }
+            catch
+            {
+                host.Abort();
+                throw;
+            }
         }
     }
 }
