@@ -97,7 +97,7 @@ namespace SelleNix.Views
 		}
 		private void SurveillanceView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
-			// The view that leaves the window (its DataContext becomes null) lets go of the old model.
+			// The old model, replaced by a new one or by null, is let go, so its events reach this view no more.
 			var old = e.OldValue as ISurveillanceViewModel;
 			if (old != null)
 			{
