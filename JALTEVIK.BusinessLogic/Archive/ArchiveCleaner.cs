@@ -34,12 +34,11 @@ namespace JALTEVIK.BusinessLogic.Archive
                 return;
 
             var size = DriveHelper.FolderSize(folder.Path);
-            var prefix = Path.GetFullPath(folder.Path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             foreach (var file in FinishedRecordFiles())
             {
                 if (size <= folder.MaxSize)
                     break;
-                if (!Path.GetFullPath(file).StartsWith(prefix, StringComparison.OrdinalIgnoreCase) || !File.Exists(file))
+                if (!DriveHelper.IsInFolder(file, folder.Path) || !File.Exists(file))
                     continue;
                 var length = new FileInfo(file).Length;
                 File.Delete(file);

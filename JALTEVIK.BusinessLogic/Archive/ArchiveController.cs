@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using API;
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository;
@@ -19,16 +20,7 @@ namespace JALTEVIK.BusinessLogic.Archive
             {
                 if (!reader.Read())
                     return null;
-                return new ArchiveEvent
-                {
-                    Id = Convert.ToInt64(reader["id"]),
-                    ChannelId = channelId,
-                    ExternalEvent = externalEvent,
-                    RecordType = (RecordEventType)Convert.ToInt32(reader["record_type"]),
-                    StartTime = DbTime.FromDb(reader["start_time"]),
-                    EndTime = reader["end_time"] is DBNull ? (DateTime?)null : DbTime.FromDb(reader["end_time"]),
-                    FilePath = Convert.ToString(reader["file_path"])
-                };
+                return ReadEvent(reader, channelId, externalEvent);
             }
         }
 
@@ -44,19 +36,25 @@ namespace JALTEVIK.BusinessLogic.Archive
                 while (reader.Read())
                 {
                     Guid externalEvent;
-                    events.Add(new ArchiveEvent
-                    {
-                        Id = Convert.ToInt64(reader["id"]),
-                        ChannelId = channelId,
-                        ExternalEvent = Guid.TryParse(Convert.ToString(reader["external_event"]), out externalEvent) ? externalEvent : Guid.Empty,
-                        RecordType = (RecordEventType)Convert.ToInt32(reader["record_type"]),
-                        StartTime = DbTime.FromDb(reader["start_time"]),
-                        EndTime = reader["end_time"] is DBNull ? (DateTime?)null : DbTime.FromDb(reader["end_time"]),
-                        FilePath = Convert.ToString(reader["file_path"])
-                    });
+                    events.Add(ReadEvent(reader, channelId,
+                        Guid.TryParse(Convert.ToString(reader["external_event"]), out externalEvent) ? externalEvent : Guid.Empty));
                 }
             }
             return events;
+        }
+
+        private static ArchiveEvent ReadEvent(IDataRecord reader, int channelId, Guid externalEvent)
+        {
+            return new ArchiveEvent
+            {
+                Id = Convert.ToInt64(reader["id"]),
+                ChannelId = channelId,
+                ExternalEvent = externalEvent,
+                RecordType = (RecordEventType)Convert.ToInt32(reader["record_type"]),
+                StartTime = DbTime.FromDb(reader["start_time"]),
+                EndTime = reader["end_time"] is DBNull ? (DateTime?)null : DbTime.FromDb(reader["end_time"]),
+                FilePath = Convert.ToString(reader["file_path"])
+            };
         }
     }
 }

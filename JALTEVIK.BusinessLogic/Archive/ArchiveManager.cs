@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using API;
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
+using JALTEVIK.BusinessLogic.Helpers;
 using JALTEVIK.BusinessLogic.Perimeter;
 using JALTEVIK.BusinessLogic.Repository;
 using JALTEVIK.Data;
@@ -108,9 +109,8 @@ namespace JALTEVIK.BusinessLogic.Archive
 
         public bool IsFolderRecording(string path)
         {
-            var folder = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             lock (_recordings)
-                return _recordings.Values.Any(r => Path.GetFullPath(r.Event.FilePath).StartsWith(folder, StringComparison.OrdinalIgnoreCase));
+                return _recordings.Values.Any(r => DriveHelper.IsInFolder(r.Event.FilePath, path));
         }
 
         /// <summary>

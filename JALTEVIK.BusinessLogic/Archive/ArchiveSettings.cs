@@ -1,6 +1,6 @@
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository.Interfaces;
-using JALTEVIK.Data;
+using JALTEVIK.BusinessLogic.SystemMaintenance;
 
 namespace JALTEVIK.BusinessLogic.Archive
 {
@@ -31,18 +31,14 @@ namespace JALTEVIK.BusinessLogic.Archive
         public void Load()
         {
             _defaultRecordFolder = _repositoryManager.RecordFolderRepository.GetDefault() ?? new RecordFolder { Path = DefaultPath };
-            using (var connection = Database.OpenConnection())
-            using (var command = Database.CreateCommand(connection, "select value from settings where name = @p0", SnapShotFolderKey))
-                SnapShotFolder = command.ExecuteScalar() as string ?? string.Empty;
+            SnapShotFolder = SettingsTable.Get(SnapShotFolderKey) ?? string.Empty;
         }
 
         public void Save()
         {
             if (_defaultRecordFolder.Id != 0)
                 _repositoryManager.RecordFolderRepository.Update(_defaultRecordFolder);
-            using (var connection = Database.OpenConnection())
-            using (var command = Database.CreateCommand(connection, "insert or replace into settings (name, value) values (@p0, @p1)", SnapShotFolderKey, SnapShotFolder))
-                command.ExecuteNonQuery();
+            SettingsTable.Set(SnapShotFolderKey, SnapShotFolder);
         }
     }
 }

@@ -27,6 +27,15 @@ namespace JALTEVIK.BusinessLogic.Archive
         public int? RecordFolderId { get; set; }
 
         /// <summary>
+        /// Режим канала из прочитанных режимов; канал без своей строки не записывается (новый режим, Off)
+        /// </summary>
+        public static RecordMode ForChannel(IDictionary<int, RecordMode> modes, int channelId)
+        {
+            RecordMode mode;
+            return modes.TryGetValue(channelId, out mode) ? mode : new RecordMode { ChannelId = channelId };
+        }
+
+        /// <summary>
         /// Записываемый поток канала: поток выбранного типа, а если у канала его нет — первый
         /// </summary>
         public IStream GetRecordableStream(IChannel channel)

@@ -63,9 +63,7 @@ namespace JALTEVIK.BusinessLogic.Archive
 
                 foreach (var channel in channels)
                 {
-                    RecordMode mode;
-                    if (!modes.TryGetValue(channel.Id, out mode))
-                        mode = new RecordMode { ChannelId = channel.Id };
+                    var mode = RecordMode.ForChannel(modes, channel.Id);
                     var folder = folders.FirstOrDefault(f => f.Id == mode.RecordFolderId);
                     var record = mode.IsRecordingTime(schedules, now);
                     var stream = mode.GetRecordableStream(channel);

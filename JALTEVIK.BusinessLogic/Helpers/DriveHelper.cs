@@ -64,6 +64,15 @@ namespace JALTEVIK.BusinessLogic.Helpers
         }
 
         /// <summary>
+        /// Лежит ли файл в папке или в её вложенных папках (регистр не учитывается)
+        /// </summary>
+        public static bool IsInFolder(string file, string folder)
+        {
+            var prefix = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(file).StartsWith(prefix, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
         /// Суммарный размер (байт) файлов папки вместе с вложенными
         /// </summary>
         public static long FolderSize(string path)

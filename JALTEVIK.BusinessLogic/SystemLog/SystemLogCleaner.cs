@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Threading;
 using JALTEVIK.BusinessLogic.Repository;
+using JALTEVIK.BusinessLogic.SystemMaintenance;
 using JALTEVIK.Data;
 using JALTEVIK.Utils.Logger;
 
@@ -34,16 +35,13 @@ namespace JALTEVIK.BusinessLogic.SystemLog
         {
             try
             {
+                int days;
+                if (!int.TryParse(SettingsTable.Get(DaysToKeepKey), NumberStyles.Integer, CultureInfo.InvariantCulture, out days))
+                    days = DefaultDaysToKeep;
                 using (var connection = Database.OpenConnection())
-                {
-                    int days;
-                    using (var command = Database.CreateCommand(connection, "select value from settings where name = @p0", DaysToKeepKey))
-                        if (!int.TryParse(command.ExecuteScalar() as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out days))
-                            days = DefaultDaysToKeep;
-                    using (var command = Database.CreateCommand(connection, "delete from system_log where time < @p0",
-                        DbTime.ToDb(DateTime.Now.Date.AddDays(-days))))
-                        command.ExecuteNonQuery();
-                }
+                using (var command = Database.CreateCommand(connection, "delete from system_log where time < @p0",
+                    DbTime.ToDb(DateTime.Now.Date.AddDays(-days))))
+                    command.ExecuteNonQuery();
             }
             catch (Exception e)
             {

@@ -84,9 +84,7 @@ namespace JALTEVIK.ViewModels.Archive
                 var channels = new List<IRecordModeChannelViewModel>();
                 foreach (var channel in device.Channels)
                 {
-                    RecordMode mode;
-                    if (!modes.TryGetValue(channel.Id, out mode))
-                        mode = new RecordMode { ChannelId = channel.Id };
+                    var mode = RecordMode.ForChannel(modes, channel.Id);
                     var channelViewModel = new RecordModeChannelViewModel(channel, mode, Schedules, _recordModeRepository.Save);
                     channels.Add(channelViewModel);
                     _channelCollection.Add(channelViewModel);

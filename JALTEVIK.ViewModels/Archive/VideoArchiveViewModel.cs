@@ -306,9 +306,7 @@ namespace JALTEVIK.ViewModels.Archive
             var modes = _recordModeRepository.GetAll();
             foreach (var channel in _systemPerimeter.DeviceCollection.SelectMany(d => d.Channels))
             {
-                RecordMode mode;
-                if (!modes.TryGetValue(channel.Id, out mode))
-                    mode = new RecordMode { ChannelId = channel.Id };
+                var mode = RecordMode.ForChannel(modes, channel.Id);
                 var folder = _recordFoldersViewModels.FirstOrDefault(f => f.RecordFolderModel.Id == mode.RecordFolderId)
                              ?? _recordFoldersViewModels.FirstOrDefault(f => f.RecordFolderModel.Id == defaultFolder.Id)
                              ?? _recordFoldersViewModels.FirstOrDefault();

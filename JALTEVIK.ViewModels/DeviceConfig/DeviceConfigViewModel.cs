@@ -165,23 +165,27 @@ namespace JALTEVIK.ViewModels.DeviceConfig
         private void Save()
         {
             var device = _selectedDevice;
-            var reconnect = device.IP != Ip.Trim() || device.Port != Port || device.Login != UserName.Trim() || device.Password != (Password ?? string.Empty);
+            var name = Name.Trim();
+            var ip = Ip.Trim();
+            var login = UserName.Trim();
+            var password = Password ?? string.Empty;
+            var reconnect = device.IP != ip || device.Port != Port || device.Login != login || device.Password != password;
             using (var connection = Database.OpenConnection())
             using (var transaction = connection.BeginTransaction())
             {
                 using (var command = Database.CreateCommand(connection, "update device set name = @p0, ip = @p1, port = @p2, login = @p3, password = @p4 where id = @p5",
-                    Name.Trim(), Ip.Trim(), Port, UserName.Trim(), Password ?? string.Empty, _selectedDevice.Id))
+                    name, ip, Port, login, password, device.Id))
                     command.ExecuteNonQuery();
                 foreach (var channel in _channels)
                     using (var command = Database.CreateCommand(connection, "update channel set name = @p0 where id = @p1", channel.Name.Trim(), channel.Channel.Id))
                         command.ExecuteNonQuery();
                 transaction.Commit();
             }
-            device.Name = Name.Trim();
-            device.IP = Ip.Trim();
+            device.Name = name;
+            device.IP = ip;
             device.Port = Port;
-            device.Login = UserName.Trim();
-            device.Password = Password ?? string.Empty;
+            device.Login = login;
+            device.Password = password;
             _channels.ForEach(c => c.Channel.Name = c.Name.Trim());
             if (reconnect)
                 _systemPerimeter.Reconnect(device);
