@@ -110,11 +110,13 @@ namespace JALTEVIK.ViewModels.Archive
         }
 
         /// <summary>
-        /// Путь содержит папку программы (текущую папку)
+        /// Путь содержит папку программы (текущую папку) целиком: сама папка или вложенная в неё,
+        /// а не соседняя папка, имя которой начинается так же
         /// </summary>
         public static bool IsApplicationFolder(string path)
         {
-            return path.Contains(Directory.GetCurrentDirectory());
+            var separator = Path.DirectorySeparatorChar;
+            return (path + separator).Contains(Directory.GetCurrentDirectory().TrimEnd(separator) + separator);
         }
 
         /// <summary>

@@ -270,7 +270,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
         private void ContinueButton_OnClick(object sender, RoutedEventArgs e)
         {  
             // проверка на папку архива
-            if ((PathTextBox.Text + "\\").Contains(Directory.GetCurrentDirectory().TrimEnd('\\') + "\\"))
+            if (VideoArchiveViewModel.IsApplicationFolder(PathTextBox.Text))
             {
                 MessageBox.Show(StringsResources.ArchiveFolderSameAsApplicationDirectory, StringsResources.ErrorTitle,
                     MessageBoxButton.OK, MessageBoxImage.Hand);
