@@ -309,6 +309,8 @@ namespace SelleNix.Views
 				// 0.
 				DevicesTabControl.SelectedIndex = 0;
 			}
+			if (cell != null)
+				ViewModel.CloseCell(cell.SurveillanceCellViewModel);
 		}
 
 		private void SurveillanceCellControl_OnCollapseOnDragEnd(object sender, EventArgs e)

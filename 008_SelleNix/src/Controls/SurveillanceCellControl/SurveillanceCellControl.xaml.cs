@@ -126,16 +126,11 @@ namespace SelleNix.Controls.SurveillanceCellControl
         }
 
         /// <summary>
-        /// Ячейка закрывается в сетке, которой принадлежит (DataContext её ItemsControl)
+        /// Ячейку закрывает вид, которому она принадлежит (обработчик события Close)
         /// </summary>
         private void CloseButton_OnClick(object sender, RoutedEventArgs e)
         {
-            var cell = SurveillanceCellViewModel;
             Raise(Close);
-            var owner = ItemsControl.ItemsControlFromItemContainer(VisualTreeHelper.GetParent(this));
-            var surveillanceViewModel = owner == null ? null : owner.DataContext as ISurveillanceViewModel;
-            if (surveillanceViewModel != null && cell != null)
-                surveillanceViewModel.CloseCell(cell);
         }
 
         private void Video_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)

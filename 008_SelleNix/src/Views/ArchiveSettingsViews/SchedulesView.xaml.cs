@@ -15,8 +15,6 @@ namespace SelleNix.Views.ArchiveSettingsViews
 {
     public partial class SchedulesView
     {
-        private List<Schedule> _schedules;
-
         public SchedulesView()
         {
             InitializeComponent();
