@@ -28,6 +28,8 @@ namespace JALTEVIK.Integration
             var stopwatch = new System.Diagnostics.Stopwatch();
             stopwatch.Start();
 
+            // FileContent starts as Stream.Null, so no reply (a session error or a failed call)
+            // carries a null stream.
             VideoFileStreamingOut response = new VideoFileStreamingOut
                                                  {
                                                      Request = documentStreamingIn.Request,
@@ -44,9 +46,6 @@ namespace JALTEVIK.Integration
 
             try
             {
-                // Ensures the response never carries a null stream if the service call throws
-                // before assigning one.
-                response.FileContent = Stream.Null;
                 response = _serviceIntegration.GetVideoFileStreaming(documentStreamingIn, response);
 
                 // если успешно, то прописываем в ошибку об успехе

@@ -49,9 +49,8 @@ namespace JALTEVIK.Integration.Session
             var sessionInfo = _sessions.GetSession(guid);
             if (sessionInfo == null) return;
             var login = sessionInfo.Login;
-            // The old timer is stopped, so its Remove(guid) cannot drop the renewed session.
-            _sessions.GetTimer(guid).Stop();
-            _sessions.RemoveSession(sessionInfo);
+            // Create first removes the old entry and stops its timer, so that timer cannot drop
+            // the renewed session.
             Create(guid, login);
         }
         public bool HasSession(Guid guid)
