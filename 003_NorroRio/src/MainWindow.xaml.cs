@@ -95,17 +95,5 @@ namespace NorroRio
 		{
 			WindowState = WindowState.Normal;
 		}
-
-		protected override void OnStateChanged(EventArgs e)
-		{
-			base.OnStateChanged(e);
-			
-		}
-
-		private void MainWindow_OnActivated(object sender, EventArgs e)
-		{
-			// Shows the application's main window whenever this window is activated.
-			System.Windows.Application.Current.MainWindow.Show();
-		}
 	}
 }

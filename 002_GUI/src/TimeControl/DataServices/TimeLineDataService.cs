@@ -8,7 +8,7 @@ using JALTEVIK.Controls.Utils;
 namespace GUI.TimeControl.DataServices
 {
     /// <summary>
-    /// Данные шкалы записей: периоды записей канала за день
+    /// Данные шкалы записей: периоды записей канала за день (записи приходят по времени начала)
     /// </summary>
     public static class TimeLineDataService
     {
@@ -20,7 +20,7 @@ namespace GUI.TimeControl.DataServices
                 CellNumber = cellNumber,
                 ChannelId = channelId,
                 Date = date.Date,
-                Periods = events.OrderBy(e => e.StartTime).Select(e => new TimePeriod
+                Periods = events.Select(e => new TimePeriod
                 {
                     Start = e.StartTime,
                     End = e.EndTime ?? DateTime.Now,

@@ -66,7 +66,8 @@ namespace GUI.UiCore.VideoPanel
         {
             ChannelId = channelId;
             Date = date.Date;
-            Files = events.GroupBy(e => e.Id).Select(g => new PlayListFile(g.First())).OrderBy(f => f.Start).ToList();
+            // Архив отдаёт записи канала по одной и по времени начала (IArchiveController.GetEvents)
+            Files = events.Select(e => new PlayListFile(e)).ToList();
         }
 
         /// <summary>

@@ -22,7 +22,6 @@ namespace GUI.UiCore.VideoPanel
         private readonly DispatcherTimer _timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
         private NodeViewData _node;
         private string _title;
-        private int _number;
         private bool _isMaximum;
         private int[] _restoreCell = { 0, 0 };
 
@@ -51,7 +50,7 @@ namespace GUI.UiCore.VideoPanel
         /// </summary>
         private int Number
         {
-            get { return _number > 0 ? _number : VideoPanel.VideoControls.IndexOf(this) + 1; }
+            get { return VideoPanel.VideoControls.IndexOf(this) + 1; }
         }
 
         public void AddFileVideo(NodeViewData node)
@@ -72,7 +71,6 @@ namespace GUI.UiCore.VideoPanel
         /// </summary>
         public void AddFileVideo(int number, DateTime time, bool needSetPosition)
         {
-            _number = number;
             if (!HasChannel)
                 return;
             _context.PlayList.MoveTo(_context.PlayList.Date + time.TimeOfDay);
