@@ -15,22 +15,17 @@ namespace Tests.SelleNix
     /// </summary>
     internal class ArchivePerimeter : ISystemPerimeter
     {
-        public readonly List<IDevice> Devices = new List<IDevice>();
+        private readonly List<IDevice> _devices = new List<IDevice>();
 
         public ArchivePerimeter(params int[] channelsPerDevice)
         {
             for (var d = 0; d < channelsPerDevice.Length; d++)
-                Devices.Add(new Device(d + 1, channelsPerDevice[d]));
+                _devices.Add(new Device(d + 1, channelsPerDevice[d]));
         }
 
-        public IChannel FindChannel(int id)
-        {
-            return Devices.SelectMany(d => d.Channels).Single(c => c.Id == id);
-        }
-
-        public IEnumerable<IDevice> DeviceCollection { get { return Devices; } }
+        public IEnumerable<IDevice> DeviceCollection { get { return _devices; } }
         public IEnumerable<IDevice> RemovedDeviceCollection { get { return Enumerable.Empty<IDevice>(); } }
-        public IDevice GetDevice(Guid deviceGuid, bool deleting) { return Devices.FirstOrDefault(d => d.DeviceGuid == deviceGuid); }
+        public IDevice GetDevice(Guid deviceGuid, bool deleting) { return _devices.FirstOrDefault(d => d.DeviceGuid == deviceGuid); }
         public IChannel GetChannel(Guid deviceGuid, int channelNumber, bool deleting) { return null; }
         public void Load() { }
         public void Reconnect(IDevice device) { }

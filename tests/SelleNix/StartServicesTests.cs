@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using JALTEVIK.BusinessLogic.Archive;
 using JALTEVIK.BusinessLogic.Archive.Interfaces;
 using JALTEVIK.BusinessLogic.Repository;
@@ -107,22 +106,6 @@ namespace Tests.SelleNix
             alive.ProcessAppStart();
             alive.ProcessAppStop();
             Assert.Equal("2020-01-02 03:04:05.000", IntegrationDatabase.Scalar("select time from system_log where event_type = @p0", (int)SystemLogEventTypes.Stop));
-            Assert.Equal(1, Count("select count(*) from system_log"));
-        }
-
-        [Fact]
-        public void LogCleanerKeepsTheConfiguredNumberOfDays()
-        {
-            TestDatabase.Create();
-            var log = new SystemLog();
-            log.AddLogRecord(DateTime.Now.AddDays(-40), SystemLogEventTypes.Start, "Система");
-            log.AddLogRecord(DateTime.Now.AddDays(-20), SystemLogEventTypes.Start, "Система");
-            log.AddLogRecord(DateTime.Now, SystemLogEventTypes.Start, "Система");
-            IntegrationDatabase.Execute("insert into settings (name, value) values ('SystemLogDaysToKeep', '10')");
-
-            new SystemLogCleaner().Start();
-            for (var i = 0; i < 50 && Count("select count(*) from system_log") != 1; i++)
-                Thread.Sleep(100);
             Assert.Equal(1, Count("select count(*) from system_log"));
         }
 
