@@ -63,7 +63,6 @@ namespace NorroRio
 			}
 			try
 			{
-				var state = this.WindowState;
 				// DragMove throws when the left mouse button is not pressed, for example when the
 				// click was made with the right button, and that exception is swallowed here.
 				this.DragMove();
