@@ -31,7 +31,7 @@ namespace NativePlayerIpcProtocol
       /// The buffer must hold at least SizeOf(FrameInfo) bytes (28); a shorter one makes
       /// Marshal.Copy throw.
       /// </summary>
-      public static FrameInfo GromBytes(byte[] buffer)
+      public static FrameInfo FromBytes(byte[] buffer)
       {
          FrameInfo str = new FrameInfo();
          int size = Marshal.SizeOf(str);

@@ -43,7 +43,7 @@ namespace Tests.Core
             var frame = new FrameInfo { FrameWidth = 1920, FrameHeight = 1080, msTimeStamp = 40 };
             var bytes = IpcUtils.GetBytes(frame);
             Assert.Equal(28, bytes.Length);
-            var back = IpcUtils.GromBytes(bytes);
+            var back = IpcUtils.FromBytes(bytes);
             Assert.Equal(1920u, back.FrameWidth);
             Assert.Equal(40u, back.msTimeStamp);
         }
