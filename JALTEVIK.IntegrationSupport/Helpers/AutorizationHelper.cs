@@ -21,9 +21,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
                 return false;
             }
 
-            var state = IoCServiceHelper.AccountController.CheckPassword(user.Id, password);
-
-            return state;
+            return IoCServiceHelper.AccountController.CheckPassword(user.Id, password);
         }        
     }
 }

@@ -23,9 +23,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
             {
                 // Callers chain straight onto this result, so a missing registration shows up at
                 // the caller rather than here.
-                var systemPerimeter = IoCService.IoCService.Instance.Get<ISystemPerimeter>();
-
-                return systemPerimeter;
+                return IoCService.IoCService.Instance.Get<ISystemPerimeter>();
             }
         }
 
@@ -36,9 +34,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
         {
             get
             {
-                var archiveManager = IoCService.IoCService.Instance.Get<IArchiveManager>();
-
-                return archiveManager;
+                return IoCService.IoCService.Instance.Get<IArchiveManager>();
             }
         }
 
@@ -49,9 +45,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
         {
             get
             {
-                var repositoryManager = IoCService.IoCService.Instance.Get<IRepositoryManager>();
-
-                return repositoryManager;
+                return IoCService.IoCService.Instance.Get<IRepositoryManager>();
             }
         }
 
@@ -62,9 +56,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
         {
             get
             {
-                var accountController = IoCService.IoCService.Instance.Get<IAccountController>();
-
-                return accountController;
+                return IoCService.IoCService.Instance.Get<IAccountController>();
             }
         }
 
@@ -75,9 +67,7 @@ namespace JALTEVIK.IntegrationSupport.Helpers
         {
             get
             {
-                var archiveController = IoCService.IoCService.Instance.Get<IArchiveController>();
-
-                return archiveController;
+                return IoCService.IoCService.Instance.Get<IArchiveController>();
             }
         }
 
