@@ -52,9 +52,9 @@ namespace JALTEVIK.IntegrationSupport.Holders
         {
             // Lookup compares fields, not references, because callers build a new PtzInfo for each
             // request; the scan is linear in the number of entries.
-            return _collection.Keys.Where(sInfo => sInfo.Device == device 
-                                                && sInfo.ChannelNumber == channelNumber 
-                                                && sInfo.Number == number).FirstOrDefault();
+            return _collection.Keys.Where(ptzInfo => ptzInfo.Device == device 
+                                                  && ptzInfo.ChannelNumber == channelNumber 
+                                                  && ptzInfo.Number == number).FirstOrDefault();
         }
 
         public void RemovePtz(Guid device, int channelNumber, int number)

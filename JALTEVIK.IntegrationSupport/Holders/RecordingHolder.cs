@@ -41,7 +41,7 @@ namespace JALTEVIK.IntegrationSupport.Holders
         {
             // Returns null when no event has this external guid; if several match, the first one
             // found is returned.
-            return _collection.Keys.Where(sInfo => sInfo.ExternalEvent == guid).FirstOrDefault();
+            return _collection.Keys.Where(archiveEvent => archiveEvent.ExternalEvent == guid).FirstOrDefault();
         }
 
         public void RemoveEvent(IArchiveEvent ev)
