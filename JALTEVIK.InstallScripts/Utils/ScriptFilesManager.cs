@@ -50,10 +50,10 @@ namespace JALTEVIK.InstallScripts.Utils
             DirectoryInfo dir = new DirectoryInfo(path);
             SortedList<string, string> files = new SortedList<string, string>();
 
-            foreach (FileInfo subDir in dir.GetFiles())
+            foreach (FileInfo file in dir.GetFiles())
             {
                 // All paths share one folder, so sorting by full path orders files by name.
-                files.Add(subDir.FullName, null);
+                files.Add(file.FullName, null);
             }
 
             return files.Keys;
