@@ -139,8 +139,7 @@ namespace JALTEVIK.InstallScripts.DbCreator
                         if (i + 1 >= items.Length)
                             break;
                         i++;
-                        var item = items[i];
-                        query += "; " + item;
+                        query += "; " + items[i];
 
                     } while (i < items.Length && !Regex.IsMatch(items[i], @"\bend\b", RegexOptions.IgnoreCase));
                 }
