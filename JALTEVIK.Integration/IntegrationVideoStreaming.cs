@@ -49,7 +49,7 @@ namespace JALTEVIK.Integration
                 response = _serviceIntegration.GetVideoFileStreaming(documentStreamingIn, response);
 
                 // если успешно, то прописываем в ошибку об успехе
-                response.ErrorCode = 0;
+                response.ErrorCode = (int)MessageEnum.MessageError.NotError;
                 response.ErrorInformation = MessageHolder.Instance.GetMessage(response.GetType());
 
                 // The stream can't be closed here because WCF reads it after this method returns.
@@ -67,7 +67,7 @@ namespace JALTEVIK.Integration
             catch (Exception exception)
             {
                 response.FileContent = Stream.Null;
-                response.ErrorCode = 1000;
+                response.ErrorCode = (int)MessageEnum.MessageError.ErrorUnknown;
                 response.ErrorInformation = exception.Message;
 
                 _loggerHelper.WriteLog(MethodInfo.GetCurrentMethod().Name, documentStreamingIn.Session, exception.Message,

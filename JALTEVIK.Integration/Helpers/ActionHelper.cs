@@ -55,7 +55,7 @@ namespace JALTEVIK.Integration.Helpers
                 // missing-key behaviour.
                 result.Header.HeaderResponseMessage = new HeaderResponseMessage
                                                           {
-                                                              Code = 0,
+                                                              Code = (int)MessageEnum.MessageError.NotError,
                                                               Information = MessageHolder.Instance.GetMessage(result.GetType())
                                                           };
             }
@@ -75,7 +75,7 @@ namespace JALTEVIK.Integration.Helpers
                 // this branch logs the stack trace.
                 result.Header.HeaderResponseMessage = new HeaderResponseMessage
                                                           {
-                                                              Code = 1000,
+                                                              Code = (int)MessageEnum.MessageError.ErrorUnknown,
                                                               Information = exception.Message
                                                           };
                 _loggerHelper.WriteLog(action.Method.Name, documentIn.Header.Session, exception.Message,
@@ -122,7 +122,7 @@ namespace JALTEVIK.Integration.Helpers
 
                 result.Header.HeaderResponseMessage = new HeaderResponseMessage
                                                           {
-                                                              Code = 0,
+                                                              Code = (int)MessageEnum.MessageError.NotError,
                                                               Information = MessageHolder.Instance.GetMessage(result.GetType())
                                                           };
             }
@@ -138,7 +138,7 @@ namespace JALTEVIK.Integration.Helpers
             {
                 result.Header.HeaderResponseMessage = new HeaderResponseMessage
                                                           {
-                                                              Code = 1000,
+                                                              Code = (int)MessageEnum.MessageError.ErrorUnknown,
                                                               Information = exception.Message
                                                           };
                 _loggerHelper.WriteLog(func.Method.Name, documentIn.Header.Session, exception.Message,

@@ -46,7 +46,7 @@ namespace JALTEVIK.Integration.Helpers
             // overwrite it later.
             result.Header.HeaderResponseMessage = new HeaderResponseMessage
                                                       {
-                                                          Code = 0,
+                                                          Code = (int) MessageEnum.MessageError.NotError,
                                                           Information = MessageHolder.Instance.GetMessage(result.GetType())
                                                       };
             return true;
@@ -63,7 +63,7 @@ namespace JALTEVIK.Integration.Helpers
                 result.ErrorInformation = MessageHolder.Instance.GetMessage(MessageEnum.MessageError.ErrorSessionNotExist);
                 return false;
             }
-            result.ErrorCode = 0;
+            result.ErrorCode = (int) MessageEnum.MessageError.NotError;
             result.ErrorInformation = MessageHolder.Instance.GetMessage(result.GetType());
             return true;
         }
