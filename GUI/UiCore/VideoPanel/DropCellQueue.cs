@@ -13,28 +13,28 @@ namespace GUI.UiCore.VideoPanel
         public static List<int> GetCells(IList<bool> hasChannel, int nodesCount)
         {
             //Иначе получаем все незанятые ячейки
-            List<int> queueNumbers = new List<int>();
+            List<int> busyCells = new List<int>();
             {
                 int i = 0;
-                foreach (bool control in hasChannel)
+                foreach (bool busy in hasChannel)
                 {
-                    if (control)
+                    if (busy)
                     {
-                        queueNumbers.Add(i);
+                        busyCells.Add(i);
                     }
                     i++;
                 }
             }
             // Cells without a channel, in ascending order.
             var free =
-                Enumerable.Range(0, hasChannel.Count).Except(queueNumbers).ToList();
+                Enumerable.Range(0, hasChannel.Count).Except(busyCells).ToList();
             // Extra nodes wrap over all cells from 0, occupied or not. Example: cells 1 and 3
             // busy, five nodes: free becomes [0,2,0,1,2].
             if (nodesCount > free.Count)
             {
                 //добираем в массив с которым работаем
-                int ocount = free.Count;
-                for (int i = 0; i < nodesCount - ocount; i++)
+                int freeCount = free.Count;
+                for (int i = 0; i < nodesCount - freeCount; i++)
                 {
                     free.Add(i % hasChannel.Count);
                 }
