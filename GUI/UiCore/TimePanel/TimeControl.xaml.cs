@@ -99,11 +99,11 @@ namespace GUI.UiCore.TimePanel
 
         private void Diagram_OnZoom(object sender, XYDiagram2DZoomEventArgs e)
         {
-            var chart = (XYDiagram2D)sender;
-            var chartVm = chart.DataContext as ChartControlViewModel;
+            var diagram = (XYDiagram2D)sender;
+            var chartVm = diagram.DataContext as ChartControlViewModel;
 
             // The labels of the main chart follow its visible interval.
-            if (chart == _mainDiagram && e.NewXRange != null)
+            if (diagram == _mainDiagram && e.NewXRange != null)
                 _timeControlViewModel.ChangeScale((DateTime)e.NewXRange.MaxValue - (DateTime)e.NewXRange.MinValue);
 
             if (chartVm.IsPlayingVideo == false)
@@ -111,8 +111,8 @@ namespace GUI.UiCore.TimePanel
 
             // The scroll position is the indicator's seconds of the day divided by WholeRange; an
             // indicator at 12:00 gives 43200 seconds.
-            double relative = ConvertToInt(Convert.ToDateTime(chart.AxisX.ConstantLinesInFront[0].Value)) / _timeControlViewModel.WholeRange;
-            chart.ScrollAxisXTo(relative);
+            double relative = GetSecondsOfDay(Convert.ToDateTime(diagram.AxisX.ConstantLinesInFront[0].Value)) / _timeControlViewModel.WholeRange;
+            diagram.ScrollAxisXTo(relative);
         }
 
 
@@ -162,15 +162,15 @@ namespace GUI.UiCore.TimePanel
         }
         private void Chart_OnMouseMove(object sender, MouseEventArgs e)
         {
-            var chartControlst = (ChartControl) sender;
-            Point pointRelativeChart = e.GetPosition(chartControlst);
+            var chart = (ChartControl) sender;
+            Point pointRelativeChart = e.GetPosition(chart);
             // The popup is placed absolutely, so its rectangle needs screen coordinates.
-            Point pointScreen = chartControlst.PointToScreen(pointRelativeChart);
+            Point pointScreen = chart.PointToScreen(pointRelativeChart);
 
             popupRect.X = pointScreen.X;
             popupRect.Y = pointScreen.Y;
 
-            var diagram = (XYDiagram2D)chartControlst.Diagram;
+            var diagram = (XYDiagram2D)chart.Diagram;
             DiagramCoordinates diagramCoordinates = diagram.PointToDiagram(pointRelativeChart);
 
             // Outside the plot area there is no time to show, so the popup closes.
@@ -196,7 +196,7 @@ namespace GUI.UiCore.TimePanel
         /// <summary>
         /// Returns the seconds since midnight; the date part is dropped.
         /// </summary>
-        private double ConvertToInt(DateTime date)
+        private double GetSecondsOfDay(DateTime date)
         {
             return date.TimeOfDay.TotalSeconds;
         }
