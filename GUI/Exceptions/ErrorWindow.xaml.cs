@@ -120,22 +120,22 @@ namespace GUI.Exceptions
 
         private void RefreshExceptionInfo()
         {
-            var ex = "";
+            var text = "";
             // With extended information only the message is shown. Otherwise the message, type
             // name and stack trace are shown.
             if (info != null && info.Length > 0)
             {
-                ex = string.Format("{0}", CurrentException.MessageException);
+                text = string.Format("{0}", CurrentException.MessageException);
             }
             else
             {
-                ex = string.Format("{0}\r\n\r\n{1}\r\n\r\n{2}", CurrentException.MessageException, 
+                text = string.Format("{0}\r\n\r\n{1}\r\n\r\n{2}", CurrentException.MessageException, 
                                                                 CurrentException.ExceptionTypeName,
                                                                 CurrentException.StackTraceException);
                 
             }
             
-            txtInfo.Text = ex;
+            txtInfo.Text = text;
             btnInner.IsEnabled = CurrentException.InnerException != null;
             // Outer is enabled on any node below the root.
             btnOuter.IsEnabled = CurrentException != RootException;
@@ -194,12 +194,12 @@ namespace GUI.Exceptions
 
         private void btnCopy_Click(object sender, EventArgs e)
         {
-            var f = GetFullInfo();
+            var fullInfo = GetFullInfo();
             // The clipboard needs an STA thread. The text is built beforehand, on the calling
             // thread.
             ThreadApartmentCall.RunInSta(
                 () => {
-                    Clipboard.SetDataObject(f);
+                    Clipboard.SetDataObject(fullInfo);
                 });
         }
 
