@@ -101,9 +101,9 @@ namespace GUI.Helpers
         {
 
             var list = new List<IArchiveEvent>();
-            foreach (var buff in nodes)
+            foreach (var node in nodes)
             {
-                var export = buff.NodeData as IExportEventFiles;
+                var export = node.NodeData as IExportEventFiles;
                 if (export != null)
                 {
 
@@ -126,7 +126,7 @@ namespace GUI.Helpers
 
                     }
                 }
-                var nodeDataPlay = buff.NodeData as INodeDataPlay;
+                var nodeDataPlay = node.NodeData as INodeDataPlay;
                 if (nodeDataPlay != null)
                 {
                     // A playing node adds its own event only when it has a non-blank path and a
