@@ -119,8 +119,7 @@ namespace GUI.UiCore.VideoPanel
             if (_node == null)
                 return;
             var time = CurrentTimeVideo;
-            var node = _node;
-            AddFileVideo(node);
+            AddFileVideo(_node);
             if (time != DateTime.MinValue)
                 CurrentTimeVideo = time;
         }

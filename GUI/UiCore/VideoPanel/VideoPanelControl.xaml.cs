@@ -106,8 +106,7 @@ namespace GUI.UiCore.VideoPanel
 
             if (controls.ContainsKey(number))
             {
-                var c = controls[number];
-                c.CurrentTimeVideo = time;
+                controls[number].CurrentTimeVideo = time;
             }
             else
                 throw new ArgumentOutOfRangeException("number");
@@ -124,9 +123,8 @@ namespace GUI.UiCore.VideoPanel
 
             if (controls.ContainsKey(number))
             {
-                var c = controls[number];
                 // Receives the caller's 1-based number back, as every other path does.
-                c.AddFileVideo(number + 1, time, needSetPosition);
+                controls[number].AddFileVideo(number + 1, time, needSetPosition);
             }
             else
                 throw new ArgumentOutOfRangeException("number");
