@@ -28,7 +28,6 @@ namespace SelleNix.Views
 	{
 		private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 		/// <summary>
-		/// RIC-199 Patch
 		/// Remember type of stream on expanded/collapsed cell
 		/// </summary>
 		private StreamTypes _beforeExpand;
