@@ -100,14 +100,14 @@ namespace SelleNix.Views
 			var old = e.OldValue as ISurveillanceViewModel;
 			if (old != null)
 			{
-				old.PropertyChanged -= ipropChanged_PropertyChanged;
+				old.PropertyChanged -= ViewModelOnPropertyChanged;
 				old.ConfirmationRequest -= SurveillanceViewModel_DeleteRequest;
 				old.CellCollapseRequested -= ViewModelOnCellCollapseRequested;
 			}
 			var vm = ViewModel as INotifyPropertyChanged;
 			if (vm != null)
 			{
-				vm.PropertyChanged += ipropChanged_PropertyChanged;
+				vm.PropertyChanged += ViewModelOnPropertyChanged;
 				ViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
 				ViewModel.CellCollapseRequested += ViewModelOnCellCollapseRequested;
 			}
@@ -131,7 +131,7 @@ namespace SelleNix.Views
 			// DialogResult is a nullable bool and is null if the dialog closes without a choice.
 			e.AcceptAction = questionDialog.DialogResult;
 		}
-		private void ipropChanged_PropertyChanged(Object sender, PropertyChangedEventArgs e)
+		private void ViewModelOnPropertyChanged(Object sender, PropertyChangedEventArgs e)
 		{
 			switch (e.PropertyName)
 			{
@@ -167,12 +167,12 @@ namespace SelleNix.Views
 		{
 			// Reads the first selected tree item (null when none) on every mouse down, before the
 			// double-click check.
-			object currentObj = ViewModel.DeviceTreeViewModel.SelectedItems.FirstOrDefault();
+			object selectedItem = ViewModel.DeviceTreeViewModel.SelectedItems.FirstOrDefault();
 			if (e.ClickCount == 2)
 			{
-				if (currentObj is DeviceViewModel)
+				if (selectedItem is DeviceViewModel)
 				{
-					var device = currentObj as DeviceViewModel;
+					var device = selectedItem as DeviceViewModel;
 					// A double-clicked device adds all its channels from the first free position,
 					// unless the device is disconnected.
 					if (device.Status != DeviceStatuses.Disconnected)
@@ -184,9 +184,9 @@ namespace SelleNix.Views
 					}
 				}
 
-				if (currentObj is ChannelViewModel)
+				if (selectedItem is ChannelViewModel)
 				{
-					var channel = currentObj as ChannelViewModel;
+					var channel = selectedItem as ChannelViewModel;
 					// A single channel is not added while it is OFF or in MOTION_DETECT.
 					if (channel.Status != ChannelStatuses.OFF &&
 						channel.Status != ChannelStatuses.MOTION_DETECT)
@@ -231,11 +231,11 @@ namespace SelleNix.Views
 			if (menuItem == null) return;
 			// Both Click and MouseDown call this handler, so one click may run it twice. The type
 			// comparison and the IsChecked check make a second run change nothing.
-			var currentGrid = menuItem.DataContext as MediaSourceContainer;
+			var mediaSource = menuItem.DataContext as MediaSourceContainer;
 			ISurveillanceCellViewModel selectedCell = ViewModel.SelectedSurveillanceCellViewModel;
-			if (currentGrid != null)
+			if (mediaSource != null)
 			{
-                StreamTypes type = currentGrid.Stream.StreamType;
+                StreamTypes type = mediaSource.Stream.StreamType;
 
                 if (selectedCell.SelectedMediaSource.Stream.StreamType != type)
                 {
@@ -322,8 +322,8 @@ namespace SelleNix.Views
 			var surveillanceCell = sender as SurveillanceCellControl;
 			if (surveillanceCell != null)
 			{
-				var scVm = surveillanceCell.DataContext as ISurveillanceCellViewModel;
-				ViewModel.SelectedSurveillanceCellViewModel = scVm;
+				var cellViewModel = surveillanceCell.DataContext as ISurveillanceCellViewModel;
+				ViewModel.SelectedSurveillanceCellViewModel = cellViewModel;
 				if (e.ChangedButton == MouseButton.Right)
 				{
 					// The menu opens from code on a right click, after this cell has been made the
@@ -417,20 +417,20 @@ namespace SelleNix.Views
 				DragDropMediator.Instance.DragData = cell.SurveillanceCellViewModel;
 				DragDropMediator.Instance.DropTarget = null;
 				_dragDropStarted = true;
-				long ocpos = cell.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
+				long sourcePosition = cell.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
 				// DoDragDrop blocks until the drop ends. A drop on a surveillance view runs OnDrop, which
 				// moves the dragged cell (its view model, with its video and recording) and puts the
 				// cell it displaced into FeedbackData. On return, a cell that went to another grid
-				// leaves this one, and the displaced cell is placed at ocpos, so the two cells swap.
-				var behaviors = (DragDropEffects)System.Windows.DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
-				if (behaviors != DragDropEffects.None)
+				// leaves this one, and the displaced cell is placed at sourcePosition, so the two cells swap.
+				var effects = (DragDropEffects)System.Windows.DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
+				if (effects != DragDropEffects.None)
 				{
 					if (DragDropMediator.Instance.DropTarget != ViewModel)
 						ViewModel.CloseCell(cell.SurveillanceCellViewModel, false);
 					var vm = DragDropMediator.Instance.FeedbackData as SurveillanceCellViewModel;
 					if (vm != null)
 					{
-						vm.SurveillanceCellModel.GridPosition = ocpos;
+						vm.SurveillanceCellModel.GridPosition = sourcePosition;
 						ViewModel.AddSurveillanceCell(vm);
 					}	
 				}
@@ -508,15 +508,15 @@ namespace SelleNix.Views
 				// The dragged cell is closed before the target is searched, so the target lookup
 				// at pos only finds another cell.
 				ViewModel.CloseCell(dragCell, false);
-				var search = ViewModel.SurveillanceCellViewModelCollection.FirstOrDefault(vm => vm.SurveillanceCellModel.GridPosition == pos);
-				if (search != null)
+				var targetCell = ViewModel.SurveillanceCellViewModelCollection.FirstOrDefault(vm => vm.SurveillanceCellModel.GridPosition == pos);
+				if (targetCell != null)
 				{
 					//free up destination cell
-					ViewModel.CloseCell(search, false);
+					ViewModel.CloseCell(targetCell, false);
 				}
 				// The drag source reads this after DoDragDrop returns. Null means the target was
 				// empty, so nothing moves back to the old position.
-				DragDropMediator.Instance.FeedbackData = search;
+				DragDropMediator.Instance.FeedbackData = targetCell;
 				DragDropMediator.Instance.DropTarget = ViewModel;
 				dragCell.SurveillanceCellModel.GridPosition = pos;
 				ViewModel.AddSurveillanceCell(dragCell);
@@ -524,12 +524,12 @@ namespace SelleNix.Views
 			else if (DragDropMediator.Instance.DragData is IChannelViewModel)
 			{
 				var channelVm = DragDropMediator.Instance.DragData as IChannelViewModel;
-				var search = ViewModel.SurveillanceCellViewModelCollection.FirstOrDefault(vm => vm.SurveillanceCellModel.GridPosition == pos);
+				var targetCell = ViewModel.SurveillanceCellViewModelCollection.FirstOrDefault(vm => vm.SurveillanceCellModel.GridPosition == pos);
 				//search cell by position
-				if (search != null)
+				if (targetCell != null)
 				{
 					//free up destination cell
-					ViewModel.CloseCell(search);
+					ViewModel.CloseCell(targetCell);
 				}
 				//create new cell with drag data and destination cell position
 				ViewModel.AddSurveillanceCell(new SurveillanceCell(pos, channelVm.ChannelModel));
@@ -537,12 +537,12 @@ namespace SelleNix.Views
 			else if (DragDropMediator.Instance.DragData is IDeviceViewModel)
 			{
 				var deviceVm = DragDropMediator.Instance.DragData as IDeviceViewModel;
-				var search = ViewModel.SurveillanceCellViewModelCollection.FirstOrDefault(vm => vm.SurveillanceCellModel.GridPosition == pos);
+				var targetCell = ViewModel.SurveillanceCellViewModelCollection.FirstOrDefault(vm => vm.SurveillanceCellModel.GridPosition == pos);
 				//search cell by position
-				if (search != null)
+				if (targetCell != null)
 				{
 					//free up destination cell
-					ViewModel.CloseCell(search);
+					ViewModel.CloseCell(targetCell);
 				}
 				//create new cell with drag data and destination cell position
 				foreach (var channelVm in deviceVm.ChannelCollection)
