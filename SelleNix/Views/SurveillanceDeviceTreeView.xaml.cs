@@ -96,7 +96,7 @@ namespace SelleNix.Views
             }
         }
 
-        private void treeListView1_CustomNodeFilter(object sender, TreeListNodeFilterEventArgs e)
+        private void SurveillanceTreeListViewControl_CustomNodeFilter(object sender, TreeListNodeFilterEventArgs e)
         {
             var criteria = ((TreeListView)sender).DataControl.FilterCriteria;
             // With no column filter, an active search only expands the node's ancestors.
@@ -159,11 +159,11 @@ namespace SelleNix.Views
                     SurveillanceView.DragDropMediator.Instance.DragData = device;
                     System.Windows.DragDrop.DoDragDrop(this, device, DragDropEffects.Copy);
                 }
-                var area = SurveillanceDeviceTreeViewControl.SelectedItem as IChannelViewModel;
-                if (area != null)
+                var channel = SurveillanceDeviceTreeViewControl.SelectedItem as IChannelViewModel;
+                if (channel != null)
                 {
-                    SurveillanceView.DragDropMediator.Instance.DragData = area;
-                    System.Windows.DragDrop.DoDragDrop(this, area, DragDropEffects.Copy);
+                    SurveillanceView.DragDropMediator.Instance.DragData = channel;
+                    System.Windows.DragDrop.DoDragDrop(this, channel, DragDropEffects.Copy);
                 }
             }
         }
