@@ -13,7 +13,7 @@ namespace SelleNix.Views
         {
             Interval = TimeSpan.FromMilliseconds(5)
         };
-        int i = 0;
+        int _tickCount = 0;
 
         public CloseWindow()
         {
@@ -25,9 +25,9 @@ namespace SelleNix.Views
 
         private void TimerOnTick(object sender, EventArgs eventArgs)
         {
-            // Each tick removes 0.002·i more: 0, 0.002, 0.004, and so on. After n ticks the loss
-            // is 0.001·n(n−1), so opacity reaches zero on the 33rd tick.
-            this.Opacity = this.Opacity - 0.001*(i++ << 1);
+            // Each tick removes 0.002 more than the one before: 0, 0.002, 0.004, and so on. After n
+            // ticks the loss is 0.001·n(n−1), so opacity reaches zero on the 33rd tick.
+            this.Opacity = this.Opacity - 0.001*(_tickCount++ << 1);
             if (this.Opacity <= 0)
             {
                 timer.Stop();
