@@ -15,7 +15,7 @@ namespace SelleNix.Views
     {
         #region Constants
 
-        private const int Second = 2;
+        private const int CloseDelaySeconds = 2;
 
         /// <summary>
         /// This is the Win32 WM_CLOSE message id.
@@ -34,7 +34,7 @@ namespace SelleNix.Views
             // The timer closes the first top-level window whose title equals the caption. That may
             // be any window with that caption, not only this box.
             var timer = new TimerAction(
-                Second,
+                CloseDelaySeconds,
                 () =>
                     {
                         var hWnd = FindWindow(null, caption);
