@@ -199,11 +199,11 @@ namespace SelleNix
             Logger.Info(exception.Message);
 
             var builder = new StringBuilder();
-            var tmpEx = exception;
-            while (tmpEx.InnerException != null)
+            var innermostException = exception;
+            while (innermostException.InnerException != null)
             {
-                builder.Append("\n" + tmpEx.Message);
-                tmpEx = tmpEx.InnerException;
+                builder.Append("\n" + innermostException.Message);
+                innermostException = innermostException.InnerException;
             }
 
             var strFile = Directory.GetCurrentDirectory() + LogFileName;
@@ -221,27 +221,27 @@ namespace SelleNix
             {
                 stream.Write("[CurrentDomainOnUnhandledException]");
                 stream.WriteLine("[ " + DateTime.Now + " ]");
-                stream.WriteLine("Exception type={0}", tmpEx.GetType().Name);
+                stream.WriteLine("Exception type={0}", innermostException.GetType().Name);
 
                 // For assembly load failures the file name and fusion log are written too, since
                 // these point to the missing or broken file.
-                var fnfEx = tmpEx as FileNotFoundException;
+                var fnfEx = innermostException as FileNotFoundException;
                 if (fnfEx != null)
                 {
                     stream.WriteLine("FileName={0}", fnfEx.FileName);
                     stream.WriteLine("FusionLog={0}", fnfEx.FusionLog);
                 }
 
-                var filEx = tmpEx as FileLoadException;
+                var filEx = innermostException as FileLoadException;
                 if (filEx != null)
                 {
                     stream.WriteLine("FileName={0}", filEx.FileName);
                 }
 
-                stream.WriteLine("Message={0}", tmpEx.Message);
-                stream.WriteLine(tmpEx.StackTrace);
-                stream.WriteLine(tmpEx.InnerException);
-                stream.WriteLine(tmpEx.TargetSite);
+                stream.WriteLine("Message={0}", innermostException.Message);
+                stream.WriteLine(innermostException.StackTrace);
+                stream.WriteLine(innermostException.InnerException);
+                stream.WriteLine(innermostException.TargetSite);
             }
         }
 
@@ -286,11 +286,11 @@ namespace SelleNix
             Logger.Info(e.Exception.Message);
 
             var builder = new StringBuilder();
-            var tmpEx = e.Exception;
-            while (tmpEx.InnerException != null)
+            var innermostException = e.Exception;
+            while (innermostException.InnerException != null)
             {
-                builder.Append("\n" + tmpEx.Message);
-                tmpEx = tmpEx.InnerException;
+                builder.Append("\n" + innermostException.Message);
+                innermostException = innermostException.InnerException;
             }
 
             // Unlike the domain handler, this one does not create the logs folder; it relies on it
@@ -300,25 +300,25 @@ namespace SelleNix
             {
                 stream.Write("[App_DispatcherUnhandledException]");
                 stream.WriteLine("[ " + DateTime.Now + " ]");
-                stream.WriteLine("Exception type={0}", tmpEx.GetType().Name);
+                stream.WriteLine("Exception type={0}", innermostException.GetType().Name);
 
-                var fnfException = tmpEx as FileNotFoundException;
+                var fnfException = innermostException as FileNotFoundException;
                 if (fnfException != null)
                 {
                     stream.WriteLine("FileName={0}", fnfException.FileName);
                     stream.WriteLine("FusionLog={0}", fnfException.FusionLog);
                 }
 
-                var filEx = tmpEx as FileLoadException;
+                var filEx = innermostException as FileLoadException;
                 if (filEx != null)
                 {
                     stream.WriteLine("FileName={0}", filEx.FileName);
                 }
 
-                stream.WriteLine("Message={0}", tmpEx.Message);
-                stream.WriteLine(tmpEx.StackTrace);
-                stream.WriteLine(tmpEx.InnerException);
-                stream.WriteLine(tmpEx.TargetSite);
+                stream.WriteLine("Message={0}", innermostException.Message);
+                stream.WriteLine(innermostException.StackTrace);
+                stream.WriteLine(innermostException.InnerException);
+                stream.WriteLine(innermostException.TargetSite);
             }
 
             // Marking the exception handled keeps the application running after a UI thread error.
