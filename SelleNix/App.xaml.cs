@@ -456,7 +456,7 @@ namespace SelleNix
         /// <returns>TRUE, если путь папки записи совпадает со значением по умолчанию</returns>
         private bool IsDefaultRecordFolderNotSelected()
         {
-            return this._archiveSettings.DefaultRecordFolder.Path == "default";
+            return this._archiveSettings.DefaultRecordFolder.Path == ArchiveSettings.DefaultPath;
         }
 
         /// <summary>
