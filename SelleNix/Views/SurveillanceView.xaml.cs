@@ -372,7 +372,7 @@ namespace SelleNix.Views
 				foreach (IChannel channel in channels)
 				{
 					ViewModel.CheckChangeNextSheme(!isFillingNextCell, position);
-					svm.AddSurveillanceCell(new SurveillanceCell(Convert.ToInt32(position), channel));
+					svm.AddSurveillanceCell(new SurveillanceCell(position, channel));
 					position = isFillingNextCell ? ViewModel.GetNextFreePosition(position) : ViewModel.GetFirstFreePosition();
 				}
 			}
@@ -422,7 +422,7 @@ namespace SelleNix.Views
 				// moves the dragged cell (its view model, with its video and recording) and puts the
 				// cell it displaced into FeedbackData. On return, a cell that went to another grid
 				// leaves this one, and the displaced cell is placed at sourcePosition, so the two cells swap.
-				var effects = (DragDropEffects)System.Windows.DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
+				var effects = System.Windows.DragDrop.DoDragDrop(this, cell.SurveillanceCellViewModel, DragDropEffects.Move);
 				if (effects != DragDropEffects.None)
 				{
 					if (DragDropMediator.Instance.DropTarget != ViewModel)
