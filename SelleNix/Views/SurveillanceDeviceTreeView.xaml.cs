@@ -71,8 +71,7 @@ namespace SelleNix.Views
         private void TreeListDragDropManager_OnStartDrag(object sender, TreeListStartDragEventArgs e)
         {
 
-            var item = e.Manager.DraggingRows[0];
-            var treeListNode = item as TreeListNode;
+            var treeListNode = e.Manager.DraggingRows[0] as TreeListNode;
             if (treeListNode != null)
             {
                 var deviceViewModel = treeListNode.Content as IDeviceViewModel;

@@ -460,8 +460,7 @@ namespace SelleNix.Views
 
 		private void SetCellDragDropEffect<T>(System.Windows.Forms.DragEventArgs e)
 		{
-			bool effectSet = (DragDropMediator.Instance.DragData is T);
-			if (effectSet)
+			if (DragDropMediator.Instance.DragData is T)
 			{
 				e.Effect = System.Windows.Forms.DragDropEffects.All;
 			}
