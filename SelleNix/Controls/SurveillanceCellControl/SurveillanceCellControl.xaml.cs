@@ -188,10 +188,10 @@ namespace SelleNix.Controls.SurveillanceCellControl
         {
             var point = PointToScreen(e.GetPosition(this));
             var args = new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(e.Data), (int)e.KeyStates,
-                (int)point.X, (int)point.Y, (System.Windows.Forms.DragDropEffects)(int)e.AllowedEffects, System.Windows.Forms.DragDropEffects.None);
+                (int)point.X, (int)point.Y, (System.Windows.Forms.DragDropEffects)e.AllowedEffects, System.Windows.Forms.DragDropEffects.None);
             if (handler != null)
                 handler(this, args);
-            e.Effects = (DragDropEffects)(int)args.Effect & e.AllowedEffects;
+            e.Effects = (DragDropEffects)args.Effect & e.AllowedEffects;
             e.Handled = true;
         }
 
