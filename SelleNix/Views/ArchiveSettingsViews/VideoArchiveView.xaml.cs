@@ -192,7 +192,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
         {
             if (!e.Data.GetDataPresent("myFormat")) return;
 
-            var students = e.Data.GetData("myFormat") as IList;
+            var draggedItems = e.Data.GetData("myFormat") as IList;
             var dragSource = e.Data.GetData("DragSource");
 
             var dropTarget = sender as GridControl;
@@ -210,9 +210,9 @@ namespace SelleNix.Views.ArchiveSettingsViews
 
                 if (targetChannelViewModels != null && sourceChannelViewModels != null)
                 {
-                    foreach (var student in students)
+                    foreach (var draggedItem in draggedItems)
                     {
-                        var channelViewModel = student as IChannelViewModel;
+                        var channelViewModel = draggedItem as IChannelViewModel;
                         targetChannelViewModels.Add(channelViewModel);
 
                         removeList.Add(channelViewModel);
@@ -314,21 +314,21 @@ namespace SelleNix.Views.ArchiveSettingsViews
         /// </summary>
         private void DxGridControl_OnMouseUp(object sender, MouseButtonEventArgs e)
         {
-            var dragSource = sender as GridControl;
+            var clickedGrid = sender as GridControl;
 
             if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
             {
                 return;
             }
 
-            if (dragSource == null) return;
+            if (clickedGrid == null) return;
 
             // This builds a copy, so the Remove below does not touch the view model's collection.
             var recordFolderViewModels =
                 this.ViewModel.RecordFoldersViewModels.Where(rf => this.ViewModel.RecordFoldersViewModels.Contains(rf)).ToList();
 
             // The clicked grid's own folder is kept out of the clear.
-            recordFolderViewModels.Remove(dragSource.DataContext as JALTEVIK.ViewModels.Archive.RecordFolderViewModel);
+            recordFolderViewModels.Remove(clickedGrid.DataContext as JALTEVIK.ViewModels.Archive.RecordFolderViewModel);
 
             foreach (var recordFolderViewModel in recordFolderViewModels)
             {
