@@ -89,8 +89,8 @@ namespace SelleNix.Views.ArchiveSettingsViews
             // its original dates.
             var dlgWindow = new HolidaysDialogView(ViewModel.SelectedSchedule.HolidayDateCollection);
             dlgWindow.ShowDialog();
-            var b = dlgWindow.DialogResult;
-            if (b != null && b.Value)
+            var dialogResult = dlgWindow.DialogResult;
+            if (dialogResult != null && dialogResult.Value)
             {
                 ViewModel.SelectedSchedule.HolidayDateCollection = dlgWindow.Dates;
             }
@@ -108,7 +108,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
         {
             // Set when any selected schedule is in use. Those are skipped without a question, and
             // one warning follows the loop. Permanent schedules are skipped silently.
-            var flag = false;
+            var anyScheduleInUse = false;
             // Deletions are collected and run after the loop, since deleting changes the
             // SelectedItems being enumerated.
             List<ISchedule> schedulesToDelete = new List<ISchedule>();
@@ -119,7 +119,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
                 {
                     if (ViewModel.IsScheduleUsedInSystem(schedule.Id))
                     {
-                        flag = true;
+                        anyScheduleInUse = true;
                     }
                     else
                     {
@@ -142,7 +142,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
                 var schedule = schedulesDelete;
                 ViewModel.DeleteScheduleById(schedule.Id);
             }
-            if (flag)
+            if (anyScheduleInUse)
             {
                 var dlgWindow = new QuestionDialogView(StringsResources.ScheduleNotDeletedText,
                           StringsResources.WarningTitleText, StringsResources.ContinueButtonText, string.Empty, string.Empty)
