@@ -71,26 +71,26 @@ namespace SelleNix.Views.Security
 
         private void Password_OnGotFocus(object sender, RoutedEventArgs e)
         {
-            var textBox = sender as PasswordBox;
-            if (textBox != null)
+            var passwordBox = sender as PasswordBox;
+            if (passwordBox != null)
             {
-                textBox.Opacity = 1;
+                passwordBox.Opacity = 1;
             }
         }
 
         private void Password_OnLostFocus(object sender, RoutedEventArgs e)
         {
-            var textBox = sender as PasswordBox;
-            if (textBox != null)
+            var passwordBox = sender as PasswordBox;
+            if (passwordBox != null)
             {
-                if (string.IsNullOrEmpty(textBox.Password))
+                if (string.IsNullOrEmpty(passwordBox.Password))
                 {
-                    textBox.Opacity = 0.7;
+                    passwordBox.Opacity = 0.7;
                     PasswordErrorIcon.Visibility = Visibility.Visible;
                 }
                 else
                 {
-                    textBox.Opacity = 1;
+                    passwordBox.Opacity = 1;
                     PasswordErrorIcon.Visibility = Visibility.Hidden;
                 }
             }
