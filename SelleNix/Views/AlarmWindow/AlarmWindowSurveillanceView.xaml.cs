@@ -396,14 +396,14 @@ namespace SelleNix.Views.AlarmWindow
                 _dragDropStarted = true;
                 var currentPostion = surveillanceCellControl.SurveillanceCellViewModel.SurveillanceCellModel.GridPosition;
                 // DoDragDrop blocks until the drop completes or is cancelled.
-                DragDropEffects dde = System.Windows.DragDrop.DoDragDrop(this,
+                DragDropEffects dropEffect = System.Windows.DragDrop.DoDragDrop(this,
                                          surveillanceCellControl.SurveillanceCellViewModel,
                                      DragDropEffects.Move);
                 // None means cancelled or refused, and the grid stays unchanged. Otherwise the
                 // dragged cell, which went on to the target's grid with its video and recording,
                 // leaves this one, and the cell the target left in FeedbackData takes the dragged
                 // cell's old position.
-                if (dde != DragDropEffects.None)
+                if (dropEffect != DragDropEffects.None)
                 {
                     if (DragDropMediator.Instance.DropTarget != ViewModel)
                         ViewModel.CloseCell(surveillanceCellControl.SurveillanceCellViewModel, false);
