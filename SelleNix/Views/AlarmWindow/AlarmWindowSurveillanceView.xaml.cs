@@ -325,8 +325,7 @@ namespace SelleNix.Views.AlarmWindow
         private SurveillanceCellsPanel GetSurveillanceCellsPanel()
         {
             var panels = SurveillanceGridListBox.FindVisualChildren<SurveillanceCellsPanel>();
-            var panel = panels.FirstOrDefault();
-            return panel;
+            return panels.FirstOrDefault();
         }
 
         private void ContextMenu_OnOpened(object sender, RoutedEventArgs e)

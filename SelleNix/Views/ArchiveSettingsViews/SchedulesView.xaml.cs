@@ -137,9 +137,8 @@ namespace SelleNix.Views.ArchiveSettingsViews
                     }
                 }
             }
-            foreach (ISchedule schedulesDelete in schedulesToDelete)
+            foreach (ISchedule schedule in schedulesToDelete)
             {
-                var schedule = schedulesDelete;
                 ViewModel.DeleteScheduleById(schedule.Id);
             }
             if (anyScheduleInUse)

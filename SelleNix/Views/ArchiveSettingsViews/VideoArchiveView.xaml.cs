@@ -220,8 +220,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
 
                     foreach (var channelViewModel in removeList)
                     {
-                       var channel = channelViewModel;
-                        sourceChannelViewModels.Remove(channel);
+                        sourceChannelViewModels.Remove(channelViewModel);
                     }
                 }
             }
@@ -265,8 +264,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
 
             foreach (var recordFolderViewModel in currentRecFolders)
             {
-                string messageText = WarningRecMessage;
-                var messageString = string.Format(messageText, recordFolderViewModel.Path);
+                var messageString = string.Format(WarningRecMessage, recordFolderViewModel.Path);
                 var messageBox = new QuestionDialogView(messageString, "Предупреждение", "Ок", null, null)
                 {
                     Owner = Application.Current.MainWindow

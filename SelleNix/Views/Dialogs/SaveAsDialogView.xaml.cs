@@ -29,8 +29,6 @@ namespace SelleNix.Views.Dialogs
         }
         private void OkButton_OnClick(object sender, RoutedEventArgs e)
         {
-            var isConfirmed = true;
-
             Text = ValueTextBox.Text;
 
 	        // ArgumentNullException derives from ArgumentException, so it must be caught first;
@@ -47,7 +45,7 @@ namespace SelleNix.Views.Dialogs
 				var dialogResult = dialog.ShowDialog();
 				// A null result from the prompt matches neither branch and leaves this dialog
 				// open.
-				if (dialogResult == isConfirmed)
+				if (dialogResult == true)
 				{
 					_viewModel.CurrentSurveillanceGrid.Name = Text;
 					_viewModel.RewriteSurveillanceGridCommand.Execute(_viewModel.CurrentSurveillanceGrid);

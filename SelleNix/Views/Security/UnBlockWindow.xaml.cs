@@ -129,8 +129,7 @@ namespace SelleNix.Views.Security
         {
             var user = _accountController.FindUserByName(UserName.Text.Trim());
             if (user == null) return;
-            var pass = Password.Password;
-            _blockService.UnBlock(user, pass);
+            _blockService.UnBlock(user, Password.Password);
             // The window closes only once the block service reports the session unblocked;
             // otherwise it stays open for another try.
             if (!_blockService.IsBlocked)
