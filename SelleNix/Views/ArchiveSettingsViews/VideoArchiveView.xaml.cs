@@ -260,7 +260,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
             // ToList fixes the set before the loop resets ArchiveSpace. A deferred query would
             // re-evaluate its predicate against the changed values.
             var currentRecFolders =
-                this.ViewModel.RecordFoldersViewModels.Where(rf => ViewModel.IsFolderRecording(rf) && !(rf.ArchiveSpace == rf.RecordFolderModel.MaxSize)).ToList();
+                this.ViewModel.RecordFoldersViewModels.Where(rf => ViewModel.IsFolderRecording(rf) && rf.ArchiveSpace != rf.RecordFolderModel.MaxSize).ToList();
 
             foreach (var recordFolderViewModel in currentRecFolders)
             {

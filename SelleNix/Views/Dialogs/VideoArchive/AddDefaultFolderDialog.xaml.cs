@@ -299,7 +299,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
                         StringsResources.AddRecordFolderTitle, StringsResources.YesButtonText,
                         StringsResources.CancelButtonText, null) {Owner = this};
                     viewQuest.ShowDialog();
-                    if (!viewQuest.DialogResult == true) return;
+                    if (viewQuest.DialogResult == false) return;
                 }
                 else
                 {
@@ -307,7 +307,7 @@ namespace SelleNix.Views.Dialogs.VideoArchive
                         StringsResources.AddRecordFolderTitle, StringsResources.YesButtonText,
                         StringsResources.CancelButtonText, null) {Owner = this};
                     viewQuest.ShowDialog();
-                    if (!viewQuest.DialogResult == true) return;
+                    if (viewQuest.DialogResult == false) return;
                 }
             }
 
