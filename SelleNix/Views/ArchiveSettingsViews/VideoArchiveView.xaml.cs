@@ -200,7 +200,7 @@ namespace SelleNix.Views.ArchiveSettingsViews
             if (dropTarget != null)
             {
                 var sourceChannelViewModels = ((GridControl)dragSource).ItemsSource as IList<IChannelViewModel>;
-                var targetChannelViewModels = (dropTarget).ItemsSource as IList<IChannelViewModel>;
+                var targetChannelViewModels = dropTarget.ItemsSource as IList<IChannelViewModel>;
 
                 // Dropping onto the list the items came from does nothing.
                 if (targetChannelViewModels == sourceChannelViewModels)
