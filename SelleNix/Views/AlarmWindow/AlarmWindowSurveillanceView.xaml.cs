@@ -113,14 +113,14 @@ namespace SelleNix.Views.AlarmWindow
             var old = e.OldValue as ISurveillanceViewModel;
             if (old != null)
             {
-                old.PropertyChanged -= ipropChanged_PropertyChanged;
+                old.PropertyChanged -= ViewModelOnPropertyChanged;
                 old.ConfirmationRequest -= SurveillanceViewModel_DeleteRequest;
                 old.CellCollapseRequested -= ViewModelOnCellCollapseRequested;
             }
             var ipropChanged = this.SurveillanceViewModel as INotifyPropertyChanged;
             if (ipropChanged != null)
             {
-                ipropChanged.PropertyChanged += ipropChanged_PropertyChanged;
+                ipropChanged.PropertyChanged += ViewModelOnPropertyChanged;
                 SurveillanceViewModel.ConfirmationRequest += SurveillanceViewModel_DeleteRequest;
                 SurveillanceViewModel.CellCollapseRequested += ViewModelOnCellCollapseRequested;
             }
@@ -138,7 +138,7 @@ namespace SelleNix.Views.AlarmWindow
         }
 
 
-        private void ipropChanged_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void ViewModelOnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             switch (e.PropertyName)
             {
